@@ -1,0 +1,6 @@
+namespace DefaultNamespace
+{
+    public class XmlFormat
+    {
+    }
+}

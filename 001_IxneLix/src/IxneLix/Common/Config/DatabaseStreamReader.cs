@@ -1,0 +1,35 @@
+/*
+ * Reads 16- and 32-bit integers from table data streams by filling one shared four-byte buffer and
+ * decoding it with BitConverter in the platform's byte order.
+ */
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+
+namespace IxneLix.Common.Config
+{
+    static class DatabaseStreamReader
+    {
+        static byte[] reader_buffer = new byte[4];
+
+        public static UInt16 ReadUShort(Stream stream)
+        {
+            // Only the first two buffer bytes are decoded. For example, bytes 01 02 on a
+            // little-endian machine give 0x0201, which is 513.
+            stream.Read(reader_buffer, 0, 2);
+            return BitConverter.ToUInt16(reader_buffer, 0);
+        }
+
+        public static Int32 ReadInt(Stream stream)
+        {
+            stream.Read(reader_buffer, 0, 4);
+            return BitConverter.ToInt32(reader_buffer, 0);
+        }
+
+        public static UInt32 ReadUInt(Stream stream)
+        {
+            stream.Read(reader_buffer, 0, 4);
+            return BitConverter.ToUInt32(reader_buffer, 0);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace IxneLix.Common.Game.Display
+{
+	public class DisplaySelect : DisplayChip
+	{
+		
+
+		public override void OnStart()
+		{
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace IxneLix.Common.Game
+{
+    public enum eObstaclesType
+    {
+        Cycle,
+        Recharge,
+    }
+}

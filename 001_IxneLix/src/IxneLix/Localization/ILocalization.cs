@@ -1,0 +1,10 @@
+/*
+ * Declares ReloadLocalization, a hook for objects that reload their localized content.
+ */
+namespace IxneLix.Localization
+{
+    public interface ILocalization
+    {
+        void ReloadLocalization();
+    }
+}

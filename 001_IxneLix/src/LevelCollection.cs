@@ -1,0 +1,5 @@
+public class LevelCollection
+{
+    private int chip_id;
+    private int number;
+}

@@ -1,0 +1,5 @@
+public class LevelSeedInfo
+{
+    private int seed;
+    private string seed_name;
+}

@@ -1,0 +1,61 @@
+using IxneLix.Common.Config;
+using IxneLix.Common.Utility;
+using UnityEngine;
+using System.Collections.Generic;
+namespace MatchGame.MatchEditor
+{
+	public class Editor_BrusBirthPointWeight : EditorBrush
+	{
+
+        public  Editor_BrusBirthPointWeight()
+        {
+        }
+
+        PBChip _chip;
+        public override void OnSelected()
+        {
+            _chip = Chip_Tool;
+        }
+
+        public override void MouseDown(eEditorSimulateMouseButton evt, int x, int y, Vector2 mousePosition)
+        {
+            if (SingletonBase<EditorBrithPointMgr>.GetInstance().m_selectgroup == null || SingletonBase<EditorBrithPointMgr>.GetInstance().m_selectgroup.Count < 1)//如果没有birthpoint组选择，就不给画birthpoint的lop
+            {
+                return;
+            }
+            if (evt == eEditorSimulateMouseButton.Left)
+            {
+                SingletonBase<EditorLevelDataMgr>.GetInstance().Place(x, y, _chip, false);
+            }
+            if (evt == eEditorSimulateMouseButton.Right)
+            {
+                SingletonBase<EditorLevelDataMgr>.GetInstance().Remove(x, y, _chip);
+            }
+        }
+
+        public override void MouseUpdate(eEditorSimulateMouseButton evt, int x, int y, Vector2 mousePosition)
+        {
+            if (SingletonBase<EditorBrithPointMgr>.GetInstance().m_selectgroup == null || SingletonBase<EditorBrithPointMgr>.GetInstance().m_selectgroup.Count < 1)//如果没有birthpoint组选择，就不给画birthpoint的lop
+            {
+                return;
+            }
+            if (evt == eEditorSimulateMouseButton
+            .Left)
+            {
+                SingletonBase<EditorLevelDataMgr>.GetInstance().Place(x, y, _chip, false);
+            }
+            if (evt == eEditorSimulateMouseButton.Right)
+            {
+                SingletonBase<EditorLevelDataMgr>.GetInstance().Remove(x, y, _chip);
+            }
+        }
+        public override void OnUnSelected()
+        {
+            
+        }
+
+        public override void MouseUp(eEditorSimulateMouseButton evt, int x, int y, Vector2 mousePosition)
+        {
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using IxneLix;
+using IxneLix.Common.Game;
+using IxneLix.SceneResLoad;
+using UnityEngine;
+
+namespace SimpleCheat
+{
+    //指令ScriptableObject
+    [CreateAssetMenu(menuName = "SimpleCheat/Create CheatCodeDatabase")]
+    public class CheatCodeDatabase : ScriptableObject
+    {
+        [SerializeField]
+        public CommandRegistration[] cheatCodesConfiguration;
+
+        public void SetLevel(string[] args)
+        {
+            var name = args[0];
+            var levelData = AppFacade.Instance.gameConfigManager.GetXmlByName<IxneLix.Common.Config.PBLevelSetting>(name);
+            SingletonBase<GlobalProfileData>.GetInstance().SetLevelData(levelData);
+        }
+    }
+}
