@@ -1011,8 +1011,8 @@ namespace IxneLix.Base.ErrCode
         /// <summary>
         /// PDU非法字段
         /// </summary>
-        /// <value>-22709</value>
-        public const int ERR_NET_PDU_INVALID_FIELD = -22709;
+        /// <value>-22719</value>
+        public const int ERR_NET_PDU_INVALID_FIELD = -22719;
 
         /// <summary>
         /// PDU未知版本
