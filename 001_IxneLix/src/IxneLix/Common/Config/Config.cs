@@ -107,6 +107,10 @@ namespace IxneLix.Common.Config {
 		[ProtoEnum(Name = "e_2x2", Value = 6)]
 		[XmlEnum("e_2x2")]
 		e_2x2 = 6,
+
+		[ProtoEnum(Name = "e_1x1", Value = 7)]
+		[XmlEnum("e_1x1")]
+		e_1x1 = 7,
 	}
 
 	/// <summary>

@@ -17,6 +17,9 @@ namespace IxneLix.Common.Config
         Cycle = 0,
         [XmlEnum("Recharge")]
         [global::ProtoBuf.ProtoEnum(Name = @"Recharge", Value = 1)]
-        Recharge = 1
+        Recharge = 1,
+        [XmlEnum("Order")]
+        [global::ProtoBuf.ProtoEnum(Name = @"Order", Value = 2)]
+        Order = 2
   }
 }

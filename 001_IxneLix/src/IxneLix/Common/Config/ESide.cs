@@ -46,6 +46,13 @@ namespace IxneLix.Common.Config
     Side_Left = 6,
     [XmlEnum("Side_TopLeft")]
     [global::ProtoBuf.ProtoEnum(Name = @"Side_TopLeft", Value = 7)]
-        Side_TopLeft = 7
+        Side_TopLeft = 7,
+    /// <summary>
+    /// Another name for Side_Bottom (the game's gravity code says down); not a value of its own in
+    /// either format, so data keeps reading and writing Side_Bottom.
+    /// </summary>
+    [XmlIgnore]
+    [global::ProtoBuf.ProtoIgnore]
+        Side_Down = Side_Bottom
   }
 }

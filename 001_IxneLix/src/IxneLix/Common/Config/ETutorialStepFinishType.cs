@@ -24,6 +24,9 @@ namespace IxneLix.Common.Config
     TS_Item = 2,
     [XmlEnum("TS_ItemUse")]
     [global::ProtoBuf.ProtoEnum(Name = @"TS_ItemUse", Value = 3)]
-        TS_ItemUse = 3
+        TS_ItemUse = 3,
+    [XmlEnum("tap")]
+    [global::ProtoBuf.ProtoEnum(Name = @"tap", Value = 4)]
+        tap = 4
   }
 }

@@ -7,7 +7,6 @@ using ProtoBuf;
 using Google.Protobuf;
 using Google.Protobuf.Collections;
 using Google.Protobuf.Reflection;
-using BaseRuleParse;
 namespace IxneLix.Common.Config
 {
     [ProtoContract]

@@ -8,7 +8,6 @@ using ProtoBuf;
 using Google.Protobuf;
 using Google.Protobuf.Collections;
 using Google.Protobuf.Reflection;
-using BaseRuleParse;
 using System.Xml.Serialization;
 namespace IxneLix.Common.Config
 {

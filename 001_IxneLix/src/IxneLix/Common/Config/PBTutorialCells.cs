@@ -1,6 +1,5 @@
 using ProtoBuf;
 using System.Xml.Serialization;
-using IxneLix.Common.Util;
 
 namespace IxneLix.Common.Config
 {

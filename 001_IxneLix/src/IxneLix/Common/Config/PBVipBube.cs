@@ -1,7 +1,6 @@
 using ProtoBuf;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using IxneLix.Common.Util;
 
 namespace IxneLix.Common.Config
 {
