@@ -12,7 +12,6 @@ namespace IxneLix.UI
     using IxneLix.Localization;
     using IxneLix.Log;
     using IxneLix.SceneResLoad;
-    using Rewired.Integration.UnityUI;
     using TMPro;
     using UnityEngine;
     using UnityEngine.UI;

@@ -1,0 +1,16 @@
+// The scene builders: one per scene that a job opens, each creating only the root objects the code finds by name
+// plus the scene's start component. The issues whose jobs open a scene add its builder here.
+using System.Collections.Generic;
+
+namespace IxneLixHost
+{
+    internal static class Scenes
+    {
+        // The scene each mode word starts ("game": the client's first scene; "editor": "Editor_Landscape").
+        internal static readonly Dictionary<string, string> FirstScene = new Dictionary<string, string>();
+
+        internal static void Register()
+        {
+        }
+    }
+}

@@ -1,0 +1,25 @@
+// Stand-in for Unity.IO.Compression's GZipStream (a port of the .NET one for Unity): hands on to
+// System.IO.Compression.GZipStream.
+using System.IO;
+
+namespace Unity.IO.Compression
+{
+    public enum CompressionMode
+    {
+        Decompress = 0,
+        Compress = 1,
+    }
+
+    public class GZipStream : System.IO.Compression.GZipStream
+    {
+        public GZipStream(Stream stream, CompressionMode mode)
+            : base(stream, (System.IO.Compression.CompressionMode)mode)
+        {
+        }
+
+        public GZipStream(Stream stream, CompressionMode mode, bool leaveOpen)
+            : base(stream, (System.IO.Compression.CompressionMode)mode, leaveOpen)
+        {
+        }
+    }
+}
