@@ -4,7 +4,6 @@ using IxneLix.Common.Config;
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Resource;
 using System.Collections.Generic;
-using IxneLix.EditorTool;
 using System.Linq;
 
 namespace MatchGame.MatchEditor

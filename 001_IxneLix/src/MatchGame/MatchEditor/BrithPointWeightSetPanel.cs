@@ -16,7 +16,6 @@ using System.Collections.Generic;
 using IxneLix.Common.Config;
 using IxneLix.Common;
 using IxneLix.Common.ClientEvents;
-using EventParam;
 
 namespace MatchGame.MatchEditor
 {

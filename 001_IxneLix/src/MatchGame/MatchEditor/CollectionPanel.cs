@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using UnityEngine.Events;
 using IxneLix.Common.Config;
-using IxneLix.Common.ClientState;
 
 namespace MatchGame.MatchEditor
 {

@@ -1,4 +1,5 @@
 using IxneLix.Common;
+using Utility = IxneLix.Common.Utility;
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Config;
 using DisplayResolution;

@@ -8,7 +8,6 @@ using UnityEngine;
 using IxneLix.Common;
 using IxneLix.Common.Config;
 using IxneLix.Common.ClientEvents;
-using EventParam;
 using DisplayResolution;
 
 namespace MatchGame.MatchEditor

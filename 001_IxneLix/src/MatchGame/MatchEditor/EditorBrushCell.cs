@@ -8,7 +8,6 @@ using IxneLix.Common.Utility;
 using IxneLix.Common;
 using IxneLix.Common.Config;
 using IxneLix.Common.ClientEvents;
-using EventParam;
 
 namespace MatchGame.MatchEditor
 {

@@ -4,7 +4,6 @@
  * without selecting the brush again.
  */
 using DisplayResolution;
-using EventParam;
 using IxneLix.Common;
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Config;

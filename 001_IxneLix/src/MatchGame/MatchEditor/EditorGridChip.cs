@@ -12,7 +12,6 @@ using IxneLix.Common.Config;
 using IxneLix.Common;
 using UnityEngine;
 using UnityEngine.UI;
-using Debugger;
 namespace MatchGame.MatchEditor
 {
     public class EditorGridChip : MonoBehaviour

@@ -486,7 +486,7 @@ namespace MatchGame.MatchEditor
                     placed = true;
                 }
 
-                else if (chip.chip_type == EChipType.CT_Case2x2 || chip.chip_type == EChipType.CT_Case2x1 || chip.chip_type == EChipType.CT_Case1x2 || chip.Echipgrid != EChipGrid.BaseChip)
+                else if (chip.chip_type == EChipType.CT_Case2x2 || chip.chip_type == EChipType.CT_Case2x1 || chip.chip_type == EChipType.CT_Case1x2 || chip.Echipgrid != PBChipGrid.e_None)
                 {
                     int t_width = 0, t_length = 0;
                     switch (chip.chip_type)
@@ -3136,7 +3136,7 @@ namespace MatchGame.MatchEditor
 
         PathGrop _foxpathGroup;
 
-        public bool PlacePathGroup(int x, int y, PBChip chip, bool head)
+        public bool PlacePathGroup(int x, int y, PBChip chip, bool head = true)
         {
             Cell start = GetBoardCell(x, y);
             if (start == null)

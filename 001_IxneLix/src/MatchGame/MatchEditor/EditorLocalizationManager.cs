@@ -1,4 +1,3 @@
-using IxneLix.Common.Pb.IO;
 using UnityEngine;
 
 namespace MatchGame.MatchEditor

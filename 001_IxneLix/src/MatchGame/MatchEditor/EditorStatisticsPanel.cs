@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using IxneLix.Common.Config;
 using System.Collections.Generic;
-using IxneLix.Common.EventStatisticsManager;
 using IxneLix.Common.Utility;
 
 namespace MatchGame.MatchEditor

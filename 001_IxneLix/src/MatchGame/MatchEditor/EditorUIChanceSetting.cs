@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using ClientEventManager = IxneLix.Common.ClientEvents.ClientEventManager;
 using System.Collections.Generic;
 using IxneLix.Common.Config;
+using IxneLix.Common.Utility;
 
 namespace MatchGame.MatchEditor
 {

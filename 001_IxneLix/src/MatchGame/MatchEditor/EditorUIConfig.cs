@@ -14,6 +14,11 @@ namespace MatchGame.MatchEditor
             }
         }
 
+        /// <summary>
+        /// Board art is one unit a cell: a cell's chip art is scaled by this times the grid cell size.
+        /// </summary>
+        public static float gridRatio = 1f;
+
         public Color LineColor;
         public Camera Camera;
 

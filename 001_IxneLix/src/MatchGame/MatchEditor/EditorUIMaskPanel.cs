@@ -1,5 +1,4 @@
 using UnityEngine;
-using IxneLix.Common.Extension;
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Utility;
 

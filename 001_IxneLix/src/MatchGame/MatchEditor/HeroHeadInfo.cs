@@ -2,12 +2,9 @@ using UnityEngine.UI;
 using IxneLix.Common.Utility;
 using Object = UnityEngine.Object;
 using IxneLix.Common.Config;
-using IxneLix.Common.Quests;
 using MatchGame;
 using UnityEngine;
 using System;
-using IxneLix.Base;
-using MatchGame.Network;
 using Debug = UnityEngine.Debug;
 using IxneLix.Common.ClientEvents;
 

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using IxneLix.Common.Config;
-using IxneLix.Common.ClientState;
 
 namespace MatchGame.MatchEditor
 {

@@ -1,4 +1,3 @@
-using IxneLix.Common.Game.LevelEvent;
 
 using IxneLix.Common.Config;
 

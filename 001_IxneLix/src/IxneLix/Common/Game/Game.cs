@@ -251,7 +251,11 @@ namespace IxneLix.Common.Game {
 
         void RemoveFlag(int flag);
 
-        ICellChip SpawnChip(PBChip data, int grade);
+        void SetFlag(eCellFlag flag);
+
+        void RemoveFlag(eCellFlag flag);
+
+        ICellChip SpawnChip(PBChip data, int grade = 0);
 
         void AddOccupiedChip(ICellChip chip);
 
@@ -651,7 +655,8 @@ namespace IxneLix.Common.Game {
         DestroyByHammer,
         DestroyByFrontBooster,
         DestroyByObstacle,
-        Other
+        Other,
+        NA
     }
 
     /// <summary>
@@ -668,6 +673,11 @@ namespace IxneLix.Common.Game {
         BlockMove = 0x40, // 禁止对象移动
         BlockMatch = 0x80, // 阻挡掉落块匹配
         DestroyProtect = 0x200, // 保护对象不被消除 
+        /// <summary>
+        /// Set on cells taking part in a swap or booster until they are cleared; the callers pass
+        /// it as 512, the DestroyProtect bit, so such a cell is also protected meanwhile.
+        /// </summary>
+        UpdateSortingLayer = 0x200,
         NoReshuffe = 0x400, //当重排时跳过该块
         NoMatch = 0x800, //无法被产生匹配
         NoBoosters = 0x1000, //无法使用booster
@@ -699,6 +709,10 @@ namespace IxneLix.Common.Game {
     /// it can size an array indexed by state, which None cannot index.
     /// </summary>
     public enum eCellState {
+        /// <summary>
+        /// Never entered by a cell on this board; Fox compares against it.
+        /// </summary>
+        Unknown = -2,
         None = -1,
         Wait = 0,
         Pause,

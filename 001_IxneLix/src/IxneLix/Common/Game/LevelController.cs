@@ -1,6 +1,5 @@
 using IxneLix.Common.Config;
 using IxneLix.Common.Game.Display;
-using IxneLix.Common.Lua;
 using IxneLix.Common.Match3;
 using IxneLix.UI;
 using IxneLix.UI.Main;

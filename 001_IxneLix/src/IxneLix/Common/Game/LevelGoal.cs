@@ -4,7 +4,6 @@ using UnityEngine;
 using IxneLix.Common.Config;
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Utility;
-using Debugger;
 using UnityEngine.Assertions;
 using IxneLix.Common.Game.Display;
 

@@ -1,8 +1,6 @@
 using CKNetwork;
 using IxneLix.Common.Config;
 using IxneLix.Common.Game.Display;
-using IxneLix.Common.Lua;
-using IxneLix.Common.Manager;
 using IxneLix.Common.Match3;
 using IxneLix.SceneResLoad;
 using LuaInterface;

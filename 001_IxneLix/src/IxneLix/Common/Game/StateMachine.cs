@@ -26,7 +26,7 @@ namespace IxneLix.Common.Game {
             _stateMap = new Dictionary<T, IState<T>>();
 
             _entryState = entryState;
-            _startStateType = default(T);
+            _startStateType = entryState;
             _isStarted = false;
         }
 
@@ -35,8 +35,33 @@ namespace IxneLix.Common.Game {
             // entry state skips the relation check and no Exit is called.
             _stateMap.Clear();
             _currentState = null;
-            ChangeToState(_entryState);
+            ChangeToState(_startStateType);
             _isStarted = true;
+        }
+
+        /// <summary>
+        /// The state being run, or before Start the state Start will enter.
+        /// </summary>
+        public T GetCurrentStateType() {
+            return null != _currentState ? _currentState.StateType : _startStateType;
+        }
+
+        /// <summary>
+        /// Forced change: leaves the current state and enters the given one whether or not the
+        /// relations list the pair (FSMManager jumps to ExecuteMatch or ExecuteBooster from any
+        /// state when a swap or booster is pending).
+        /// </summary>
+        public void Enter(T toStateType) {
+            if (null != _currentState) {
+                _currentState.Exit();
+            }
+
+            _currentState = GetState(toStateType);
+            _currentState.Enter();
+        }
+
+        public void Update() {
+            OnUpdate();
         }
 
         public IState<T> ChangeToState(T toStateType) {
@@ -108,7 +133,8 @@ namespace IxneLix.Common.Game {
         private Dictionary<T, List<T>> _relations;
 
         private T _entryState;
-        private T _startStateType;
+        // The state Start enters: the entry state unless a subclass replaces it (a resumed level).
+        protected T _startStateType;
         private bool _isStarted;
 
         private IState<T> _currentState;
