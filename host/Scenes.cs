@@ -1,6 +1,7 @@
 // The scene builders: one per scene that a job opens, each creating only the root objects the code finds by name
 // plus the scene's start component. The issues whose jobs open a scene add its builder here.
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace IxneLixHost
 {
@@ -11,6 +12,8 @@ namespace IxneLixHost
 
         internal static void Register()
         {
+            PlayerLoop.RegisterScene(ClientScene.Name, ClientScene.Build);
+            FirstScene["game"] = ClientScene.Name;
         }
     }
 }

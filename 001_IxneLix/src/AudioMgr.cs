@@ -133,13 +133,56 @@ public class AudioMgr : MonoBehaviour
         }
     }
 
+    // Names the player after the config's clip (CheckSoundPlayed and StopSound find it by that
+    // name), loads the clip once and keeps it, then applies the config and starts it.
     void PlayAudio(AudioIns audioSource, PBAudioConfig audioConfig)
     {
+        audioSource.name = audioConfig.name;
+        AudioClip audioClip;
+        if (_audioClipCaches.TryGetValue(audioConfig.name, out audioClip))
+        {
+            SetAudioConfig(audioSource, audioClip, audioConfig);
+            audioSource.PlayAudio();
+            return;
+        }
+        IxneLix.Common.Utility.MonoBehaviourSingle<IxneLix.Common.Load.GeneralResLoader>.GetInstance().LoadRes<AudioClip>(
+            IxneLix.Common.Load.EResType.AssetType_Audio, audioConfig.name, (clip, arms) =>
+        {
+            if (clip == null)
+            {
+                Debug.LogError("No audio clip: " + audioConfig.name);
+                return;
+            }
+            _audioClipCaches[audioConfig.name] = clip;
+            SetAudioConfig(audioSource, clip, audioConfig);
+            audioSource.PlayAudio();
+        });
     }
 
     /// 播放背景音乐
+    // The id is kept even while music is off, so switching music on plays it. The same music
+    // already playing goes on; another one fades out first.
     public void PlayMusic(int id, float fadeTime = 0.5f)
     {
+        _musicId = id;
+        if (!_musicEnabled)
+        {
+            return;
+        }
+        PBAudioConfig audioConfig;
+        if (!_audioConfigsMgr.TryGetValue(id, out audioConfig))
+        {
+            Debug.LogError(string.Format("No Find id:{0} In Audio Xml", id));
+            return;
+        }
+        if (_musicAudioSource != null && _musicAudioSource.IsBGM && !_musicAudioSource.IsFadeOut && _musicAudioSource.name == audioConfig.name)
+        {
+            return;
+        }
+        StopMusic(fadeTime);
+        _musicAudioSource = _audioSourcePool.Get();
+        _musicAudioSource.EnableBGM();
+        PlayAudio(_musicAudioSource, audioConfig);
     }
 
     /// 停止背景音乐

@@ -12,10 +12,8 @@ using UnityEngine.EventSystems;
 using IxneLix.Common;
 using IxneLix.Common.Load;
 using IxneLix.Common.Config;
-using IxneLix.Common.Effect;
 using IxneLix.Common.Task;
 using IxneLix.Common.ClientEvents;
-using IxneLix.Common.ActionAgent;
 using IxneLix.Common.Utility;
 using IxneLix.SceneResLoad;
 using IxneLix.UI;
@@ -488,7 +486,7 @@ public class FurnitureInstance : MonoBehaviour, IPointerEnterHandler, IPointerEx
     {
         get
         {
-            return canInteractive&& UIMainCtrl.GetMainCtrlState()==UIMainCtrl.eMainCtrl.Normal && !TaskManager.IsMagicCastRuning();
+            return canInteractive&& UIMainCtrl.GetMainCtrlState()==(int)UIMainCtrl.eMainCtrl.Normal && !TaskManager.IsMagicCastRuning();
         }
         set
         {

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using IxneLix.Common.Debugger;
 using IxneLix.Common.Config;
-using IxneLix.Common.Loader;
 using IxneLix.Game;
 using IxneLix.Resources;
 

@@ -1,4 +1,3 @@
-using IxneLix.Common.Loader;
 using IxneLix.Game;
 using System.Collections.Generic;
 using UnityEngine;

@@ -5,8 +5,6 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using IxneLix.Common.Util;
-using GameData;
 using IxneLix.Common.Game;
 
 public class UICountDown : MonoBehaviour

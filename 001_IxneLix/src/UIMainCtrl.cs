@@ -11,6 +11,14 @@ using UnityEngine;
 
 public class UIMainCtrl
 {
+    /// <summary>
+    /// The main screen's control state that Lua sets (SetMainCtrlState); 0 is the normal state.
+    /// </summary>
+    public enum eMainCtrl
+    {
+        Normal = 0
+    }
+
     static int mainCtrlState = 0;
     static List<string> mutexUINames = new List<string>()
           {
@@ -46,7 +54,7 @@ public class UIMainCtrl
         return SingletonBase<AurorNodeMgr>.GetInstance().dataMgr.IsUIMainsEmpty();
     }
 
-    public static bool RequestShow(Action onOpen = null)
+    public static bool RequestShow(System.Action onOpen = null)
     {
         if (CheckShow())
         {

@@ -150,6 +150,12 @@ namespace UnityEngine
             }
         }
 
+        // The older name of Destroy.
+        public static void DestroyObject(Object obj, float t)
+        {
+            Destroy(obj, t);
+        }
+
         public static void DestroyImmediate(Object obj)
         {
             DestroyImmediate(obj, false);

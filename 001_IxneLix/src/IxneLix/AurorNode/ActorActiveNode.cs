@@ -60,7 +60,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-	        return 401;
+	        return (ushort)AurorNodeFactory.NodeType.ActorActiveNode;
         }
 
         public override void SetPBData(byte[] data)

@@ -36,7 +36,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-	        return 406;
+	        return (ushort)AurorNodeFactory.NodeType.ActorFireNode;
         }
 
         public override void SetPBData(byte[] data)

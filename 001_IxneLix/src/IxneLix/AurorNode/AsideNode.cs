@@ -1,6 +1,5 @@
 using System;
 using IxneLix.Common;
-using IxneLix.Data;
 using IxneLix.UI;
 using ProtoBuf;
 using UnityEngine;

@@ -4,7 +4,6 @@ using XNode;
 using ProtoBuf;
 using IxneLix.Common.Config;
 using IxneLix.UI;
-using IxneLix.Data;
 
 namespace IxneLix.AurorNode
 {

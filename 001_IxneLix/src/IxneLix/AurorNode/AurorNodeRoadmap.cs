@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Auror.CharacterAction;
-using Debugger;
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Config;
 using IxneLix.Common.Match3;
@@ -305,7 +304,7 @@ namespace IxneLix.AurorNode
             bool hasCreateLocalPlayer = false;
             foreach (var pair in _aurorNodes)
             {
-                if (pair.Value.GetNodeType() == AurorNodeType.CreateCharacter)
+                if (pair.Value.GetNodeType() == (ushort)AurorNodeFactory.NodeType.CharacterCreateNode)
                 {
                     CharacterCreateNode create = pair.Value as CharacterCreateNode;
                     if (create != null && create.IsLocal)
@@ -325,16 +324,16 @@ namespace IxneLix.AurorNode
             bool isUIMainRemove = dataMgr.RemoveUIMains(_graphId);
             if (isUIBlackRemove && dataMgr.IsUIBlacksEmpty())
             {
-                UIManager.Instance.CloseUI(EUIIDs.UIBlack);
+                UIManager.Instance.CloseUI("UIBlack");
             }
 
             if (isUIBlockRemove && dataMgr.IsUIBlocksEmpty())
             {
-                UIManager.Instance.CloseUI(EUIIDs.UIBlock);
+                UIManager.Instance.CloseUI("UIBlock");
             }
 
             if (_graphType != RoadmapType.Marshals && !skipOpenMain && isUIMainRemove && dataMgr.IsUIMainsEmpty()
-                && !UIManager.Instance.IsUIOpen(EUIIDs.UIMain) && !SceneMgr.Instance.IsPlayingSceneDialog)
+                && !UIManager.Instance.IsUIOpen("UIMain") && !SceneMgr.Instance.IsPlayingSceneDialog)
             {
                 if(AppFacade.Instance.SceneTutorialMgr.IfTrigerTutorialPlus(_graphId))
                 {
@@ -386,13 +385,13 @@ namespace IxneLix.AurorNode
             foreach (var pair in _aurorNodes)
             {
                 ushort nodeType = pair.Value.GetNodeType();
-                if (nodeType == AurorNodeType.ClickReaction)
+                if (nodeType == (ushort)AurorNodeFactory.NodeType.ClickReactionNode)
                 {
                     _reactionNodes.Add((pair.Value as ClickReactionNode).ID);
                 }
                 else
                 {
-                    if (_startNode == null && nodeType == AurorNodeType.Start)
+                    if (_startNode == null && nodeType == (ushort)AurorNodeFactory.NodeType.StartNode)
                     {
                         _startNode = pair.Value;
                     }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using IxneLixGameDemo.AurorNode;
 using MatchGame;
 using UnityEngine;
 

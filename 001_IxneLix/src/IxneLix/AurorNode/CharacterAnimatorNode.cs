@@ -53,7 +53,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-	        return 404;
+	        return (ushort)AurorNodeFactory.NodeType.CharacterAnimatorNode;
         }
 
         public override void SetPBData(byte[] data)

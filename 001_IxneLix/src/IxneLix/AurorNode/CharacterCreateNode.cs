@@ -79,7 +79,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-	        return 402;
+	        return (ushort)AurorNodeFactory.NodeType.CharacterCreateNode;
         }
 
         public override void SetPBData(byte[] data)

@@ -66,7 +66,7 @@ namespace IxneLix.AurorNode
 
 	    public override ushort GetNodeType()
 	    {
-		    return 407;
+		    return (ushort)AurorNodeFactory.NodeType.CharacterMoveNode;
 	    }
 
 	    public override void SetPBData(byte[] data)

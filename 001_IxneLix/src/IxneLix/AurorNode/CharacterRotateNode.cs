@@ -45,7 +45,7 @@ namespace IxneLix.AurorNode
 
 	    public override ushort GetNodeType()
 	    {
-		    return 409;
+		    return (ushort)AurorNodeFactory.NodeType.CharacterRotateNode;
 	    }
 
 	    public override void SetPBData(byte[] data)

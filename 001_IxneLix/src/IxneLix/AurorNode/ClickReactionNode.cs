@@ -31,7 +31,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort) AurorNodeType.ClickReaction;
+            return (ushort)AurorNodeFactory.NodeType.ClickReactionNode;
         }
 
         public override void SetPBData(byte[] data)

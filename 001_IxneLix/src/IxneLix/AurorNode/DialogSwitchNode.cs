@@ -69,7 +69,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort) AurorNodeType.DialogSwitch;
+            return (ushort)AurorNodeFactory.NodeType.DialogSwitchNode;
         }
 
         public override object GetValue(NodePort port)

@@ -22,7 +22,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort) AurorNodeType.End;
+            return (ushort)AurorNodeFactory.NodeType.EndNode;
         }
 
         public override byte[] GetNodeDataInEditor()

@@ -28,7 +28,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort) AurorNodeType.EnterName;
+            return (ushort)AurorNodeFactory.NodeType.EnterNameNode;
         }
         
         public override void SetPBData(byte[] data)

@@ -44,7 +44,7 @@ namespace IxneLix.AurorNode
 
 	    public override ushort GetNodeType()
 	    {
-		    return 410;
+		    return (ushort)AurorNodeFactory.NodeType.FurnitureActiveNode;
 	    }
 
 	    public override void SetPBData(byte[] data)

@@ -167,7 +167,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort)XmlNodeType.FurnituresPreviewNode;
+            return (ushort)AurorNodeFactory.NodeType.FurnituresPreviewNode;
         }
 
         public override void SetPBData(byte[] data)
@@ -234,7 +234,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort)XmlNodeType.FurnituresVanishNode;
+            return (ushort)AurorNodeFactory.NodeType.FurnituresVanishNode;
         }
 
         public override void SetPBData(byte[] data)

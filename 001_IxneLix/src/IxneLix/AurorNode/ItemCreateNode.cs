@@ -49,7 +49,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-	        return 403;
+	        return (ushort)AurorNodeFactory.NodeType.ItemCreateNode;
         }
         
         public override void SetPBData(byte[] data)

@@ -30,7 +30,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort) AurorNodeType.ItemDialogEvent;
+            return (ushort)AurorNodeFactory.NodeType.ItemDialogEventNode;
         }
 
         public override void SetPBData(byte[] data)

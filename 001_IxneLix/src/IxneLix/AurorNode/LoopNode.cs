@@ -36,7 +36,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort)XmlNodeType.LoopNode;
+            return (ushort)AurorNodeFactory.NodeType.LoopNode;
         }
 
         public override void SetPBData(byte[] data)

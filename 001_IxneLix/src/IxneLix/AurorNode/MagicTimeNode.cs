@@ -38,7 +38,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort) AurorNodeType.MagicTime;
+            return (ushort)AurorNodeFactory.NodeType.MagicTimeNode;
         }
         
         

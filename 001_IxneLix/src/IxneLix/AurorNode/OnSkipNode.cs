@@ -28,7 +28,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort)XmlNodeType.OnSkipNode;
+            return (ushort)AurorNodeFactory.NodeType.OnSkipNode;
         }
 
         public override void SetPBData(byte[] data)

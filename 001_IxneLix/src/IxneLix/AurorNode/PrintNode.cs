@@ -24,7 +24,7 @@ namespace IxneLix.AurorNode
         
         public override ushort GetNodeType()
         {
-            return (ushort) AurorNodeType.DebugPrint;
+            return (ushort)AurorNodeFactory.NodeType.PrintNode;
         }
 
         public override byte[] GetNodeDataInEditor()

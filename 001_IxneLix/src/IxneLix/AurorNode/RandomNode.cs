@@ -30,7 +30,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort) AurorNodeType.Random;
+            return (ushort)AurorNodeFactory.NodeType.RandomNode;
         }
 
         public override void SetPBData(byte[] data)

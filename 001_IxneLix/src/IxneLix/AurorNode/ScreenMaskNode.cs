@@ -37,7 +37,7 @@ namespace IxneLix.AurorNode
         
         public override ushort GetNodeType()
         {
-            return (ushort) AurorNodeType.ScreenMask;
+            return (ushort)AurorNodeFactory.NodeType.ScreenMaskNode;
         }
         
         public override void SetPBData(byte[] data)

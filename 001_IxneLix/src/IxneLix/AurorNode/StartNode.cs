@@ -16,7 +16,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort) AurorNodeType.Start;
+            return (ushort)AurorNodeFactory.NodeType.StartNode;
         }
 
         public override byte[] GetNodeDataInEditor()

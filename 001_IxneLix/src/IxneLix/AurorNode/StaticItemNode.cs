@@ -44,7 +44,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-	        return 405;
+	        return (ushort)AurorNodeFactory.NodeType.StaticItemNode;
         }
         
         public override void SetPBData(byte[] data)

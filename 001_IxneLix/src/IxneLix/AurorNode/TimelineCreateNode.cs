@@ -47,7 +47,7 @@ namespace IxneLix.AurorNode
         
         public override ushort GetNodeType()
         {
-            return (ushort) AurorNodeType.TimelineCreate;
+            return (ushort)AurorNodeFactory.NodeType.TimelineCreateNode;
         }
 
         public override void SetPBData(byte[] data)

@@ -41,7 +41,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort) AurorNodeType.TimelineHide;
+            return (ushort)AurorNodeFactory.NodeType.TimelineHideNode;
         }
         
         public override void SetPBData(byte[] data)

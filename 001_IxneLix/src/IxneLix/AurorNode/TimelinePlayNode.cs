@@ -149,7 +149,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return 802;
+            return (ushort)AurorNodeFactory.NodeType.TimelinePlayNode;
         }
         public override void SetPBData(byte[] data)
         {

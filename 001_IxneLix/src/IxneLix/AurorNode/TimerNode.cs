@@ -26,7 +26,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort) AurorNodeType.Timer;
+            return (ushort)AurorNodeFactory.NodeType.TimerNode;
         }
         
         public override void SetPBData(byte[] data)

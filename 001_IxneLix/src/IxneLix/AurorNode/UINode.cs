@@ -69,7 +69,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort) AurorNodeType.UI;
+            return (ushort)AurorNodeFactory.NodeType.UINode;
         }
         
         public override void SetPBData(byte[] data)

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using IxneLix.Base.Network.Http;
 using IxneLix.Base.Log;
 using UnityEngine;
 using Debug = UnityEngine.Debug;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using IxneLix.Common.Config;
 using UnityEngine;
-using BaseAsset;
 using IxneLix.Common.Load;
 using IxneLix.Common.Utility;
 

@@ -70,7 +70,7 @@ namespace IxneLix.SceneResLoad
                 CharacterLoadData loadData = new CharacterLoadData();
                 loadData.id = characterId;
                 loadData.prefab = characterData.prefab;
-                loadData.type = characterData.isLocalPlayer ? DynamicResType.eDRT_LocalPlayer : DynamicResType.eDRT_Npc;
+                loadData.type = characterData.isLocalPlayer ? DynamicResType.LocalPlayer : DynamicResType.Character;
                 this.characterDatas.Add(loadData);
             }
         }

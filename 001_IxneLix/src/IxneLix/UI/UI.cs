@@ -62,7 +62,13 @@ namespace IxneLix.UI
 
         UICloudLoading,
 
-        UITask
+        UITask,
+
+        UIBlack,
+
+        UIBlock,
+
+        UIMain
     }
 
     public struct LuaUINames

@@ -1,5 +1,4 @@
 using IxneLix.Common.Config;
-using IxneLix.Configuration;
 using UnityEngine;
 
 namespace IxneLix.UI

@@ -11,6 +11,7 @@ using Spine.Unity;
 using Spine.Unity.Modules;
 using Spine;
 using Animation = Spine.Animation;
+using Position = IxneLix.Common.Game.Position;
 
 namespace IxneLix.UI
 {

@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 using UnityEngine;
-using IxneLix.Config;
 
 namespace IxneLix.UI
 {

@@ -5,6 +5,7 @@ using UnityEngine.UI;
 using IxneLix.UI;
 using IxneLix.Common.Game.Display;
 using System;
+using Action = System.Action;
 using DG.Tweening;
 using Spine.Unity;
 using IxneLix;

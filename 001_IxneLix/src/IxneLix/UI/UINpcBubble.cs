@@ -7,10 +7,7 @@ namespace IxneLix.UI
     using IxneLix.AurorNode;
     using IxneLix.Common.ClientEvents;
     using IxneLix.Common.Game;
-    using IxneLix.Common.Utils;
-    using IxneLix.Core.Stack;
     using IxneLix.Localization;
-    using IxneLix.Log;
     using IxneLix.SceneResLoad;
     using TMPro;
     using UnityEngine;

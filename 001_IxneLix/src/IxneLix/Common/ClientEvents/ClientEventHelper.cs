@@ -7,7 +7,6 @@
  */
 using IxneLix.Common.Utility;
 using LuaInterface;
-using IxneLix.Common.Property;
 
 namespace IxneLix.Common.ClientEvents
 {

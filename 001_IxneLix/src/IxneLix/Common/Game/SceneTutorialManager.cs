@@ -6,7 +6,6 @@ using System.Linq;
 using IxneLix.Common.ClientEvents;
 using IxneLix.UI;
 using UnityEngine;
-using Common;
 using CKNetwork;
 using IxneLix.Common.Config;
 using LuaInterface;

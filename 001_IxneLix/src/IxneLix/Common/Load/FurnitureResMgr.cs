@@ -125,6 +125,14 @@ namespace IxneLix.Common.Load
             LoadMat(mat, action);
         }
 
+        /// <summary>
+        /// The same load, with the callback form of the prefab loaders: it gets the caller's arms back.
+        /// </summary>
+        public void LoadFurnitureMat(string mat, Action<Material, object[]> action, params object[] arms)
+        {
+            LoadFurnitureMat(mat, (Material loaded) => action(loaded, arms));
+        }
+
         private GameObject LoadLocalFurniture(string prefab, bool isBind=true)
         {
             string fullPath = GetFurnitureFullPath(prefab);

@@ -8,7 +8,6 @@ using IxneLix.SceneResLoad;
 using IxneLix.Common.Config;
 using LuaInterface;
 using LuaFramework;
-using IxneLix.Common.Logic.PBModel;
 
 namespace IxneLix.Common.Task
 {
@@ -712,8 +711,9 @@ namespace IxneLix.Common.Task
         {
             if (fs != null)
             {
-                fs.Close();
+                // The writer first: it flushes into the file stream, then closes it.
                 sw.Close();
+                fs.Close();
                 fs = null;
                 sw = null;
             }

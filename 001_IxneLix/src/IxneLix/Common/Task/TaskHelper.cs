@@ -7,7 +7,6 @@
  */
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Config;
-using IxneLix.ServiceFramework.Client.GameEvents;
 using IxneLix.UI;
 using System.Collections.Generic;
 

@@ -5,7 +5,7 @@ namespace IxneLix.Common.Game.Display
 {
 public class AnimationEvent : MonoBehaviour
 {
-    public event Action OnEvent;
+    public event System.Action OnEvent;
 	public event Action<float> OnFloatEvent;
 	public void RaiseEvent()
     {

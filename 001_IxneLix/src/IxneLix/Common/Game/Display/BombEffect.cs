@@ -1,6 +1,5 @@
 using IxneLix.Common.Config;
 using IxneLix.Common.Utility;
-using IxneLix.Common.BoardView.Display;
 using IxneLix.Common.Game.Display;
 
 namespace IxneLix.Common.Game.Display

@@ -21,8 +21,8 @@ public partial class CameraController : GameSingletonBase<CameraController> {
         SingletonDestroyOnLoad<LevelLogicDelegate>.Inst.OnMoveCamera += OnMoveCamera;
     }
 
-    public event Action OnBeginCameraMove;
-    public event Action OnEndCameraMove;
+    public event System.Action OnBeginCameraMove;
+    public event System.Action OnEndCameraMove;
 
     public void HideCamera()
     {
@@ -60,7 +60,7 @@ public partial class CameraController : GameSingletonBase<CameraController> {
         _GlobalMask = toMask;
     }
 
-    public void Preview(List<MatchCamera> cameras, Action cb)
+    public void Preview(List<MatchCamera> cameras, System.Action cb)
     {
         var seq1 = DOTween.Sequence();
         var seq2 = DOTween.Sequence();

@@ -58,7 +58,7 @@ namespace IxneLix.Common.Game.Display
             return true;
         }
 
-        public static void Start(Action callbck)
+        public static void Start(System.Action callbck)
         {
             var chessBoard = GameSingletonBase<LevelController>.Inst.Level.ChessBoard;
             var poss = GetPossList();
@@ -210,7 +210,7 @@ namespace IxneLix.Common.Game.Display
             }
         }
 
-        public static void End(Action callbck)
+        public static void End(System.Action callbck)
         {
             var chessBoard = GameSingletonBase<LevelController>.Inst.Level.ChessBoard;
             var poss = GetPossList();

@@ -71,7 +71,7 @@ namespace IxneLix.Common.Game.Display
             }
         }
 
-        public override void FadeIn(float duration, Action cb = null)
+        public override void FadeIn(float duration, System.Action cb = null)
         {
             if (m_spine.SpineAnimation != null)
             {
@@ -87,7 +87,7 @@ namespace IxneLix.Common.Game.Display
             }
         }
 
-        public override void FadeOut(float duration, Action cb = null)
+        public override void FadeOut(float duration, System.Action cb = null)
         {
             if (m_spine.SpineAnimation != null)
             {

@@ -307,7 +307,7 @@ namespace IxneLix.Common.Game.Display {
             m_spine.SpineAnimation.skeleton.A = a;
         }
 
-        public virtual void FadeOut(float duration, Action cb = null) {
+        public virtual void FadeOut(float duration, System.Action cb = null) {
             if (m_spine.SpineAnimation != null) {
                 _SetAlpha(1f);
                 var tweener = DOTween.To(() => 1, _SetAlpha, 0, duration).SetTarget(transform);
@@ -317,7 +317,7 @@ namespace IxneLix.Common.Game.Display {
             }
         }
 
-        public virtual void FadeIn(float duration, Action cb = null) {
+        public virtual void FadeIn(float duration, System.Action cb = null) {
             if (m_spine.SpineAnimation != null) {
                 _SetAlpha(0);
                 var tweener = DOTween.To(() => 0, _SetAlpha, 1f, duration).SetTarget(transform);

@@ -100,7 +100,7 @@ namespace IxneLix.Common.Game.Display
         public void OnFoxReach(ICellChip fox, ICellChip foxEnd, int animFrame) {
             var displayFoxEnd = SingletonDestroyOnLoad<DisplayContent>.Inst.GetChipObj(foxEnd);
             if (displayFoxEnd != null) {
-                displayFoxEnd.AnimController.DoAnim("box_win");
+                displayFoxEnd.AnimController.DoAnim("box_win", false);
             }
             var queue = AccquireActionQueue(true, true);
             queue.PushAnim("fox_win", false);

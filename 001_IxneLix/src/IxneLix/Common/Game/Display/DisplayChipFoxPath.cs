@@ -1,4 +1,3 @@
-using IxneLixAsh;
 using IxneLix.Common.Config;
 using System;
 using System.Collections.Generic;
@@ -75,7 +74,7 @@ namespace IxneLix.Common.Game.Display
 
             for (int i = 0; i < _RoadWalls.Count; i++)
             {
-                _RoadWalls[i].AnimController.DoAnim("road_win");
+                _RoadWalls[i].AnimController.DoAnim("road_win", false);
             }
         }
 

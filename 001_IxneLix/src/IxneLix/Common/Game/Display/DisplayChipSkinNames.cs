@@ -1,6 +1,5 @@
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Config;
-using IxneLix.Common.Game.Display.Animation;
 
 namespace IxneLix.Common.Game.Display
 {

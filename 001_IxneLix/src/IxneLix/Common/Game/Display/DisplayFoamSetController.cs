@@ -1,4 +1,3 @@
-using IxneLixAsh;
 using IxneLix.Common.Config;
 using UnityEngine;
 

@@ -55,7 +55,7 @@ namespace IxneLix.Common.Game.Display
 
                 if (ChipOwner.Grade <= henhouse.MaxGrade)
                 {
-                    LevelDisplayController.ShowEffect("vfx_henhouse_fire", transform.position);
+                    LevelDisplayController.ShowEffect("vfx_henhouse_fire", transform.position, 2f);
                 }
             }
 

@@ -1,8 +1,6 @@
 using DG.Tweening;
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Config;
-using IxneLix.Common.Event;
-using IxneLix.Common.Game.Display.Animation;
 using IxneLix.Common.Utility;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using IxneLix.Common.BoardView.Display;
 using IxneLix.Common.Game.Display;
 using IxneLix.Common.Utility;
 using UnityEngine;
@@ -63,7 +62,7 @@ namespace IxneLix.Common.Game.Display
         }
         private void OnMoveToBlockEnd(Position pos)
         {
-            DisplayObjectActionQueue actionQueue = AccquireActionQueue(true);
+            DisplayObjectActionQueue actionQueue = AccquireActionQueue(true, false);
             actionQueue.PushMove(_MissileOwner.MoveFrame, MoveController.Transform.position + _PosUnit);
             actionQueue.PushAction(() =>
             {
@@ -74,7 +73,7 @@ namespace IxneLix.Common.Game.Display
         }
         private void OnMoveToEnd()
         {
-            DisplayObjectActionQueue actionQueue = AccquireActionQueue(true);
+            DisplayObjectActionQueue actionQueue = AccquireActionQueue(true, false);
             actionQueue.PushMove(_MissileOwner.MoveFrame * 10, MoveController.Transform.position + _PosUnit * 10);
             actionQueue.PushAction(() =>
             {

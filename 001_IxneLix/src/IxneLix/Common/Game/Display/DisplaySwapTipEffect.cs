@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using IxneLix.Common.Config;
 using UnityEngine;
 
 namespace IxneLix.Common.Game.Display

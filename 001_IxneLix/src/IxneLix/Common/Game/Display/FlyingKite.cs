@@ -43,7 +43,7 @@ namespace IxneLix.Common.Game.Display
 			m_particle.SetPostion(_Transform.position);
 			m_particle.SetRotation(Quaternion.identity);
 
-			DisplayObjectActionQueue queue = AccquireActionQueue();
+			DisplayObjectActionQueue queue = AccquireActionQueue(false, false);
 			queue.PushAction(() =>
 			{
 				AnimController.DoAnim("flystart", false);

@@ -6,7 +6,6 @@ using DG.Tweening;
 using IxneLix.Common.Config;
 using IxneLix.Common.Game.Display;
 using IxneLix.Common.Utility;
-using IxneLix.Common.Utils;
 using MatchGame.MatchEditor;
 using UnityEngine;
 

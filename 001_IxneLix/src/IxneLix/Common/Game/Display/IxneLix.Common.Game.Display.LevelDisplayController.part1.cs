@@ -5,7 +5,6 @@ using DG.Tweening;
 using IxneLix.Common.Game.Display;
 using IxneLix.Common.Utility;
 using IxneLix.Common.Config;
-using Common.Config;
 using DG.Tweening.Core;
 using IxneLix.UI;
 using IxneLix.SceneResLoad;

@@ -66,7 +66,7 @@ namespace IxneLix.Common.Game.Display
 			}
 
 			var pos = GameSingletonBase<LevelDisplayController>.Inst.GetPos(cell);
-			DisplayObjectActionQueue m_actionQueue = chipObj.AccquireActionQueue();
+			DisplayObjectActionQueue m_actionQueue = chipObj.AccquireActionQueue(false, false);
 			m_actionQueue.RunAnim("fire", false, (str) =>
 			{
 				if (isBig)

@@ -49,8 +49,8 @@ public class RainbowEffect
         SetLayer(chipObj, "MatchEffect");
   
         var actionQueue = chipObj.AccquireActionQueue(false, true);
-        actionQueue.RunAnim("fire");
-        var actionQueueEffect = chipObj.AccquireActionQueue(updateOrder: false);
+        actionQueue.RunAnim("fire", false);
+        var actionQueueEffect = chipObj.AccquireActionQueue(false, false);
         actionQueueEffect.PushDelayAction(Match3Config.RainbowEffectDelayFrame, () =>
         {
             ParticleInstance particle = MonoBehaviourSingle<ParticleManager>.GetInstance().GetParticleInstance(Match3Config.RainbowEffect, EParticleType.RainbowEffect, LayerMask.NameToLayer("ChessBoard"));
@@ -80,8 +80,8 @@ public class RainbowEffect
         SetLayer(chipObj, "MatchEffect");
 
         var actionQueue = chipObj.AccquireActionQueue(false, true);
-        actionQueue.RunAnim("fire");
-        var actionQueueEffect = chipObj.AccquireActionQueue(updateOrder: false);
+        actionQueue.RunAnim("fire", false);
+        var actionQueueEffect = chipObj.AccquireActionQueue(false, false);
         actionQueueEffect.PushDelayAction(Match3Config.RainbowEffectDelayFrame, () =>
         {
             ParticleInstance particle = MonoBehaviourSingle<ParticleManager>.GetInstance().GetParticleInstance(Match3Config.RainbowEffect, EParticleType.RainbowEffect, LayerMask.NameToLayer("ChessBoard"));
@@ -120,7 +120,7 @@ public class RainbowEffect
             var chipObj = SingletonDestroyOnLoad<DisplayContent>.Inst.GetChipObj(chip);
             if(chipObj != null)
             {
-                var ac = chipObj.AccquireActionQueue(updateOrder: false);
+                var ac = chipObj.AccquireActionQueue(false, false);
                 ParticleInstance path = MonoBehaviourSingle<ParticleManager>.GetInstance().GetParticleInstance(Match3Config.RainbowLightPathEffect, EParticleType.RainbowLightPathEffect, LayerMask.NameToLayer("ChessBoard"));
                 path.SetParent(Spawner.Inst.Root);
                 path.SetRotation(Quaternion.identity);
@@ -156,7 +156,7 @@ public class RainbowEffect
             var chipObj = SingletonDestroyOnLoad<DisplayContent>.Inst.GetChipObj(chip);
             if (chipObj != null)
             {
-                var ac = chipObj.AccquireActionQueue(updateOrder: false);
+                var ac = chipObj.AccquireActionQueue(false, false);
                 ParticleInstance path = MonoBehaviourSingle<ParticleManager>.GetInstance().GetParticleInstance(Match3Config.RainbowLightPathEffect, EParticleType.RainbowLightPathEffect, LayerMask.NameToLayer("ChessBoard"));
                 path.SetParent(Spawner.Inst.Root);
                 path.SetRotation(Quaternion.identity);

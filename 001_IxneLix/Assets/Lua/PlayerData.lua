@@ -1,0 +1,133 @@
+-- The player's values as the C# PlayerData reads and writes them through PlayerData.CsCall(name, ...):
+-- resources by EResourceType name (RT_Gold, RT_HP, RT_MP, RT_InfiniteHP), props and favorability by id,
+-- named counters, chapter and tutorial progress. They live for the session.
+PlayerData = {
+    res = { RT_Gold = 0, RT_HP = 5, RT_MP = 0, RT_InfiniteHP = 0 },
+    limits = { RT_HP = 5 },
+    props = {},
+    favorability = {},
+    data = {},
+    chapter = 1,
+    tutorialProgress = 0,
+    name = "Player",
+    abTestGroup = 0,
+    sceneTutorialSkipped = false,
+}
+
+-- Favorability needed for each level of a character.
+local FavorabilityPerLevel = 10
+
+local calls = {}
+
+function calls.GetLimit(res)
+    return PlayerData.limits[res] or math.maxinteger
+end
+
+function calls.HaveInfiniteHP()
+    return PlayerData.res.RT_InfiniteHP > 0
+end
+
+function calls.Get(res)
+    return PlayerData.res[res] or 0
+end
+
+function calls.Set(res, value, source)
+    PlayerData.res[res] = value
+end
+
+function calls.Add(res, value, source)
+    PlayerData.res[res] = (PlayerData.res[res] or 0) + value
+end
+
+function calls.Minus(res, value, source)
+    PlayerData.res[res] = math.max((PlayerData.res[res] or 0) - value, 0)
+end
+
+function calls.GetProp(id)
+    return PlayerData.props[id] or 0
+end
+
+function calls.SetProp(id, value, source)
+    PlayerData.props[id] = value
+end
+
+function calls.AddProp(id, value, source)
+    PlayerData.props[id] = calls.GetProp(id) + value
+end
+
+function calls.MinusProp(id, value, source)
+    PlayerData.props[id] = math.max(calls.GetProp(id) - value, 0)
+end
+
+function calls.AddFavorability(id)
+    PlayerData.favorability[id] = calls.GetFavorability(id) + 1
+end
+
+function calls.GetFavorability(id)
+    return PlayerData.favorability[id] or 0
+end
+
+function calls.GetNeedFavorability(id)
+    return FavorabilityPerLevel
+end
+
+function calls.GetFavorabilityLevel(id)
+    return calls.GetFavorability(id) // FavorabilityPerLevel
+end
+
+function calls.GetFavorabilityRewardNum(id)
+    return calls.GetFavorabilityLevel(id)
+end
+
+-- Records a named value (e.g. "completeTask", the last task completed).
+function calls.AddData(name, value)
+    PlayerData.data[name] = value
+end
+
+function calls.GetData(name)
+    return PlayerData.data[name] or 0
+end
+
+-- Nothing to write: the values are kept in this table for the session.
+function calls.Save()
+end
+
+function calls.GetChapter()
+    return PlayerData.chapter
+end
+
+function calls.AddChapter()
+    PlayerData.chapter = PlayerData.chapter + 1
+end
+
+function calls.SetChapter(chapter)
+    PlayerData.chapter = chapter
+end
+
+function calls.GetTutorialProgress()
+    return PlayerData.tutorialProgress
+end
+
+function calls.SetTutorialProgress(progress)
+    PlayerData.tutorialProgress = progress
+end
+
+function calls.SkipSceneTutorial()
+    PlayerData.sceneTutorialSkipped = true
+end
+
+function calls.GetName()
+    return PlayerData.name
+end
+
+function calls.GetABTestGroup()
+    return PlayerData.abTestGroup
+end
+
+function PlayerData.CsCall(name, ...)
+    local f = calls[name]
+    if f == nil then
+        error("PlayerData.CsCall: no function " .. tostring(name))
+    end
+    return f(...)
+end

@@ -1,0 +1,152 @@
+/*
+ * Runs the start-of-game update on the object that carries InstallData. On Start it installs the
+ * files packaged with the app (InstallData) when the installed versions recorded in PlayerPrefs are
+ * not this package's; no update server is rebuilt, so the update ends right after. Listeners hear
+ * the control states (CC_Install, CC_InstallEnd, CC_UpdateEnd) and the install's "done:total"
+ * progress, which InstallData sends to this object as ShowDownloadProgress messages.
+ * It also keeps the file lists: the app's packaged filelist.txt and the local one in the local
+ * bundle folder (both JSON, see DataListInfo).
+ */
+using System.Collections.Generic;
+using System.IO;
+using LitJson;
+using UnityEngine;
+
+public class UpdateController : MonoBehaviour
+{
+    public enum UpdateControlState
+    {
+        CC_None,
+        CC_Install,
+        CC_InstallEnd,
+        CC_UpdateEnd,
+        CC_ForceUpgrade,
+        CC_CanUpgrade,
+    }
+
+    /// <summary>
+    /// A listed file's state (DataInfo.FileState): up to date, or waiting for an update.
+    /// </summary>
+    public enum UpdateStateCode
+    {
+        US_None,
+        US_Update,
+    }
+
+    public delegate void DownLoadProcess(string param);
+    public delegate void UpdateCtrlDelegate(UpdateControlState stateCode, int errCode, string otherInfo);
+
+    public static UpdateController instance;
+
+    public DataListInfo LocalDataListInfo = new DataListInfo();
+
+    private DownLoadProcess _downLoadProcess;
+    private UpdateCtrlDelegate _ctrl;
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    void OnDestroy()
+    {
+        if (instance == this)
+        {
+            instance = null;
+        }
+    }
+
+    void Start()
+    {
+        bool installed = PlayerPrefs.GetInt(ServiceManager.ClientVersionKey, -1) == ServiceManager.PackResVersion.AppVersionInt
+            && PlayerPrefs.GetInt(ServiceManager.ResVersionKey, -1) == ServiceManager.PackResVersion.ResVersionInt;
+        if (installed)
+        {
+            Notify(UpdateControlState.CC_UpdateEnd);
+            return;
+        }
+        InstallData install = GetComponent<InstallData>();
+        if (install == null)
+        {
+            install = gameObject.AddComponent<InstallData>();
+        }
+        install.OnInstallComplete = OnInstallComplete;
+        Notify(UpdateControlState.CC_Install);
+        install.BeginInstall();
+    }
+
+    void OnInstallComplete()
+    {
+        Notify(UpdateControlState.CC_InstallEnd);
+        Notify(UpdateControlState.CC_UpdateEnd);
+    }
+
+    /// <summary>
+    /// Receives InstallData's progress messages ("done:total").
+    /// </summary>
+    void ShowDownloadProgress(string param)
+    {
+        if (_downLoadProcess != null)
+        {
+            _downLoadProcess(param);
+        }
+    }
+
+    void Notify(UpdateControlState state)
+    {
+        if (_ctrl != null)
+        {
+            _ctrl(state, 0, string.Empty);
+        }
+    }
+
+    public void AddDownLoadProcessDelegate(DownLoadProcess d)
+    {
+        _downLoadProcess += d;
+    }
+
+    public void RemoveDownLoadProcessDelegate(DownLoadProcess d)
+    {
+        _downLoadProcess -= d;
+    }
+
+    public void AddCtrlDelegate(UpdateCtrlDelegate d)
+    {
+        _ctrl += d;
+    }
+
+    public void RemoveCtrlDelegate(UpdateCtrlDelegate d)
+    {
+        _ctrl -= d;
+    }
+
+    /// <summary>
+    /// The file list at path; an empty list when there is none.
+    /// </summary>
+    public DataListInfo LoadAppFileList(string path)
+    {
+        return LoadFileList(path);
+    }
+
+    /// <summary>
+    /// Reads the local bundle folder's filelist.txt into LocalDataListInfo.
+    /// </summary>
+    public void LoadLocalFileList()
+    {
+        LocalDataListInfo = LoadFileList(ResourcesPath.localBundlePath + "filelist.txt");
+    }
+
+    private static DataListInfo LoadFileList(string path)
+    {
+        if (!File.Exists(path))
+        {
+            return new DataListInfo();
+        }
+        DataListInfo list = JsonMapper.ToObject<DataListInfo>(File.ReadAllText(path));
+        if (list.FileList == null)
+        {
+            list.FileList = new List<DataInfo>();
+        }
+        return list;
+    }
+}

@@ -1,0 +1,54 @@
+// The client's first scene ("Main"): the root objects the client code finds by name or by field, and the start
+// component. UIManager reads UIRoot (with Canvas0-3, its layers) and UICamara from its fields, and "GuiRoot" by
+// name; AudioMgr keeps its sound players under its own object; Main starts the client.
+using IxneLix.UI;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace IxneLixHost
+{
+    internal static class ClientScene
+    {
+        internal const string Name = "Main";
+
+        internal static void Build()
+        {
+            GameObject cameraObject = new GameObject("UICamera");
+            Camera uiCamera = cameraObject.AddComponent<Camera>();
+
+            GameObject root = new GameObject("UIRoot");
+            root.layer = 5;
+            Canvas rootCanvas = root.AddComponent<Canvas>();
+            rootCanvas.worldCamera = uiCamera;
+            CanvasScaler scaler = root.AddComponent<CanvasScaler>();
+            scaler.referenceResolution = new Vector2(1080, 1920);
+            for (int i = 0; i < 4; i++)
+            {
+                GameObject layer = new GameObject("Canvas" + i);
+                layer.layer = 5;
+                layer.transform.SetParent(root.transform, false);
+                Canvas canvas = layer.AddComponent<Canvas>();
+                canvas.sortingOrder = i * 100;
+                layer.AddComponent<GraphicRaycaster>();
+            }
+
+            GameObject guiRoot = new GameObject("GuiRoot");
+            guiRoot.AddComponent<Canvas>().sortingOrder = 500;
+            guiRoot.AddComponent<GraphicRaycaster>();
+
+            new GameObject("EventSystem").AddComponent<EventSystem>();
+
+            // Inactive while the fields are set, so that Awake (which builds the layers) sees them.
+            GameObject uiManagerObject = new GameObject("UIManager");
+            uiManagerObject.SetActive(false);
+            UIManager uiManager = uiManagerObject.AddComponent<UIManager>();
+            uiManager.UIRoot = root.transform;
+            uiManager.UICamara = uiCamera;
+            uiManagerObject.SetActive(true);
+
+            new GameObject("AudioMgr").AddComponent<AudioMgr>();
+            new GameObject("Main").AddComponent<Main>();
+        }
+    }
+}
