@@ -1,6 +1,7 @@
 // The client's first scene ("Main"): the root objects the client code finds by name or by field, and the start
 // component. UIManager reads UIRoot (with Canvas0-3, its layers) and UICamara from its fields, and "GuiRoot" by
-// name; AudioMgr keeps its sound players under its own object; Main starts the client.
+// name; AudioMgr keeps its sound players under its own object; Main starts the client. Public: the client tests
+// build the same scene.
 using IxneLix.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -8,11 +9,11 @@ using UnityEngine.UI;
 
 namespace IxneLixHost
 {
-    internal static class ClientScene
+    public static class ClientScene
     {
-        internal const string Name = "Main";
+        public const string Name = "Main";
 
-        internal static void Build()
+        public static void Build()
         {
             GameObject cameraObject = new GameObject("UICamera");
             Camera uiCamera = cameraObject.AddComponent<Camera>();

@@ -14,6 +14,8 @@ namespace IxneLixHost
         {
             PlayerLoop.RegisterScene(ClientScene.Name, ClientScene.Build);
             FirstScene["game"] = ClientScene.Name;
+            PlayerLoop.RegisterScene(EditorScene.Name, EditorScene.Build);
+            FirstScene["editor"] = EditorScene.Name;
         }
     }
 }

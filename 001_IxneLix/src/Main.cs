@@ -1,8 +1,7 @@
 /*
- * Start component of the client's first scene: starts the framework once the scene is up, then the
- * client services that read config: quality (before the UI, whose panel cache depends on it), the
- * UI manager's panel table and localization. Audio is started from Lua (Main.lua), which runs when
- * the GameManager starts the Lua layer.
+ * Start component of the client's first scene: starts the framework once (AppFacade), then the
+ * client services of this scene that read config: quality (before the UI, whose panel cache depends
+ * on it), the UI manager's panel table, localization and the scene's audio manager.
  */
 using IxneLix.Localization;
 using IxneLix.UI;
@@ -16,5 +15,6 @@ public class Main : MonoBehaviour
         GameQuality.Init();
         UIManager.Instance.Init();
         LocalizationMgr.GetInstance();
+        AudioMgr.Instance.Init();
     }
 }

@@ -11,6 +11,7 @@ namespace IxneLix.Tests.Client
         [Fact]
         public void OverlayShowsTheFrameRateTheEngineRuns()
         {
+            TestEnvironment.Ensure();
             var go = new GameObject("FPS");
             go.AddComponent<ShowFPS>();
             try

@@ -876,7 +876,6 @@ namespace IxneLix.Common.Game
                 ExchangeChips(cell1, cell2);
             }
             SingletonDestroyOnLoad<CellLogicDelegate>.Inst.RaiseCellChipSwap(cell1, cell2, isSuccess, frameSchedule.FrameCount, animFrame, isSwapBlocked, isForceSwap);
-            Match3Sound.PlaySwap(isSuccess);
             frameSchedule.RegisterDelayAction(eFrameActionPriority.Other, () =>
             {
                 cell1.UnLockFallingBy(cell2);

@@ -1,0 +1,42 @@
+using System;
+using IxneLix.UI;
+using IxneLixHost;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace IxneLix.Tests.Client
+{
+    // Starts the client as the host does: the first scene's builder, then frames until Main has started the
+    // managers and GameManager has run the Lua scripts. The engine is static, so the client starts once per test
+    // run, in the folders TestEnvironment sets up, and the tests share it; each test puts back what it switches.
+    internal static class ClientGame
+    {
+        internal static void Start()
+        {
+            TestEnvironment.Ensure();
+            if (!PlayerLoop.HasScene(ClientScene.Name))
+            {
+                PlayerLoop.RegisterScene(ClientScene.Name, ClientScene.Build);
+            }
+            // Another test may have loaded another scene or made and destroyed its own AudioMgr.
+            if (SceneManager.GetActiveScene().name != ClientScene.Name || UIManager.Instance == null || AudioMgr.Instance == null)
+            {
+                PlayerLoop.LoadScene(ClientScene.Name);
+                Frames(5);
+            }
+        }
+
+        internal static void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                PlayerLoop.Step(1f / 30f);
+            }
+        }
+
+        internal static string PlayerPrefsFile
+        {
+            get { return Environment.GetEnvironmentVariable("IXNELIX_PLAYERPREFS"); }
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+using IxneLix.UI;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace IxneLix.Tests.Client
+{
+    [Collection("Engine")]
+    public class UIManagerTests
+    {
+        const int TipId = 10009;
+
+        // A panel opens by id under its layer's canvas, closes into the cache, comes back from the cache as the
+        // same object, and closes when its mask is clicked.
+        [Fact]
+        public void OpenCloseCacheAndCloseByMask()
+        {
+            ClientGame.Start();
+            UIManager ui = UIManager.Instance;
+
+            ui.OpenUI(TipId);
+            ClientGame.Frames(2);
+            Assert.True(ui.IsUIOpen(TipId));
+            UIBase panel = ui.FindOpenUI("UICommonTip");
+            Assert.Equal("Canvas2", panel.transform.parent.name);
+
+            ui.CloseUI(TipId);
+            ClientGame.Frames(1);
+            Assert.False(ui.IsUIOpen(TipId));
+            Assert.Same(panel, ui.FindCachedUI("UICommonTip"));
+            Assert.False(panel.gameObject.activeSelf);
+
+            ui.OpenUI(TipId);
+            ClientGame.Frames(1);
+            Assert.Same(panel, ui.FindOpenUI("UICommonTip"));
+            Assert.True(panel.gameObject.activeSelf);
+
+            GameObject mask = panel.transform.Find("img_mask").gameObject;
+            ExecuteEvents.Execute(mask, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+            ClientGame.Frames(1);
+            Assert.False(ui.IsUIOpen(TipId));
+        }
+
+        // An id missing from ui_info cannot be opened; an unknown name is logged and opens nothing.
+        [Fact]
+        public void UnknownPanelIdIsRefused()
+        {
+            ClientGame.Start();
+            Assert.Throws<KeyNotFoundException>(() => UIManager.Instance.OpenUI(99999));
+            UIManager.Instance.OpenUI("UINoSuchPanel");
+            ClientGame.Frames(1);
+            Assert.False(UIManager.Instance.IsUIOpen("UINoSuchPanel"));
+        }
+    }
+}

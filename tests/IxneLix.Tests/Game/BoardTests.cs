@@ -1,0 +1,203 @@
+using IxneLix.Common.Config;
+using IxneLix.Common.Game;
+using Xunit;
+using Position = IxneLix.Common.Game.Position;
+using static IxneLix.Tests.Game.BoardFixture;
+
+namespace IxneLix.Tests.Game
+{
+    // Boards are written top row first: a-f are colours 1-6, H/V/B/R/K bonuses, X a block.
+    [Collection("Engine")]
+    public class SwapTests
+    {
+        [Fact]
+        public void LineOfThreeClearsThenChipsFallAndNewOnesAreBorn()
+        {
+            Start(MakeLevel(new[]
+            {
+                "bcde",
+                "cdeb",
+                "aaba",
+                "debc",
+            }, 10, Red, 10, new[] { Purple, Orange }));
+            RunUntilWait();
+            var above = Chip(2, 2);
+            Swap(2, 1, 3, 1);
+            Assert.True(FSMManager.Inst.IsWaitState());
+            Assert.Equal(7u, LevelController.Inst.Level.LevelGoal.GetNeedNum(Red));
+            Assert.Equal(9u, LevelController.Inst.Level.LevelGoal.LeftSteps);
+            Assert.Same(above, Chip(2, 1));
+            for (int x = 0; x < 4; x++)
+            {
+                Assert.NotNull(Chip(x, 3));
+            }
+        }
+
+        [Fact]
+        public void SwapThatMatchesNothingIsRefusedAndSwappedBack()
+        {
+            Start(MakeLevel(new[]
+            {
+                "abcd",
+                "cdbb",
+                "abca",
+            }, 10, Red, 3, new[] { Purple, Orange }));
+            RunUntilWait();
+            var red = Chip(0, 0);
+            var blue = Chip(0, 1);
+            Swap(0, 0, 0, 1);
+            Assert.Same(red, Chip(0, 0));
+            Assert.Same(blue, Chip(0, 1));
+            Assert.Equal(10u, LevelController.Inst.Level.LevelGoal.LeftSteps);
+        }
+
+        [Fact]
+        public void WallKeepsTheChipAboveItFromFalling()
+        {
+            Start(MakeLevel(new[]
+            {
+                "dad",
+                "aba",
+                "ecf",
+            }, 10, Red, 10, new[] { Purple, Orange }, 1, new[] { new Position(0, 2) }));
+            RunUntilWait();
+            var walled = Chip(0, 2);
+            var free = Chip(2, 2);
+            // Stepped by hand: this small board runs out of moves afterwards and is reshuffled.
+            Board.SetSelectedPos(new Position(1, 1));
+            Board.SetSelectedPos(new Position(1, 2));
+            Run(42);
+            Assert.Same(walled, Chip(0, 2));
+            Assert.Same(free, Chip(2, 1));
+        }
+    }
+
+    [Collection("Engine")]
+    public class BonusTests
+    {
+        [Fact]
+        public void FourInALineMakesARocketAndFiveMakeARainbow()
+        {
+            Start(MakeLevel(new[]
+            {
+                "cdaef",
+                "aabaa",
+                "cdedc",
+            }, 10, Red, 20, new[] { Purple, Orange }));
+            RunUntilWait();
+            Swap(2, 2, 2, 1);
+            Assert.Equal(EBonusType.Bonus_Rainbow, Board.GetCell(2, 1, false).GetChipBonusType());
+
+            Start(MakeLevel(new[]
+            {
+                "cdae",
+                "aaba",
+                "cded",
+            }, 10, Red, 20, new[] { Purple, Orange }));
+            RunUntilWait();
+            Swap(2, 2, 2, 1);
+            var bonus = Board.GetCell(2, 1, false).GetChipBonusType();
+            Assert.True(bonus == EBonusType.Bonus_HRocket || bonus == EBonusType.Bonus_VRocket, bonus.ToString());
+        }
+
+        [Fact]
+        public void TappedRocketClearsItsRowAndBombItsSquare()
+        {
+            Start(MakeLevel(new[]
+            {
+                "cdec",
+                "aHab",
+                "ecdc",
+            }, 10, Red, 20, new[] { Purple, Orange }));
+            RunUntilWait();
+            Swap(1, 1, 1, 1);
+            Assert.Equal(18u, LevelController.Inst.Level.LevelGoal.GetNeedNum(Red));
+
+            Start(MakeLevel(new[]
+            {
+                "acec",
+                "dBab",
+                "acda",
+            }, 10, Red, 20, new[] { Purple, Orange }));
+            RunUntilWait();
+            Swap(1, 1, 1, 1);
+            Assert.Equal(17u, LevelController.Inst.Level.LevelGoal.GetNeedNum(Red));
+        }
+    }
+
+    [Collection("Engine")]
+    public class ObstacleTests
+    {
+        [Fact]
+        public void BlockNextToAMatchLosesAGrade()
+        {
+            Start(MakeLevel(new[]
+            {
+                "cdec",
+                "aabX",
+                "dcad",
+            }, 10, Red, 20, new[] { Purple, Orange }));
+            RunUntilWait();
+            var block = Chip(3, 1);
+            Assert.Equal(1, block.Grade);
+            Swap(2, 1, 2, 0);
+            Assert.Equal(0, block.Grade);
+            Assert.False(block.Destroyed);
+        }
+    }
+
+    [Collection("Engine")]
+    public class TurnFlowTests
+    {
+        [Fact]
+        public void NoMoveLeftReshufflesTheBoard()
+        {
+            Start(MakeLevel(new[]
+            {
+                "abcd",
+                "cdab",
+                "abcd",
+            }, 10, Red, 3, new[] { Purple, Orange }));
+            RunUntilWait();
+            Assert.True(Board.CheckHasSwapMatch());
+            Assert.Equal(10u, LevelController.Inst.Level.LevelGoal.LeftSteps);
+        }
+
+        [Fact]
+        public void LastStepWithoutTheGoalOffersToContinue()
+        {
+            Start(MakeLevel(new[]
+            {
+                "bcde",
+                "cdeb",
+                "aaba",
+                "debc",
+            }, 1, Red, 10, new[] { Purple, Orange }));
+            RunUntilWait();
+            Swap(2, 1, 3, 1);
+            Run(30);
+            Assert.Equal(GameStateMachine.eStateType.AddSteps, FSMManager.Inst.GameStateMachine.GetCurrentStateType());
+        }
+
+        [Fact]
+        public void MeetingTheGoalSettlesAndSucceeds()
+        {
+            Start(MakeLevel(new[]
+            {
+                "bcde",
+                "cdeb",
+                "aaba",
+                "debc",
+            }, 5, Red, 3, new[] { Purple, Orange }));
+            RunUntilWait();
+            Swap(2, 1, 3, 1);
+            Run(60);
+            Assert.Equal(GameStateMachine.eStateType.Settlement, FSMManager.Inst.GameStateMachine.GetCurrentStateType());
+            // The settlement panel's start (E_Game_StartSettlement) lets the leftover steps play out.
+            FSMManager.Inst.CanSettlement = true;
+            Run(1200);
+            Assert.Equal(GameStateMachine.eStateType.GameSuccess, FSMManager.Inst.GameStateMachine.GetCurrentStateType());
+            Assert.True(Board.AwardGold > 0);
+        }
+    }
+}
