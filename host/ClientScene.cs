@@ -33,6 +33,7 @@ namespace IxneLixHost
                 canvas.sortingOrder = i * 100;
                 layer.AddComponent<GraphicRaycaster>();
             }
+            UpdateScreen.Build(root.transform.Find("Canvas0"));
 
             GameObject guiRoot = new GameObject("GuiRoot");
             guiRoot.AddComponent<Canvas>().sortingOrder = 500;
@@ -49,6 +50,7 @@ namespace IxneLixHost
             uiManagerObject.SetActive(true);
 
             new GameObject("AudioMgr").AddComponent<AudioMgr>();
+            new GameObject("ShowFPS").AddComponent<ShowFPS>();
             new GameObject("Main").AddComponent<Main>();
         }
     }

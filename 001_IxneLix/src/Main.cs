@@ -3,7 +3,10 @@
  * client services of this scene that read config: quality (before the UI, whose panel cache depends
  * on it), the UI manager's panel table, localization and the scene's audio manager.
  */
+using IxneLix.Common.Utility;
+using IxneLix.Game;
 using IxneLix.Localization;
+using IxneLix.Login;
 using IxneLix.UI;
 using UnityEngine;
 
@@ -11,10 +14,25 @@ public class Main : MonoBehaviour
 {
     void Start()
     {
+        // Log lines (Debug.Log) go to a file under persistentDataPath/LogDir, once per run.
+        if (!LogManager.GetInstance().Initialized && LogManager.GetInstance().Init())
+        {
+            LogManager.GetInstance().EnableLog(LogManager.LogType.Main);
+            LogManager.GetInstance().EnableLogMethod(LogManager.LogMethod.File);
+        }
+        // Waits for E_StartLogin, which the Lua layer pushes.
+        MonoBehaviourSingle<LoginManager>.GetInstance();
         AppFacade.Instance.StartUp();
         GameQuality.Init();
         UIManager.Instance.Init();
         LocalizationMgr.GetInstance();
         AudioMgr.Instance.Init();
+    }
+
+    // The log file's last lines are written when the app stops.
+    void OnApplicationQuit()
+    {
+        LogManager.GetInstance().Dispose();
+        LogManager.GetInstance().Initialized = false;
     }
 }

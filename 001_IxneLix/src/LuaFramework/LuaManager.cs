@@ -20,6 +20,13 @@ namespace LuaFramework
             lua.BeginModule(null);
             AudioMgrWrap.Register(lua);
             GlobalProfileDataWrap.Register(lua);
+            lua.BeginModule("IxneLix");
+            lua.BeginModule("Common");
+            lua.BeginModule("ClientEvents");
+            IxneLix.Common.ClientEvents.ClientEventHelperWrap.Register(lua);
+            lua.EndModule();
+            lua.EndModule();
+            lua.EndModule();
             lua.EndModule();
         }
 

@@ -1,6 +1,6 @@
 // Builds a level in code and runs it through LevelController, Level and the state machines, with the
-// client's managers up (AppFacade.StartUp). The chip tables are written as XML into the test run's conf
-// folder (TestEnvironment) before GameConfigManager first loads them.
+// client's managers up (AppFacade.StartUp), on the game's chip tables (conf/data_xml/chips_*: colours 1-6,
+// bonuses 7-11, block 20, wall 30, fox 40 and 41, collection 50).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,56 +23,21 @@ namespace IxneLix.Tests.Game
         {
             if (_tablesReady) return;
             _tablesReady = true;
-            var defs = new PBChipDefinition();
-            var props = new PBChipPropertyDefinition();
-            Action<uint, EChipType, EColor, EBonusType, PBChipProperties> add = (id, type, color, bonus, p) =>
-            {
-                defs.chips.Add(new PBChip { chip_id = id, chip_type = type, color = color, bonus_type = bonus, group_index = Match3Config.ColorChipGroupIndex });
-                p.chip_id = id; p.chip_type = type;
-                props.properties.Add(p);
-            };
-            EColor[] colors = { EColor.Color_Red, EColor.Color_Green, EColor.Color_Blue, EColor.Color_Yellow, EColor.Color_Purple, EColor.Color_Orange };
-            for (uint i = 0; i < 6; i++)
-            {
-                add(i + 1, EChipType.CT_Color, colors[i], EBonusType.Bonus_None, new PBChipProperties
-                {
-                    interactive = true, falling = true, colored = true, auto_filling = true,
-                    explosion_damage = true, hummer_damage = true, reshulffle = true,
-                });
-            }
-            EBonusType[] bonuses = { EBonusType.Bonus_Rainbow, EBonusType.Bonus_Bomb, EBonusType.Bonus_HRocket, EBonusType.Bonus_VRocket, EBonusType.Bonus_Kite };
-            for (uint i = 0; i < 5; i++)
-            {
-                add(Rainbow + i, EChipType.CT_Bonus, EColor.Color_None, bonuses[i], new PBChipProperties
-                {
-                    interactive = true, falling = true, explosion_damage = true, hummer_damage = true,
-                });
-            }
-            add(BlockId, EChipType.CT_Block, EColor.Color_None, EBonusType.Bonus_None, new PBChipProperties
-            {
-                block_swap = true, block_move = true, block_match = true, match_damage = true, explosion_damage = true, multigrades = true, minus_grade = true,
-            });
-            add(WallId, EChipType.CT_Wall, EColor.Color_None, EBonusType.Bonus_None, new PBChipProperties { explosion_damage = true });
-            add(Fox, EChipType.CT_Fox, EColor.Color_None, EBonusType.Bonus_None, new PBChipProperties());
-            add(FoxEnergy, EChipType.CT_FoxEnergy, EColor.Color_None, EBonusType.Bonus_None, new PBChipProperties());
-            add(0, EChipType.CT_None, EColor.Color_None, EBonusType.Bonus_None, new PBChipProperties());
-            add(50, EChipType.CT_Collection, EColor.Color_None, EBonusType.Bonus_None, new PBChipProperties { falling = true });
-
             TestEnvironment.Ensure();
             string xmlDir = TestEnvironment.ConfXml;
+            // The chip tables are the game's own (conf/data_xml/chips_*); the tables a level may lack are added empty.
             Action<string, object> write = (name, table) =>
             {
+                if (File.Exists(Path.Combine(xmlDir, name + ".xml")))
+                {
+                    return;
+                }
                 var serializer = new System.Xml.Serialization.XmlSerializer(table.GetType());
                 using (var stream = File.Create(Path.Combine(xmlDir, name + ".xml")))
                 {
                     serializer.Serialize(stream, table);
                 }
             };
-            write("chips_definition", defs);
-            write("chips_property", props);
-            write("chips_show", new PBChipShowLayers());
-            write("chips_destroy", new PBChipDestroyPrioritys());
-            write("chips_group", new PBChipGroupMap { map = new List<string> { "1" } });
             write("obstacles_config", new PBObstaclesConfigs());
             write("swap_tips", new PBSwapTips());
             write("kite_targets", new PBKiteTargetConfigsRules());
