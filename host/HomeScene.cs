@@ -1,0 +1,101 @@
+// The home: the client enters it as its start flow does (no C# caller does it, so the host plays that part when
+// an input file loads scene "Home"): the task profile is read (MilestoneManager.Init), the milestone of the born
+// scene becomes current (TaskHelper.ChangeCurMilestone) and SceneMgr loads that home scene by id, which builds
+// the furniture and makes the tasks active. Each home scene of config "scenes" is built here: the UI root and
+// UIManager (the client scene's are not kept across a load), the main camera, "AnimationNode" (its Animator
+// drives the furniture and decoration animations), "FurnitureDottedBoxs" and "Timelines".
+using System.Collections.Generic;
+using IxneLix.Common.Config;
+using IxneLix.Common.Game;
+using IxneLix.Common.Task;
+using IxneLix.UI;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace IxneLixHost
+{
+    public static class HomeScene
+    {
+        public const string EntryName = "Home";
+
+        public static void Register()
+        {
+            PlayerLoop.RegisterScene(EntryName, Enter);
+        }
+
+        // Runs in the started client (the config is up): registers the home scenes, then enters the born one.
+        public static void Enter()
+        {
+            List<PBScene> scenes = AppFacade.Instance.gameConfigManager.GetXmlByName<PBScenes>("scenes").scenes;
+            foreach (PBScene scene in scenes)
+            {
+                PlayerLoop.RegisterScene(scene.name, Build);
+            }
+            MilestoneManager.GetInstance().Init();
+            int sceneId = SceneMgr.Instance.GetBornSceneId();
+            TaskHelper.ChangeCurMilestone(sceneId);
+            SceneMgr.Instance.LoadScene(sceneId, () => UIMainCtrl.RequestShow());
+        }
+
+        public static void Build()
+        {
+            BuildUI();
+            GameObject cameraObject = new GameObject("Main Camera");
+            cameraObject.tag = "MainCamera";
+            cameraObject.AddComponent<Camera>();
+            new GameObject("AnimationNode").AddComponent<Animator>();
+            new GameObject("FurnitureDottedBoxs");
+            new GameObject("Timelines");
+            new GameObject("AudioMgr").AddComponent<AudioMgr>().Init();
+            UIManager.Instance.Init();
+        }
+
+        // The client scene's UI root, layers and UIManager (ClientScene.Build).
+        static void BuildUI()
+        {
+            Camera uiCamera = new GameObject("UICamera").AddComponent<Camera>();
+            GameObject root = new GameObject("UIRoot");
+            root.layer = 5;
+            root.AddComponent<Canvas>().worldCamera = uiCamera;
+            root.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1080, 1920);
+            for (int i = 0; i < 4; i++)
+            {
+                GameObject layer = new GameObject("Canvas" + i);
+                layer.layer = 5;
+                layer.transform.SetParent(root.transform, false);
+                layer.AddComponent<Canvas>().sortingOrder = i * 100;
+                layer.AddComponent<GraphicRaycaster>();
+            }
+            GameObject guiRoot = new GameObject("GuiRoot");
+            guiRoot.AddComponent<Canvas>().sortingOrder = 500;
+            guiRoot.AddComponent<GraphicRaycaster>();
+            new GameObject("EventSystem").AddComponent<EventSystem>();
+            GameObject uiManagerObject = new GameObject("UIManager");
+            uiManagerObject.SetActive(false);
+            UIManager uiManager = uiManagerObject.AddComponent<UIManager>();
+            uiManager.UIRoot = root.transform;
+            uiManager.UICamara = uiCamera;
+            uiManagerObject.SetActive(true);
+        }
+    }
+
+    // Stand-in for the client's Lua main panel UIMain (Lua has no binding to the C# here): shows the player's MP
+    // and opens the task cards from its task button.
+    public class HomeMainPanel : UIBase
+    {
+        public Text mp;
+        public Button taskButton;
+
+        protected override void Awake()
+        {
+            base.Awake();
+            taskButton.onClick.AddListener(() => UIManager.Instance.OpenUI(EUIIDs.UITask));
+        }
+
+        void Update()
+        {
+            mp.text = "MP " + PlayerData.GetInstance().GetMp();
+        }
+    }
+}

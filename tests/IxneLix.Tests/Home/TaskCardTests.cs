@@ -1,0 +1,56 @@
+using IxneLix.Common.Config;
+using IxneLix.Common.Game;
+using IxneLix.Common.Task;
+using IxneLix.Tests.Client;
+using IxneLix.UI;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace IxneLix.Tests.Home
+{
+    [Collection("Engine")]
+    public class TaskCardTests
+    {
+        const string Card = "UITask/ScalePanel/widget_task$/bg/";
+
+        // The main panel's task button opens the cards: the current group's name and MP cost.
+        [Fact]
+        public void CardsShowTheCurrentGroup()
+        {
+            HomeGame.Enter();
+            HomeGame.Click("UIMain/Tasks");
+            ClientGame.Frames(20);
+            Assert.Equal("Clean the garden", HomeGame.Find(Card + "img_nameBg/txt_taskName").GetComponent<Text>().text);
+            Assert.Equal("1", HomeGame.Find(Card + "btn_green/btn_task/txt_taskBulb").GetComponent<Text>().text);
+        }
+
+        // With less MP than the card costs, the more-bulbs panel opens and no MP is spent.
+        [Fact]
+        public void TooLittleMpOpensMoreBulbs()
+        {
+            HomeGame.Enter();
+            PlayerData.GetInstance().SetMp(0, PlayerData.Cheat);
+            HomeGame.Click("UIMain/Tasks");
+            ClientGame.Frames(20);
+            HomeGame.Click(Card + "btn_green/btn_task");
+            ClientGame.Frames(2);
+            Assert.True(UIManager.Instance.IsUIOpen("UIMoreBulbs"));
+            Assert.Equal(0, PlayerData.GetInstance().GetMp());
+        }
+
+        // With enough MP the card spends its cost. (Finishing the task needs a performer character in the scene,
+        // which only a task dialogue loads: not covered yet.)
+        [Fact]
+        public void EnoughMpSpendsIt()
+        {
+            HomeGame.Enter();
+            PlayerData.GetInstance().SetMp(3, PlayerData.Cheat);
+            HomeGame.Click("UIMain/Tasks");
+            ClientGame.Frames(20);
+            HomeGame.Click(Card + "btn_green/btn_task");
+            ClientGame.Frames(90);
+            Assert.Equal(2, PlayerData.GetInstance().GetMp());
+        }
+    }
+}
