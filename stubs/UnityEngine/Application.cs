@@ -1,6 +1,6 @@
 // Stand-in for Unity's Application: paths from environment settings (IXNELIX_DATA_PATH, default
 // 001_IxneLix/Assets under the working folder; IXNELIX_PERSISTENT_PATH, default <working folder>/PersistentData;
-// IXNELIX_STREAMING_PATH, default <working folder>/StreamingAssets), the log event, platform facts and Quit.
+// IXNELIX_STREAMING_PATH, default <dataPath>/StreamingAssets), the log event, platform facts and Quit.
 using System;
 using System.IO;
 
@@ -56,7 +56,7 @@ namespace UnityEngine
 
         public static string streamingAssetsPath
         {
-            get { return Setting("IXNELIX_STREAMING_PATH", "StreamingAssets"); }
+            get { return Setting("IXNELIX_STREAMING_PATH", Path.Combine(dataPath, "StreamingAssets")); }
         }
 
         public static bool isPlaying

@@ -6,7 +6,21 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled { get; set; } = true;
-        public Material material { get; set; }
+        private Material _material;
+
+        // As in Unity, reading the material of a renderer that has none gives it one of its own.
+        public Material material
+        {
+            get
+            {
+                if (_material == null)
+                {
+                    _material = new Material((Shader)null);
+                }
+                return _material;
+            }
+            set { _material = value; }
+        }
         public Material[] materials { get; set; } = new Material[0];
         public Material[] sharedMaterials { get; set; } = new Material[0];
         public int sortingOrder { get; set; }

@@ -14,8 +14,8 @@ namespace MatchGame.MatchEditor
             XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
             ns.Add(string.Empty, string.Empty);
             writer.Serialize(sw, toSerialize, ns);
-            file.Close();
             sw.Close();
+            file.Close();
         }
 
         public static void LoadXmlFile<T>(string path, System.Action<T> onLoad) where T : class
