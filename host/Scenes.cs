@@ -16,6 +16,7 @@ namespace IxneLixHost
             FirstScene["game"] = ClientScene.Name;
             PlayerLoop.RegisterScene(EditorScene.Name, EditorScene.Build);
             FirstScene["editor"] = EditorScene.Name;
+            PlayerLoop.RegisterScene(GameScene.Name, GameScene.Build);
             HomeScene.Register();
         }
     }

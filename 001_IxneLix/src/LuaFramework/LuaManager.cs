@@ -20,7 +20,11 @@ namespace LuaFramework
             lua.BeginModule(null);
             AudioMgrWrap.Register(lua);
             GlobalProfileDataWrap.Register(lua);
+            EventTriggerListenerWrap.Register(lua);
             lua.BeginModule("IxneLix");
+            lua.BeginModule("UI");
+            IxneLix_UI_UIManagerWrap.Register(lua);
+            lua.EndModule();
             lua.BeginModule("Common");
             lua.BeginModule("ClientEvents");
             IxneLix.Common.ClientEvents.ClientEventHelperWrap.Register(lua);

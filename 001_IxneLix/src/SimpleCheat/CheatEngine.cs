@@ -144,6 +144,18 @@ namespace SimpleCheat
 
         void ProcessCheatCode()
         {
+            // The console window's input line: the typed command runs, then the line is cleared for the next.
+            if (consoleWindow == null)
+            {
+                return;
+            }
+            UnityEngine.UI.InputField field = consoleWindow.GetComponentInChildren<UnityEngine.UI.InputField>();
+            if (field == null || string.IsNullOrEmpty(field.text.Trim()))
+            {
+                return;
+            }
+            RunCommandString(field.text.Trim());
+            field.text = string.Empty;
         }
 
         public void RegisterCommand(string command, CheatCommand handler, string help)

@@ -59,6 +59,30 @@ namespace LuaInterface
             throw ArgError(l, stackPos, type.FullName);
         }
 
+        // The Lua function at stackPos (nil gives null), as a reference C# can call later.
+        public static LuaFunction CheckLuaFunction(IntPtr L, int stackPos)
+        {
+            Lua l;
+            LuaState s = LuaState.Get(L, out l);
+            LuaType t = l.Type(stackPos);
+            if (t == LuaType.Nil)
+            {
+                return null;
+            }
+            if (t != LuaType.Function)
+            {
+                throw ArgError(l, stackPos, "function");
+            }
+            return (LuaFunction)s.ToVar(l, stackPos);
+        }
+
+        // Any Lua value as an object (see LuaState.ToVar).
+        public static object ToVarObject(IntPtr L, int stackPos)
+        {
+            Lua l;
+            return LuaState.Get(L, out l).ToVar(l, stackPos);
+        }
+
         public static string CheckString(IntPtr L, int stackPos)
         {
             Lua l = LuaState.LuaOf(L);

@@ -514,8 +514,11 @@ namespace MatchGame.MatchEditor
                 Handle((EMessageId)id, body);
             }
             // A level fetched but not loaded this frame is not the next level loaded.
-            ServerLevel();
-            _openId = null;
+            if (_openId != null)
+            {
+                ServerLevel();
+                _openId = null;
+            }
         }
 
         private void Handle(EMessageId id, byte[] body)

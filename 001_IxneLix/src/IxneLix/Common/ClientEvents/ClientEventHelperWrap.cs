@@ -1,6 +1,8 @@
 /*
  * Exposes ClientEventHelper to Lua, as tolua's generator makes it, for what the scripts call:
- * PushEvent(eventId), which raises a C# event now (the Lua layer pushes E_StartLogin with it).
+ * PushEvent(eventId, ...), which raises a C# event now with the given arguments (the Lua layer pushes
+ * E_StartLogin with it; the level's panels push the start and the continue answer). Integer arguments
+ * reach the handlers as int, the type the C# pushes its ids and counts with.
  * Lua reaches it as IxneLix.Common.ClientEvents.ClientEventHelper.
  */
 using System;
@@ -22,9 +24,15 @@ namespace IxneLix.Common.ClientEvents
         {
             try
             {
-                ToLua.CheckArgsCount(L, 1);
+                int count = LuaDLL.lua_gettop(L);
                 int eventId = (int)LuaDLL.luaL_checknumber(L, 1);
-                ClientEventHelper.PushEvent(eventId);
+                object[] args = new object[Math.Max(count - 1, 0)];
+                for (int i = 0; i < args.Length; i++)
+                {
+                    object arg = ToLua.ToVarObject(L, i + 2);
+                    args[i] = arg is long ? (object)(int)(long)arg : arg;
+                }
+                ClientEventHelper.PushEvent(eventId, args);
                 return 0;
             }
             catch (Exception e)

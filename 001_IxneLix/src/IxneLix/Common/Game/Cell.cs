@@ -20,9 +20,11 @@ namespace IxneLix.Common.Game
         private ICellStateAction _currentState;
         private int _flags;
 
-        private readonly List<ICell> _lockFallingBy = new List<ICell>();
-        private readonly List<ICell> _lockSwapBy = new List<ICell>();
-        private readonly List<ICell> _lockMatchBy = new List<ICell>();
+        // Who holds each lock: a cell locks once however often it asks (the hammer locks its cell when chosen
+        // and again when it strikes, and frees it once).
+        private readonly HashSet<ICell> _lockFallingBy = new HashSet<ICell>();
+        private readonly HashSet<ICell> _lockSwapBy = new HashSet<ICell>();
+        private readonly HashSet<ICell> _lockMatchBy = new HashSet<ICell>();
 
         private readonly List<ICellChip> _blockMatchChips = new List<ICellChip>();
         private readonly List<ICellChip> _blockSwapChips = new List<ICellChip>();

@@ -1,0 +1,40 @@
+-- The level's game panel (UI/UIGamePanel, LuaObjs: Start, Settle, Finish, Hammer, Cross, Exchange buttons).
+-- Start shows the board and starts play; Settle lets the settlement run once the goals are collected;
+-- Finish ends the won level (the board closes); Hammer, Cross and Exchange pick a booster for the next
+-- touch on the board (the C# checks the touched cells).
+local ClientEventHelper = IxneLix.Common.ClientEvents.ClientEventHelper
+
+UIGamePanel = {}
+
+local E_Game_Start = 40010
+local E_Game_ShowChessBoard = 40011
+local E_Game_StartSettlement = 40027
+local E_Game_Success = 40030
+local E_Game_Try_Select_Booster = 40022
+
+-- eBoosterType
+local Hammer = 8
+local Exchange = 9
+local Cross = 10
+
+function UIGamePanel:AwakeUI(objs)
+    EventTriggerListener.Get(objs[0]).onClick = function(go)
+        ClientEventHelper.PushEvent(E_Game_ShowChessBoard)
+        ClientEventHelper.PushEvent(E_Game_Start)
+    end
+    EventTriggerListener.Get(objs[1]).onClick = function(go)
+        ClientEventHelper.PushEvent(E_Game_StartSettlement)
+    end
+    EventTriggerListener.Get(objs[2]).onClick = function(go)
+        ClientEventHelper.PushEvent(E_Game_Success)
+    end
+    local boosters = { Hammer, Cross, Exchange }
+    for i = 1, 3 do
+        EventTriggerListener.Get(objs[i + 2]).onClick = function(go)
+            ClientEventHelper.PushEvent(E_Game_Try_Select_Booster, boosters[i])
+        end
+    end
+end
+
+function UIGamePanel:OnUIEvent(event, arg)
+end

@@ -1,0 +1,50 @@
+/*
+ * Exposes the UI manager to Lua as tolua's generator would, for what the Lua panels call:
+ * UIManager.Instance and CloseUI(name) (a panel closes itself once the player has answered).
+ */
+using System;
+using IxneLix.UI;
+using LuaInterface;
+using UnityEngine;
+
+public class IxneLix_UI_UIManagerWrap
+{
+    public static void Register(LuaState L)
+    {
+        L.BeginClass(typeof(UIManager), typeof(MonoBehaviour), null);
+        L.RegFunction("CloseUI", new LuaCSFunction(IxneLix_UI_UIManagerWrap.CloseUI));
+        L.RegFunction("__tostring", new LuaCSFunction(ToLua.op_ToString));
+        L.RegVar("Instance", new LuaCSFunction(IxneLix_UI_UIManagerWrap.get_Instance), null);
+        L.EndClass();
+    }
+
+    [MonoPInvokeCallback(typeof(LuaCSFunction))]
+    private static int CloseUI(IntPtr L)
+    {
+        try
+        {
+            ToLua.CheckArgsCount(L, 2);
+            UIManager obj = (UIManager)ToLua.CheckObject<UIManager>(L, 1);
+            obj.CloseUI(ToLua.CheckString(L, 2));
+            return 0;
+        }
+        catch (Exception e)
+        {
+            return LuaDLL.toluaL_exception(L, e);
+        }
+    }
+
+    [MonoPInvokeCallback(typeof(LuaCSFunction))]
+    private static int get_Instance(IntPtr L)
+    {
+        try
+        {
+            ToLua.Push(L, UIManager.Instance);
+            return 1;
+        }
+        catch (Exception e)
+        {
+            return LuaDLL.toluaL_exception(L, e);
+        }
+    }
+}

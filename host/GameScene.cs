@@ -1,0 +1,75 @@
+// The level scene ("Portrait_Game"): the board camera (Camera.main, which the game-side CameraMgr and the cheat
+// engine take), the UI root with its layers and its own UIManager (the client scene's one goes with that scene),
+// the board root that Game hands to the Spawner, GeneralInput (touches to cells, through the board camera),
+// GameConfig, and Game, the scene's start component. Public: the level tests build the same scene.
+using System.Collections.Generic;
+using IxneLix.Common.Game.Display;
+using IxneLix.UI;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace IxneLixHost
+{
+    public static class GameScene
+    {
+        public const string Name = "Portrait_Game";
+
+        public static void Build()
+        {
+            GameObject boardCameraObject = new GameObject("Main Camera");
+            boardCameraObject.tag = "MainCamera";
+            boardCameraObject.transform.position = new Vector3(0, 0, -10);
+            Camera boardCamera = boardCameraObject.AddComponent<Camera>();
+            boardCamera.orthographic = true;
+            boardCamera.orthographicSize = 6;
+
+            GameObject uiCameraObject = new GameObject("UICamera");
+            Camera uiCamera = uiCameraObject.AddComponent<Camera>();
+            GameObject root = new GameObject("UIRoot");
+            root.layer = 5;
+            root.AddComponent<Canvas>().worldCamera = uiCamera;
+            root.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1080, 1920);
+            for (int i = 0; i < 4; i++)
+            {
+                GameObject layer = new GameObject("Canvas" + i);
+                layer.layer = 5;
+                layer.transform.SetParent(root.transform, false);
+                layer.AddComponent<Canvas>().sortingOrder = i * 100;
+                layer.AddComponent<GraphicRaycaster>();
+            }
+            GameObject guiRoot = new GameObject("GuiRoot");
+            guiRoot.AddComponent<Canvas>().sortingOrder = 500;
+            guiRoot.AddComponent<GraphicRaycaster>();
+            new GameObject("EventSystem").AddComponent<EventSystem>();
+            GameObject uiManagerObject = new GameObject("UIManager");
+            uiManagerObject.SetActive(false);
+            UIManager uiManager = uiManagerObject.AddComponent<UIManager>();
+            uiManager.UIRoot = root.transform;
+            uiManager.UICamara = uiCamera;
+            uiManagerObject.SetActive(true);
+            uiManager.Init();
+
+            GameObject inputObject = new GameObject("GeneralInput");
+            GeneralInput input = inputObject.AddComponent<GeneralInput>();
+            input.Camera = boardCamera;
+            input.FingerWipeDistance = 40;
+            input.CellSelectTime = 3;
+
+            // Its animation lists are serialized empty (no clips: the art is not part of the project).
+            GameObject configObject = new GameObject("GameConfig");
+            configObject.SetActive(false);
+            GameConfig config = configObject.AddComponent<GameConfig>();
+            config.DropEndAnimations = new List<AnimationClip>();
+            config.ReshuffleAnimations = new List<ReshuffleAnimation>();
+            config.GravityAnimations = new List<GravityAnimation>();
+            configObject.SetActive(true);
+
+            GameObject boardRoot = new GameObject("ChessBoard");
+            GameObject gameObject = new GameObject("Game");
+            gameObject.SetActive(false);
+            gameObject.AddComponent<Game>().Root = boardRoot.transform;
+            gameObject.SetActive(true);
+        }
+    }
+}

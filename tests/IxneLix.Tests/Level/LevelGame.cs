@@ -1,0 +1,79 @@
+using IxneLix.Common.Game;
+using IxneLix.Common.Resource;
+using IxneLix.Common.Utility;
+using IxneLix.Common.Game.Display;
+using IxneLix.Tests.Client;
+using IxneLixHost;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace IxneLix.Tests.Level
+{
+    // Reaches a level as the host does: the client's start, then the level scene for the player's chapter,
+    // the game panel's Start; touches and clicks go through the input and event systems as a player's do.
+    internal static class LevelGame
+    {
+        internal static void Open(int chapter)
+        {
+            ClientGame.Start();
+            ClientGame.Frames(2);
+            SingletonBase<PlayerData>.GetInstance().SetChapter(chapter);
+            if (!PlayerLoop.HasScene(GameScene.Name))
+            {
+                PlayerLoop.RegisterScene(GameScene.Name, GameScene.Build);
+            }
+            // The spine objects a level gives back are reused with their state: a cell object that served as a
+            // board edge keeps its collider off (DisplayCell only ever turns it off), so a second level in one
+            // run would refuse every touch. Dropped here, as the editor drops them when it closes.
+            MonoBehaviourSingle<SpineResMgr>.GetInstance().ClearAllUseless();
+            PlayerLoop.LoadScene(GameScene.Name);
+            ClientGame.Frames(10);
+            Click("Start");
+            RunUntilWait();
+        }
+
+        internal static void Click(string name)
+        {
+            ExecuteEvents.Execute(GameObject.Find(name), new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+            ClientGame.Frames(1);
+        }
+
+        /// <summary>A finger from one cell's centre to another's, a frame a step.</summary>
+        internal static void Swipe(int x1, int y1, int x2, int y2)
+        {
+            Vector3 from = Camera.main.WorldToScreenPoint(LevelDisplayController.Inst.GetPos(x1, y1));
+            Vector3 to = Camera.main.WorldToScreenPoint(LevelDisplayController.Inst.GetPos(x2, y2));
+            PlayerLoop.Touch(0, TouchPhase.Began, from.x, from.y);
+            ClientGame.Frames(1);
+            PlayerLoop.Touch(0, TouchPhase.Moved, to.x, to.y);
+            ClientGame.Frames(1);
+            PlayerLoop.Touch(0, TouchPhase.Ended, to.x, to.y);
+            ClientGame.Frames(Match3Config.FailSwapFrame + 2);
+            RunUntilWait();
+        }
+
+        /// <summary>A finger down and up on a cell.</summary>
+        internal static void Tap(int x, int y)
+        {
+            Vector3 at = Camera.main.WorldToScreenPoint(LevelDisplayController.Inst.GetPos(x, y));
+            PlayerLoop.Touch(0, TouchPhase.Began, at.x, at.y);
+            ClientGame.Frames(1);
+            PlayerLoop.Touch(0, TouchPhase.Ended, at.x, at.y);
+            ClientGame.Frames(1);
+        }
+
+        internal static void RunUntilWait()
+        {
+            ClientGame.Frames(2);
+            for (int i = 0; i < 600 && !FSMManager.Inst.IsWaitState(); i++)
+            {
+                ClientGame.Frames(1);
+            }
+        }
+
+        internal static GameStateMachine.eStateType State
+        {
+            get { return FSMManager.Inst.GameStateMachine.GetCurrentStateType(); }
+        }
+    }
+}
