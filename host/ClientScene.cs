@@ -51,6 +51,9 @@ namespace IxneLixHost
 
             new GameObject("AudioMgr").AddComponent<AudioMgr>();
             new GameObject("ShowFPS").AddComponent<ShowFPS>();
+            // The main camera (the cheat console and the game-side CameraMgr read Camera.main) and the cheat console.
+            new GameObject("Main Camera").AddComponent<Camera>().gameObject.tag = "MainCamera";
+            Object.Instantiate(Resources.Load<GameObject>("Cheat/CheatEngine")).name = "CheatEngine";
             new GameObject("Main").AddComponent<Main>();
         }
     }

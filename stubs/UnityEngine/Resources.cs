@@ -16,9 +16,10 @@
 // "list.2.b=..." of a list element (lists grow as needed). Values:
 //   text: 12  -3.5  true  Name (enum)  "quoted text with \" and \n"  bare-word
 //   vectors, quaternions (x,y,z,w), rects (x,y,w,h), colours (r,g,b[,a] or #RRGGBB[AA]): 1,2,3
-//   references: @ (the view's root)  @Path/To/Child (from the root; the field's component type is taken from
-//   that object)  $Resources/path (an asset through Resources.Load)  null
+//   references: @ (the view's root; in an asset, the asset itself)  @Path/To/Child (from the root; the field's
+//   component type is taken from that object)  $Resources/path (an asset through Resources.Load)  null
 //   arrays and lists: [value value ...]
+//   Inspector-wired calls of a UnityEvent: ev.m_PersistentCalls.0.target=@Path ev.m_PersistentCalls.0.method=Name
 // Example:
 //   UIMain layer=UI
 //     + RectTransform anchorMin=0,0 anchorMax=1,1 sizeDelta=0,0
@@ -194,6 +195,7 @@ namespace UnityEngine
         {
             readonly string file;
             GameObject root;
+            ScriptableObject asset;
 
             public ViewReader(string file)
             {
@@ -295,6 +297,7 @@ namespace UnityEngine
                     }
                     ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
                     so.name = Path.GetFileNameWithoutExtension(file);
+                    asset = so;
                     for (int i = 2; i < tokens.Count; i++)
                     {
                         Assign(so, tokens[i], 1);
@@ -479,7 +482,8 @@ namespace UnityEngine
                 {
                     return null;
                 }
-                return Activator.CreateInstance(type, true);
+                return type.IsValueType || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                    ? Activator.CreateInstance(type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             }
 
             object Parse(string value, Type type)
@@ -591,6 +595,10 @@ namespace UnityEngine
                     throw new FormatException("a reference is @path, $asset or null");
                 }
                 string path = value.Substring(1);
+                if (path.Length == 0 && asset != null)
+                {
+                    return asset;
+                }
                 Transform t = path.Length == 0 ? root.transform : root.transform.Find(path);
                 if (t == null)
                 {
