@@ -15,39 +15,8 @@ namespace IxneLixHost
 
         public static void Build()
         {
-            GameObject cameraObject = new GameObject("UICamera");
-            Camera uiCamera = cameraObject.AddComponent<Camera>();
-
-            GameObject root = new GameObject("UIRoot");
-            root.layer = 5;
-            Canvas rootCanvas = root.AddComponent<Canvas>();
-            rootCanvas.worldCamera = uiCamera;
-            CanvasScaler scaler = root.AddComponent<CanvasScaler>();
-            scaler.referenceResolution = new Vector2(1080, 1920);
-            for (int i = 0; i < 4; i++)
-            {
-                GameObject layer = new GameObject("Canvas" + i);
-                layer.layer = 5;
-                layer.transform.SetParent(root.transform, false);
-                Canvas canvas = layer.AddComponent<Canvas>();
-                canvas.sortingOrder = i * 100;
-                layer.AddComponent<GraphicRaycaster>();
-            }
-            UpdateScreen.Build(root.transform.Find("Canvas0"));
-
-            GameObject guiRoot = new GameObject("GuiRoot");
-            guiRoot.AddComponent<Canvas>().sortingOrder = 500;
-            guiRoot.AddComponent<GraphicRaycaster>();
-
-            new GameObject("EventSystem").AddComponent<EventSystem>();
-
-            // Inactive while the fields are set, so that Awake (which builds the layers) sees them.
-            GameObject uiManagerObject = new GameObject("UIManager");
-            uiManagerObject.SetActive(false);
-            UIManager uiManager = uiManagerObject.AddComponent<UIManager>();
-            uiManager.UIRoot = root.transform;
-            uiManager.UICamara = uiCamera;
-            uiManagerObject.SetActive(true);
+            UIManager uiManager = BuildUIRoot();
+            UpdateScreen.Build(uiManager.UIRoot.Find("Canvas0"));
 
             new GameObject("AudioMgr").AddComponent<AudioMgr>();
             new GameObject("ShowFPS").AddComponent<ShowFPS>();
@@ -55,6 +24,38 @@ namespace IxneLixHost
             new GameObject("Main Camera").AddComponent<Camera>().gameObject.tag = "MainCamera";
             Object.Instantiate(Resources.Load<GameObject>("Cheat/CheatEngine")).name = "CheatEngine";
             new GameObject("Main").AddComponent<Main>();
+        }
+
+        // The UI every scene of the client carries: the UI camera, UIRoot with its layers Canvas0-3, GuiRoot, the
+        // EventSystem, and the scene's UIManager (inactive while its fields are set, so that Awake, which builds
+        // the layers, sees them).
+        internal static UIManager BuildUIRoot()
+        {
+            Camera uiCamera = new GameObject("UICamera").AddComponent<Camera>();
+            GameObject root = new GameObject("UIRoot");
+            root.layer = 5;
+            root.AddComponent<Canvas>().worldCamera = uiCamera;
+            root.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1080, 1920);
+            for (int i = 0; i < 4; i++)
+            {
+                GameObject layer = new GameObject("Canvas" + i);
+                layer.layer = 5;
+                layer.transform.SetParent(root.transform, false);
+                layer.AddComponent<Canvas>().sortingOrder = i * 100;
+                layer.AddComponent<GraphicRaycaster>();
+            }
+            GameObject guiRoot = new GameObject("GuiRoot");
+            guiRoot.AddComponent<Canvas>().sortingOrder = 500;
+            guiRoot.AddComponent<GraphicRaycaster>();
+            new GameObject("EventSystem").AddComponent<EventSystem>();
+
+            GameObject uiManagerObject = new GameObject("UIManager");
+            uiManagerObject.SetActive(false);
+            UIManager uiManager = uiManagerObject.AddComponent<UIManager>();
+            uiManager.UIRoot = root.transform;
+            uiManager.UICamara = uiCamera;
+            uiManagerObject.SetActive(true);
+            return uiManager;
         }
     }
 }

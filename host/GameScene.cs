@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using IxneLix.Common.Game.Display;
 using IxneLix.UI;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
 
 namespace IxneLixHost
 {
@@ -24,30 +22,7 @@ namespace IxneLixHost
             boardCamera.orthographic = true;
             boardCamera.orthographicSize = 6;
 
-            GameObject uiCameraObject = new GameObject("UICamera");
-            Camera uiCamera = uiCameraObject.AddComponent<Camera>();
-            GameObject root = new GameObject("UIRoot");
-            root.layer = 5;
-            root.AddComponent<Canvas>().worldCamera = uiCamera;
-            root.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1080, 1920);
-            for (int i = 0; i < 4; i++)
-            {
-                GameObject layer = new GameObject("Canvas" + i);
-                layer.layer = 5;
-                layer.transform.SetParent(root.transform, false);
-                layer.AddComponent<Canvas>().sortingOrder = i * 100;
-                layer.AddComponent<GraphicRaycaster>();
-            }
-            GameObject guiRoot = new GameObject("GuiRoot");
-            guiRoot.AddComponent<Canvas>().sortingOrder = 500;
-            guiRoot.AddComponent<GraphicRaycaster>();
-            new GameObject("EventSystem").AddComponent<EventSystem>();
-            GameObject uiManagerObject = new GameObject("UIManager");
-            uiManagerObject.SetActive(false);
-            UIManager uiManager = uiManagerObject.AddComponent<UIManager>();
-            uiManager.UIRoot = root.transform;
-            uiManager.UICamara = uiCamera;
-            uiManagerObject.SetActive(true);
+            UIManager uiManager = ClientScene.BuildUIRoot();
             uiManager.Init();
 
             GameObject inputObject = new GameObject("GeneralInput");

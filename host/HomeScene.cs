@@ -10,7 +10,6 @@ using IxneLix.Common.Game;
 using IxneLix.Common.Task;
 using IxneLix.UI;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace IxneLixHost
@@ -40,7 +39,7 @@ namespace IxneLixHost
 
         public static void Build()
         {
-            BuildUI();
+            ClientScene.BuildUIRoot();
             GameObject cameraObject = new GameObject("Main Camera");
             cameraObject.tag = "MainCamera";
             cameraObject.AddComponent<Camera>();
@@ -49,34 +48,6 @@ namespace IxneLixHost
             new GameObject("Timelines");
             new GameObject("AudioMgr").AddComponent<AudioMgr>().Init();
             UIManager.Instance.Init();
-        }
-
-        // The client scene's UI root, layers and UIManager (ClientScene.Build).
-        static void BuildUI()
-        {
-            Camera uiCamera = new GameObject("UICamera").AddComponent<Camera>();
-            GameObject root = new GameObject("UIRoot");
-            root.layer = 5;
-            root.AddComponent<Canvas>().worldCamera = uiCamera;
-            root.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1080, 1920);
-            for (int i = 0; i < 4; i++)
-            {
-                GameObject layer = new GameObject("Canvas" + i);
-                layer.layer = 5;
-                layer.transform.SetParent(root.transform, false);
-                layer.AddComponent<Canvas>().sortingOrder = i * 100;
-                layer.AddComponent<GraphicRaycaster>();
-            }
-            GameObject guiRoot = new GameObject("GuiRoot");
-            guiRoot.AddComponent<Canvas>().sortingOrder = 500;
-            guiRoot.AddComponent<GraphicRaycaster>();
-            new GameObject("EventSystem").AddComponent<EventSystem>();
-            GameObject uiManagerObject = new GameObject("UIManager");
-            uiManagerObject.SetActive(false);
-            UIManager uiManager = uiManagerObject.AddComponent<UIManager>();
-            uiManager.UIRoot = root.transform;
-            uiManager.UICamara = uiCamera;
-            uiManagerObject.SetActive(true);
         }
     }
 
