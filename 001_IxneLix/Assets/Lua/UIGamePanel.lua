@@ -1,7 +1,8 @@
--- The level's game panel (UI/UIGamePanel, LuaObjs: Start, Settle, Finish, Hammer, Cross, Exchange buttons).
+-- The level's game panel (UI/UIGamePanel, LuaObjs: Start, Settle, Finish, Hammer, Cross, Exchange, Rainbow buttons).
 -- Start shows the board and starts play; Settle lets the settlement run once the goals are collected;
 -- Finish ends the won level (the board closes); Hammer, Cross and Exchange pick a booster for the next
--- touch on the board (the C# checks the touched cells).
+-- touch on the board (the C# checks the touched cells); Rainbow, before Start, adds the front booster the
+-- level starts with (placed when play starts).
 local ClientEventHelper = IxneLix.Common.ClientEvents.ClientEventHelper
 
 UIGamePanel = {}
@@ -13,6 +14,7 @@ local E_Game_Success = 40030
 local E_Game_Try_Select_Booster = 40022
 
 -- eBoosterType
+local FrontRainbow = 6
 local Hammer = 8
 local Exchange = 9
 local Cross = 10
@@ -33,6 +35,9 @@ function UIGamePanel:AwakeUI(objs)
         EventTriggerListener.Get(objs[i + 2]).onClick = function(go)
             ClientEventHelper.PushEvent(E_Game_Try_Select_Booster, boosters[i])
         end
+    end
+    EventTriggerListener.Get(objs[6]).onClick = function(go)
+        GlobalProfileData.GetInstance():AddUseFrontBooster(FrontRainbow)
     end
 end
 

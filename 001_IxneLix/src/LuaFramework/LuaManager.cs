@@ -19,6 +19,7 @@ namespace LuaFramework
             lua = new LuaState();
             lua.BeginModule(null);
             AudioMgrWrap.Register(lua);
+            SingletonBase_GlobalProfileDataWrap.Register(lua);
             GlobalProfileDataWrap.Register(lua);
             EventTriggerListenerWrap.Register(lua);
             lua.BeginModule("IxneLix");

@@ -15,6 +15,14 @@ namespace IxneLix.Tests.Level
     {
         internal static void Open(int chapter)
         {
+            Load(chapter);
+            Click("Start");
+            RunUntilWait();
+        }
+
+        /// <summary>The level scene with its game panel, before the panel's Start.</summary>
+        internal static void Load(int chapter)
+        {
             ClientGame.Start();
             ClientGame.Frames(2);
             SingletonBase<PlayerData>.GetInstance().SetChapter(chapter);
@@ -28,8 +36,6 @@ namespace IxneLix.Tests.Level
             MonoBehaviourSingle<SpineResMgr>.GetInstance().ClearAllUseless();
             PlayerLoop.LoadScene(GameScene.Name);
             ClientGame.Frames(10);
-            Click("Start");
-            RunUntilWait();
         }
 
         internal static void Click(string name)

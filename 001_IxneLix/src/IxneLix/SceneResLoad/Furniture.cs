@@ -24,6 +24,8 @@ namespace IxneLix.SceneResLoad
         public override void OnFire()
         {
             base.OnFire();
+            // A shown furniture takes presses (FurnitureInstance: a long press on a done task's furniture opens its choice).
+            _furnitures.CanInteractive = true;
             if (id > 0)
             {
                 _furnitures.SetFurnitureVisible(id, true);

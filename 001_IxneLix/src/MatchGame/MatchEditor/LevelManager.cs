@@ -73,6 +73,8 @@ namespace MatchGame.MatchEditor
         protected override void OnInit()
         {
             MonoBehaviourSingle<ClientEventManager>.GetInstance().RegisterEvent(CheckWarningConfirmEvent, OnCheckWarningConfirmed);
+            // The current folder exists from the start: the seed panel writes the level straight into it.
+            Directory.CreateDirectory(Path.Combine(LocalPath, _currentFolderKey));
         }
 
         #region local levels

@@ -156,9 +156,12 @@ namespace IxneLix.Common.Game
             var chipsManager = SingletonBase<PBChipsManager>.GetInstance();
             var cells = new List<Cell>();
             var newChips = new List<ICellChip>();
-            for (int i = 0; i < Data.cells.Count; i++)
+            // A resumed level (RecoverManager wrote the board as it was at the last Wait) takes its cells.
+            PBRecoverData recover = SingletonBase<GlobalProfileData>.GetInstance().GetRecoverData();
+            List<PBCell> cellDatas = recover != null ? recover.cells : Data.cells;
+            for (int i = 0; i < cellDatas.Count; i++)
             {
-                var cellData = Data.cells[i];
+                var cellData = cellDatas[i];
                 var pos = RuntimePos(cellData.pos);
                 if (!IsValidXY(pos.X, pos.Y))
                 {

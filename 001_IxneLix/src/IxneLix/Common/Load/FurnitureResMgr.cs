@@ -136,16 +136,44 @@ namespace IxneLix.Common.Load
         private GameObject LoadLocalFurniture(string prefab, bool isBind=true)
         {
             string fullPath = GetFurnitureFullPath(prefab);
-
-            return null;
+            if (fullPath == null)
+            {
+                Debug.LogError("Can't find local furniture: " + prefab);
+                return null;
+            }
+            GameObject obj = UnityEngine.Resources.Load<GameObject>(ToResourcesPath(fullPath));
+            if (obj == null)
+            {
+                return null;
+            }
+            obj = GameObject.Instantiate(obj) as GameObject;
+            obj.name = prefab;
+            if (isBind)
+            {
+                BindNavMeshSourceTag(obj);
+            }
+            return obj;
         }
 
         private Material LoadLocalMaterial(string material)
         {
             string key = string.Format("{0}/{1}.mat", ResourcesSetting.FurnitureMatFolder, material);
+            Material mat = UnityEngine.Resources.Load<Material>(ToResourcesPath(key));
+            if (mat == null)
+            {
+                return null;
+            }
+            return GameObject.Instantiate(mat) as Material;
+        }
 
-
-            return null;
+        /// <summary>
+        /// A project path under Assets/Resources as Resources.Load takes it: "Assets/Resources/Furniture/Sofa.prefab"
+        /// gives "Furniture/Sofa".
+        /// </summary>
+        private static string ToResourcesPath(string assetPath)
+        {
+            string path = assetPath.Substring("Assets/Resources/".Length);
+            return path.Substring(0, path.Length - Path.GetExtension(path).Length);
         }
 
         /// <summary>
