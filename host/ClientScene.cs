@@ -20,6 +20,10 @@ namespace IxneLixHost
 
             new GameObject("AudioMgr").AddComponent<AudioMgr>();
             new GameObject("ShowFPS").AddComponent<ShowFPS>();
+            // The log reporter overlay: ReporterGUI hands its OnGUI to the Reporter beside it.
+            GameObject reporter = new GameObject("Reporter");
+            reporter.AddComponent<Reporter>();
+            reporter.AddComponent<ReporterGUI>();
             // The main camera (the cheat console and the game-side CameraMgr read Camera.main) and the cheat console.
             new GameObject("Main Camera").AddComponent<Camera>().gameObject.tag = "MainCamera";
             Object.Instantiate(Resources.Load<GameObject>("Cheat/CheatEngine")).name = "CheatEngine";

@@ -1,6 +1,6 @@
 // Stand-in for the Unity log viewer "Reporter": records every log message (with its stack trace and type) from
 // the moment it is enabled, and counts them by type. OnGUIDraw is its drawing pass: GUI calls show nothing here,
-// so it only keeps the counts that the overlay would show.
+// so it only keeps the counts and shows them as the overlay's label.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -61,5 +61,6 @@ public class Reporter : MonoBehaviour
             }
             _pending.Clear();
         }
+        GUI.Label(new Rect(0, 0, 300, 30), string.Format("logs {0} warnings {1} errors {2}", numOfLogs, numOfLogsWarning, numOfLogsError), null);
     }
 }
