@@ -8,8 +8,8 @@ namespace IxneLix.Tests.Editor
     [Collection("Engine")]
     public class NewLevelTests
     {
-        // New blank level: with the Portrait toggle on, the new-level panel's enter button replaces the current
-        // level with the blank portrait level (9 x 9) and closes the panel.
+        // New blank level: with the Portrait toggle on, the left panel's new button opens the new-level panel, whose
+        // enter button replaces the current level with the blank portrait level (9 x 9) and closes the panel.
         [Fact]
         public void NewLevelOpensTheBlankPortraitLevel()
         {
@@ -19,8 +19,7 @@ namespace IxneLix.Tests.Editor
                 EditorSession.Click("Canvas_Editor/Canvas0/EditorMainPanel/FeaturePanel/Portrait");
                 Assert.True(GameViewUtils.Portrait);
 
-                SingletonBase<EditorUIMgr>.GetInstance().ShowUI("UINewLevelPanel");
-                EditorSession.Frames(1);
+                EditorSession.Click("Canvas_Editor/Canvas0/EditorMainPanel/OperationPanel/LeftPanel/ControlBtns/new");
                 EditorSession.Click(EditorSession.Find("UINewLevelPanel").transform.Find("Background/enter").gameObject);
                 EditorSession.Frames(60);
 

@@ -332,6 +332,11 @@ namespace MatchGame.MatchEditor
             MonoBehaviourSingle<LevelManager>.GetInstance().SetNextLevel();
         }
 
+        public void OnNewLevel()
+        {
+            SingletonBase<EditorUIMgr>.GetInstance().ShowUI("UINewLevelPanel");
+        }
+
         public void OnShowReplayUI()
         {
             SingletonBase<EditorUIMgr>.GetInstance().ShowUI("UIReplayPanel");
