@@ -10,7 +10,6 @@ using IxneLix.Common.Game;
 using IxneLix.Common.Task;
 using IxneLix.UI;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace IxneLixHost
 {
@@ -48,25 +47,6 @@ namespace IxneLixHost
             new GameObject("Timelines");
             new GameObject("AudioMgr").AddComponent<AudioMgr>().Init();
             UIManager.Instance.Init();
-        }
-    }
-
-    // Stand-in for the client's Lua main panel UIMain (Lua has no binding to the C# here): shows the player's MP
-    // and opens the task cards from its task button.
-    public class HomeMainPanel : UIBase
-    {
-        public Text mp;
-        public Button taskButton;
-
-        protected override void Awake()
-        {
-            base.Awake();
-            taskButton.onClick.AddListener(() => UIManager.Instance.OpenUI(EUIIDs.UITask));
-        }
-
-        void Update()
-        {
-            mp.text = "MP " + PlayerData.GetInstance().GetMp();
         }
     }
 }

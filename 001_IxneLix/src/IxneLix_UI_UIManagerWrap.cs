@@ -1,6 +1,7 @@
 /*
  * Exposes the UI manager to Lua as tolua's generator would, for what the Lua panels call:
- * UIManager.Instance and CloseUI(name) (a panel closes itself once the player has answered).
+ * UIManager.Instance, OpenUI(id) (the main panel's task button) and CloseUI(name) (a panel closes itself once
+ * the player has answered).
  */
 using System;
 using IxneLix.UI;
@@ -12,10 +13,27 @@ public class IxneLix_UI_UIManagerWrap
     public static void Register(LuaState L)
     {
         L.BeginClass(typeof(UIManager), typeof(MonoBehaviour), null);
+        L.RegFunction("OpenUI", new LuaCSFunction(IxneLix_UI_UIManagerWrap.OpenUI));
         L.RegFunction("CloseUI", new LuaCSFunction(IxneLix_UI_UIManagerWrap.CloseUI));
         L.RegFunction("__tostring", new LuaCSFunction(ToLua.op_ToString));
         L.RegVar("Instance", new LuaCSFunction(IxneLix_UI_UIManagerWrap.get_Instance), null);
         L.EndClass();
+    }
+
+    [MonoPInvokeCallback(typeof(LuaCSFunction))]
+    private static int OpenUI(IntPtr L)
+    {
+        try
+        {
+            ToLua.CheckArgsCount(L, 2);
+            UIManager obj = (UIManager)ToLua.CheckObject<UIManager>(L, 1);
+            obj.OpenUI((int)LuaDLL.luaL_checknumber(L, 2));
+            return 0;
+        }
+        catch (Exception e)
+        {
+            return LuaDLL.toluaL_exception(L, e);
+        }
     }
 
     [MonoPInvokeCallback(typeof(LuaCSFunction))]

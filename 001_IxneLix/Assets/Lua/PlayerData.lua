@@ -31,16 +31,28 @@ function calls.Get(res)
     return PlayerData.res[res] or 0
 end
 
+-- A resource's new value goes to the C# that shows it (PlayerStateUI) on these events: gold, HP, MP.
+local ChangedEvents = { RT_Gold = 10001, RT_HP = 10002, RT_MP = 10003 }
+
+local function changed(res)
+    if ChangedEvents[res] ~= nil then
+        IxneLix.Common.ClientEvents.ClientEventHelper.PushEvent(ChangedEvents[res], PlayerData.res[res])
+    end
+end
+
 function calls.Set(res, value, source)
     PlayerData.res[res] = value
+    changed(res)
 end
 
 function calls.Add(res, value, source)
     PlayerData.res[res] = (PlayerData.res[res] or 0) + value
+    changed(res)
 end
 
 function calls.Minus(res, value, source)
     PlayerData.res[res] = math.max((PlayerData.res[res] or 0) - value, 0)
+    changed(res)
 end
 
 function calls.GetProp(id)

@@ -1,9 +1,11 @@
--- The level's game panel (UI/UIGamePanel, LuaObjs: Start, Settle, Finish, Hammer, Cross, Exchange, Rainbow buttons).
--- Start shows the board and starts play; Settle lets the settlement run once the goals are collected;
--- Finish ends the won level (the board closes); Hammer, Cross and Exchange pick a booster for the next
--- touch on the board (the C# checks the touched cells); Rainbow, before Start, adds the front booster the
--- level starts with (placed when play starts).
+-- The level's game panel (UI/UIGamePanel, LuaObjs: Start, Settle, Finish, Hammer, Cross, Exchange, Rainbow, Bomb
+-- buttons). Start shows the board and starts play; Settle lets the settlement run once the goals are collected;
+-- Finish ends the won level (the board closes; a resumed level's recover data is done with); Hammer, Cross and
+-- Exchange pick a booster for the next touch on the board (the C# checks the touched cells); Rainbow, before
+-- Start, adds the front booster the level starts with (placed when play starts); Bomb uses the instant booster
+-- (the board takes it only while it waits for a move).
 local ClientEventHelper = IxneLix.Common.ClientEvents.ClientEventHelper
+local LevelManager = IxneLix.Common.Game.LevelManager
 
 UIGamePanel = {}
 
@@ -18,6 +20,7 @@ local FrontRainbow = 6
 local Hammer = 8
 local Exchange = 9
 local Cross = 10
+local InstantBomb = 13
 
 function UIGamePanel:AwakeUI(objs)
     EventTriggerListener.Get(objs[0]).onClick = function(go)
@@ -28,6 +31,7 @@ function UIGamePanel:AwakeUI(objs)
         ClientEventHelper.PushEvent(E_Game_StartSettlement)
     end
     EventTriggerListener.Get(objs[2]).onClick = function(go)
+        GlobalProfileData.GetInstance():SetRecoverData(nil)
         ClientEventHelper.PushEvent(E_Game_Success)
     end
     local boosters = { Hammer, Cross, Exchange }
@@ -38,6 +42,9 @@ function UIGamePanel:AwakeUI(objs)
     end
     EventTriggerListener.Get(objs[6]).onClick = function(go)
         GlobalProfileData.GetInstance():AddUseFrontBooster(FrontRainbow)
+    end
+    EventTriggerListener.Get(objs[7]).onClick = function(go)
+        LevelManager.GetInstance():UseInstantBooster(InstantBomb)
     end
 end
 

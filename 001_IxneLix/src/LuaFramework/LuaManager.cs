@@ -22,6 +22,8 @@ namespace LuaFramework
             SingletonBase_GlobalProfileDataWrap.Register(lua);
             GlobalProfileDataWrap.Register(lua);
             EventTriggerListenerWrap.Register(lua);
+            UIMainCtrlWrap.Register(lua);
+            SingletonBase_IxneLix_Common_Game_LevelManagerWrap.Register(lua);
             lua.BeginModule("IxneLix");
             lua.BeginModule("UI");
             IxneLix_UI_UIManagerWrap.Register(lua);
@@ -29,6 +31,9 @@ namespace LuaFramework
             lua.BeginModule("Common");
             lua.BeginModule("ClientEvents");
             IxneLix.Common.ClientEvents.ClientEventHelperWrap.Register(lua);
+            lua.EndModule();
+            lua.BeginModule("Game");
+            IxneLix_Common_Game_LevelManagerWrap.Register(lua);
             lua.EndModule();
             lua.EndModule();
             lua.EndModule();

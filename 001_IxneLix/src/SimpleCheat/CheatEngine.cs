@@ -119,6 +119,7 @@ namespace SimpleCheat
                     consoleWindow = Instantiate(consoleWindowPrefab, transform);
                 }
                 consoleWindow.SetActive(true);
+                CheatsLoader.Inst.SetActive(true);
             }
             else
             {

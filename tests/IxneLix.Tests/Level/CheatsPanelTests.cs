@@ -3,6 +3,7 @@ using IxneLix.Common.Game;
 using IxneLix.Common.Game.Display;
 using IxneLix.Tests.Client;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace IxneLix.Tests.Level
@@ -10,33 +11,46 @@ namespace IxneLix.Tests.Level
     [Collection("Engine")]
     public class CheatsPanelTests
     {
-        // Level 2 waiting for a move: the cheats panel's reshuffle button (CheatsLoader's OnGUI) deals the chips
-        // anew; the level comes back to Wait with input on and a swap that matches.
+        // The cheat console's swipe in the client switches the cheats panel on; its level list and Go open level 2;
+        // waiting for a move, the reshuffle button (CheatsLoader's OnGUI) deals the chips anew; the level comes
+        // back to Wait with input on and a swap that matches.
         [Fact]
-        public void ReshuffleFromTheCheatsPanel()
+        public void GoLevelAndReshuffleFromTheCheatsPanel()
         {
-            TestEnvironment.Ensure();
-            LevelGame.Open(2);
-            ChessBoard board = LevelController.Inst.Level.ChessBoard;
-            List<uint> before = Chips(board);
-            CheatsLoader.Inst.SetActive(true);
+            ClientGame.Start();
+            PlayerLoop.Touch(0, TouchPhase.Began, 500, 100);
+            ClientGame.Frames(1);
+            PlayerLoop.Touch(0, TouchPhase.Moved, 500, 150);
+            ClientGame.Frames(1);
+            PlayerLoop.Touch(0, TouchPhase.Moved, 500, 400);
+            ClientGame.Frames(1);
+            PlayerLoop.Touch(0, TouchPhase.Ended, 500, 400);
+            ClientGame.Frames(2);
             try
             {
-                ClientGame.Frames(2);
-                Assert.NotNull(GameObject.Find("CheatPass"));
+                Assert.True(CheatsLoader.Inst.IsActive);
+                GameObject.Find("CheatLevels").GetComponent<Dropdown>().value = 1;
+                LevelGame.Prepare();
+                LevelGame.Click("CheatGo");
+                ClientGame.Frames(10);
+                LevelGame.Click("Start");
+                LevelGame.RunUntilWait();
+                Assert.Equal("level_2", SingletonBase<GlobalProfileData>.GetInstance().GetData().level_name);
+                ChessBoard board = LevelController.Inst.Level.ChessBoard;
+                List<uint> before = Chips(board);
                 PlayerLoop.ClickGuiButton("重置期盘");
                 ClientGame.Frames(1);
                 Assert.Equal(GameStateMachine.eStateType.Reshuffle, LevelGame.State);
                 LevelGame.RunUntilWait();
+                Assert.NotEqual(before, Chips(board));
+                Assert.Equal(GameStateMachine.eStateType.Wait, LevelGame.State);
+                Assert.True(GeneralInput.Inst.Enable);
+                Assert.True(board.CheckHasSwapMatch());
             }
             finally
             {
                 CheatsLoader.Inst.SetActive(false);
             }
-            Assert.NotEqual(before, Chips(board));
-            Assert.Equal(GameStateMachine.eStateType.Wait, LevelGame.State);
-            Assert.True(GeneralInput.Inst.Enable);
-            Assert.True(board.CheckHasSwapMatch());
         }
 
         private static List<uint> Chips(ChessBoard board)

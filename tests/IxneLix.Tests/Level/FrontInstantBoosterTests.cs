@@ -23,19 +23,20 @@ namespace IxneLix.Tests.Level
             Assert.Equal(GameStateMachine.eStateType.Wait, LevelGame.State);
         }
 
-        // Level 2 waiting for a move: an instant bomb turns a colour chip into a bomb; not between turns, refused.
+        // Level 2: the game panel's Bomb (Lua: LevelManager.GetInstance():UseInstantBooster) is refused while the
+        // board reshuffles; waiting for a move, it turns a colour chip into a bomb.
         [Fact]
         public void InstantBoosterBetweenTurnsOnly()
         {
             TestEnvironment.Ensure();
             LevelGame.Open(2);
             ChessBoard board = LevelController.Inst.Level.ChessBoard;
-            Assert.False(board.HasBonusInChessBoard());
-            Assert.True(SingletonBase<LevelManager>.GetInstance().UseInstantBooster((int)eBoosterType.InstantBomb));
-            Assert.True(board.HasBonusInChessBoard());
             FSMManager.Inst.GameStateMachine.Enter(GameStateMachine.eStateType.Reshuffle);
-            Assert.False(SingletonBase<LevelManager>.GetInstance().UseInstantBooster((int)eBoosterType.InstantRocket));
+            LevelGame.Click("Bomb");
+            Assert.False(board.HasBonusInChessBoard());
             LevelGame.RunUntilWait();
+            LevelGame.Click("Bomb");
+            Assert.True(board.HasBonusInChessBoard());
         }
     }
 }

@@ -26,6 +26,14 @@ namespace IxneLix.Tests.Level
             ClientGame.Start();
             ClientGame.Frames(2);
             SingletonBase<PlayerData>.GetInstance().SetChapter(chapter);
+            Prepare();
+            PlayerLoop.LoadScene(GameScene.Name);
+            ClientGame.Frames(10);
+        }
+
+        /// <summary>The level scene ready to load, by this helper or by a route of the game.</summary>
+        internal static void Prepare()
+        {
             if (!PlayerLoop.HasScene(GameScene.Name))
             {
                 PlayerLoop.RegisterScene(GameScene.Name, GameScene.Build);
@@ -34,8 +42,6 @@ namespace IxneLix.Tests.Level
             // board edge keeps its collider off (DisplayCell only ever turns it off), so a second level in one
             // run would refuse every touch. Dropped here, as the editor drops them when it closes.
             MonoBehaviourSingle<SpineResMgr>.GetInstance().ClearAllUseless();
-            PlayerLoop.LoadScene(GameScene.Name);
-            ClientGame.Frames(10);
         }
 
         internal static void Click(string name)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using IxneLix.Common.Game;
 using IxneLix.Tests.Client;
+using IxneLix.Tests.Home;
 using Xunit;
 
 namespace IxneLix.Tests.Level
@@ -8,8 +9,9 @@ namespace IxneLix.Tests.Level
     [Collection("Engine")]
     public class ResumeTests
     {
-        // Level 2: one move, then back to the client's main scene. Its main screen offers the stored level
-        // (UIMainCtrl.CheckRecoverConfirm); Resume loads the level scene, which starts at Wait on the same board.
+        // Level 2: one move, then the client starts anew and enters the home. Its main panel offers the stored
+        // level as it shows (Lua UIMain: UIMainCtrl.CheckRecoverConfirm); Resume loads the level scene, which
+        // starts at Wait on the same board.
         [Fact]
         public void QuitMidLevelAndResume()
         {
@@ -19,11 +21,10 @@ namespace IxneLix.Tests.Level
             uint steps = LevelController.Inst.Level.LevelGoal.LeftSteps;
             List<uint> board = Chips();
             Assert.Equal(4u, steps);
-            ClientGame.Start();
             try
             {
-                UIMainCtrl.CheckRecoverConfirm();
-                ClientGame.Frames(2);
+                HomeGame.Enter();
+                LevelGame.Prepare();
                 LevelGame.Click("Resume");
                 ClientGame.Frames(10);
                 LevelGame.Click("Start");
@@ -35,6 +36,46 @@ namespace IxneLix.Tests.Level
             finally
             {
                 SingletonBase<GlobalProfileData>.GetInstance().SetRecoverData(null);
+                SingletonBase<RecoverManager>.GetInstance().RemoveRecoverData();
+            }
+        }
+
+        // Level 1 left at its start, resumed from the home and won: the game panel's Finish is done with the
+        // resumed level's data, so the next level starts fresh and not from it.
+        [Fact]
+        public void RecoverDataClearedWhenTheResumedLevelEnds()
+        {
+            TestEnvironment.Ensure();
+            LevelGame.Open(1);
+            GlobalProfileData profile = SingletonBase<GlobalProfileData>.GetInstance();
+            try
+            {
+                HomeGame.Enter();
+                LevelGame.Prepare();
+                LevelGame.Click("Resume");
+                ClientGame.Frames(10);
+                LevelGame.Click("Start");
+                LevelGame.RunUntilWait();
+                Assert.NotNull(profile.GetRecoverData());
+                LevelGame.Swipe(2, 2, 3, 2);
+                ClientGame.Frames(30);
+                Assert.Equal(GameStateMachine.eStateType.AddSteps, LevelGame.State);
+                LevelGame.Click("Yes");
+                LevelGame.RunUntilWait();
+                LevelGame.Swipe(2, 0, 3, 0);
+                Assert.True(LevelController.Inst.Level.LevelGoal.IsAllCollected());
+                LevelGame.Click("Settle");
+                for (int i = 0; i < 600 && LevelGame.State != GameStateMachine.eStateType.GameSuccess; i++)
+                {
+                    ClientGame.Frames(1);
+                }
+                Assert.Equal(GameStateMachine.eStateType.GameSuccess, LevelGame.State);
+                LevelGame.Click("Finish");
+                Assert.Null(profile.GetRecoverData());
+            }
+            finally
+            {
+                profile.SetRecoverData(null);
                 SingletonBase<RecoverManager>.GetInstance().RemoveRecoverData();
             }
         }

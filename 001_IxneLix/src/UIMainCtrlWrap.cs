@@ -1,0 +1,32 @@
+/*
+ * Exposes UIMainCtrl to Lua as tolua's generator would, for what the main panel calls:
+ * CheckRecoverConfirm() when it shows (offers a level left mid-play).
+ */
+using System;
+using LuaInterface;
+
+public class UIMainCtrlWrap
+{
+    public static void Register(LuaState L)
+    {
+        L.BeginClass(typeof(UIMainCtrl), typeof(System.Object), null);
+        L.RegFunction("CheckRecoverConfirm", new LuaCSFunction(UIMainCtrlWrap.CheckRecoverConfirm));
+        L.RegFunction("__tostring", new LuaCSFunction(ToLua.op_ToString));
+        L.EndClass();
+    }
+
+    [MonoPInvokeCallback(typeof(LuaCSFunction))]
+    private static int CheckRecoverConfirm(IntPtr L)
+    {
+        try
+        {
+            ToLua.CheckArgsCount(L, 0);
+            UIMainCtrl.CheckRecoverConfirm();
+            return 0;
+        }
+        catch (Exception e)
+        {
+            return LuaDLL.toluaL_exception(L, e);
+        }
+    }
+}
