@@ -2,6 +2,7 @@
 // scene of the mode, and runs the input file, one step a line ('#' starts a comment):
 //   run N                        run N frames (1/30 s each)
 //   wait SECONDS                 run frames for that long
+//   sleep SECONDS                run frames for that long at the real pace (answers from a server come meanwhile)
 //   touch down|move|up X Y [F]   finger F (default 0) at screen point X Y (origin bottom left), then one frame
 //   mouse down|move|up X Y [B]   mouse button B (default 0), then one frame
 //   key down|up|press NAME       a key (Unity KeyCode name); press is down, a frame, up; then one frame
@@ -100,6 +101,13 @@ namespace IxneLixHost
                     break;
                 case "wait":
                     Run(Mathf.CeilToInt(Number(w[1]) / FrameTime));
+                    break;
+                case "sleep":
+                    for (int i = Mathf.CeilToInt(Number(w[1]) / FrameTime); i > 0 && !PlayerLoop.QuitRequested; i--)
+                    {
+                        System.Threading.Thread.Sleep((int)(FrameTime * 1000));
+                        PlayerLoop.Step(FrameTime);
+                    }
                     break;
                 case "touch":
                     PlayerLoop.Touch(w.Length > 4 ? int.Parse(w[4], CultureInfo.InvariantCulture) : 0, Phase(w[1]), Number(w[2]), Number(w[3]));

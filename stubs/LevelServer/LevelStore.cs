@@ -8,8 +8,8 @@
  * - levels/<folder>/<level id>.xml: each level (PBLevelSetting as XML).
  * - plays/<level id>.txt: play records, one play a line, "result steps_left seconds coins
  *   reshuffles boosters" (result 1 won, 2 failed, 3 quit; boosters "type:count,..." or "-").
- * Guests read only; designers add to designer and test folders; admins add anywhere. A level is
- * saved only by the account holding its lock.
+ * Guests read only; designers add to (and delete from) designer and test folders; admins anywhere. A
+ * level is saved only by the account holding its lock, and deleted only when no other account holds it.
  */
 using System;
 using System.Collections.Generic;
@@ -185,6 +185,27 @@ namespace IxneLixLevelServer
         }
 
         /// <summary>
+        /// Deletes levels of a folder (the batch panel): each one the account may add to the folder and whose
+        /// lock is free or its own. The id of the first level refused, or "" when all went.
+        /// </summary>
+        public string Delete(string account, string dir, List<string> levelIds)
+        {
+            foreach (string levelId in levelIds)
+            {
+                PBLevelDescription des = Description(dir, levelId);
+                if (des == null || !MayAdd(account, dir) || (!string.IsNullOrEmpty(des.Lock) && des.Lock != account))
+                {
+                    SaveFolders();
+                    return levelId;
+                }
+                Folder(dir).level_desc_list.Remove(des);
+                File.Delete(LevelPath(dir, levelId));
+            }
+            SaveFolders();
+            return string.Empty;
+        }
+
+        /// <summary>
         /// Play statistics of a level from its play records: those whose result is in the mask
         /// (all for 0) and that match the booster-use filter.
         /// </summary>
@@ -214,6 +235,7 @@ namespace IxneLixLevelServer
             res.success_info = new PBBISuccessInfo();
             res.failed_info = new PBBIFailedInfo();
             res.item_use_status = new PBBIItemUseStatus();
+            res.avg_progress = new PBBIAvgProgress();
             foreach (PBM3Folder folder in _folders.folders)
             {
                 PBLevelDescription des = folder.level_desc_list.Find(d => d.LevelId == req.level_id);

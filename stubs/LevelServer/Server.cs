@@ -146,6 +146,13 @@ namespace IxneLixLevelServer
                     _store.Save(account, save.dir, save.desc, save.setting);
                     answerId = EMessageId.MSG_M3LevelSetting_Response;
                     return _store.Setting(save.dir, save.desc.LevelId);
+                case EMessageId.MSG_M3LevelBatchDelete_Request:
+                    PBM3LevelBatchDeleteRequest delete = LevelServerConnection.Parse<PBM3LevelBatchDeleteRequest>(body);
+                    PBM3LevelBatchDeleteResponse deleted = new PBM3LevelBatchDeleteResponse();
+                    deleted.err_level_id = _store.Delete(account, delete.dir, delete.level_id_list);
+                    deleted.ret_code = deleted.err_level_id.Length == 0 ? 0 : 1;
+                    deleted.folder_list = _store.Folders;
+                    return deleted;
                 case EMessageId.MSG_M3BIPanelInfo_Request:
                     return _store.Statistics(LevelServerConnection.Parse<PBBIPanelInfoRequest>(body));
             }

@@ -38,6 +38,7 @@ namespace MatchGame.MatchEditor
             {
                 info = string.Format("{0}.[{1}]{2}", index + 1, level.Lock, level.Title);
             }
+            lblDes.text = info;
             btnToggle.isOn = false;
         }
 

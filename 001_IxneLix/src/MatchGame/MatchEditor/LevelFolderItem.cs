@@ -1,7 +1,8 @@
 /*
  * One folder of the level list: a title bar toggle (LevelListPanel selects the folder with it and
  * lays the folders out by it) and, under it, one row per level of the folder, made from the row
- * template. Clicking a row opens that level. The references are set in the LevelListPanel view.
+ * template. Clicking a row opens that level. The item is named by its folder key and each row by its
+ * level id. The references are set in the LevelListPanel view.
  */
 using System.Collections.Generic;
 using IxneLix.Common.Config;
@@ -26,6 +27,7 @@ namespace MatchGame.MatchEditor
         public void Refresh()
         {
             LevelManager levels = MonoBehaviourSingle<LevelManager>.GetInstance();
+            name = FolderKey;
             TitleText.text = levels.GetFolderNameByFolderKey(FolderKey);
             LevelItemTemplate.gameObject.SetActive(false);
             for (int i = 0; i < LevelItems.Count; i++)
@@ -39,6 +41,7 @@ namespace MatchGame.MatchEditor
             {
                 PBLevelDescription des = levels.GetLevelDescription(FolderKey, levelIds[i]);
                 Button item = Instantiate(LevelItemTemplate);
+                item.name = levelIds[i];
                 item.transform.SetParent(LevelItemTemplate.transform.parent);
                 item.transform.localScale = Vector3.one;
                 item.gameObject.SetActive(true);

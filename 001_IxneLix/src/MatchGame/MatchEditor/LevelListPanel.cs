@@ -378,7 +378,8 @@ namespace MatchGame.MatchEditor
                         _SelectFolderKey = folderItem.FolderKey;
                         CopyLevelButton.gameObject.SetActive(_SelectFolderKey == "main" || 
                             _SelectFolderKey == "main_a" ||
-                            _SelectFolderKey == "main_b");
+                            _SelectFolderKey == "main_b" ||
+                            _SelectFolderKey == "activity");
                         //加载关卡!!!
                         
                         MonoBehaviourSingle<LevelManager>.GetInstance().SetCurrentFolderKey(_SelectFolderKey);

@@ -8,7 +8,9 @@
  * Its server half talks to the level server (LevelServerConnection; host and port from the settings
  * IXNELIX_LEVEL_SERVER_HOST, default 127.0.0.1, and IXNELIX_LEVEL_SERVER_PORT, default 7790): sign-in,
  * the folders with their level descriptions (synced), the levels of the folder opened (fetched),
- * search over the synced descriptions, new and imported levels, locks and saves, play statistics.
+ * search over the synced descriptions (text, folders, chips counted when a level is sent), new and
+ * imported levels, locks and saves, batch deletes, play statistics. Previous / next step through the
+ * open server level's folder.
  * Answers are handled on the main thread, in Update. A level loaded from GetCurrentLevelSetting (or
  * created / imported) is the open server level until another level is loaded or it is saved locally.
  */
@@ -135,10 +137,16 @@ namespace MatchGame.MatchEditor
         }
 
         /// <summary>
-        /// The current level as a level description (its id and name), or null when it has no id.
+        /// The current level as a level description: the server's for the open server level, else its id and
+        /// name, or null when it has no id.
         /// </summary>
         public PBLevelDescription GetCurrentLevel()
         {
+            PBLevelDescription server = ServerLevel();
+            if (server != null)
+            {
+                return server;
+            }
             LevelData level = SingletonBase<EditorLevelDataMgr>.GetInstance().CurrentLevel;
             if (level == null || string.IsNullOrEmpty(level.LevelId))
             {
@@ -176,6 +184,12 @@ namespace MatchGame.MatchEditor
 
         private void StepLevel(int step)
         {
+            PBLevelDescription server = ServerLevel();
+            if (server != null)
+            {
+                StepServerLevel(server, step);
+                return;
+            }
             LevelData level = SingletonBase<EditorLevelDataMgr>.GetInstance().CurrentLevel;
             if (level == null || string.IsNullOrEmpty(level.FullPath) || !File.Exists(level.FullPath))
             {
@@ -191,6 +205,26 @@ namespace MatchGame.MatchEditor
                 return;
             }
             LoadLevelFile(files[index]);
+        }
+
+        /// <summary>
+        /// Opens the level before or after the open server level in its folder's order.
+        /// </summary>
+        private void StepServerLevel(PBLevelDescription current, int step)
+        {
+            string dir = _serverDir;
+            List<string> ids = GetLevelIdList(dir);
+            int index = ids.IndexOf(current.LevelId) + step;
+            if (index < 0 || index >= ids.Count)
+            {
+                SingletonBase<EditorUIMgr>.GetInstance().ShowTip(step < 0 ? "no previous level" : "no next level", true);
+                return;
+            }
+            PBLevelSetting setting = GetCurrentLevelSetting(GetLevelDescription(dir, ids[index]), dir);
+            if (setting != null)
+            {
+                SingletonBase<EditorLevelDataMgr>.GetInstance().LoadLevel(setting);
+            }
         }
 
         private void LoadLevelFile(string path)
@@ -488,8 +522,25 @@ namespace MatchGame.MatchEditor
             req.dir = _serverDir;
             req.desc = des;
             req.setting = level.SaveToPB(des.LevelId);
+            des.chips_cnt = ChipCounts(req.setting);
             _saving++;
             _connection.Send(EMessageId.MSG_M3LevelModifySync_Request, req);
+        }
+
+        /// <summary>
+        /// Deletes levels of a folder on the server (the batch panel); the folders come back with the answer.
+        /// </summary>
+        public void DeleteLevels(string folderKey, List<string> levelIds)
+        {
+            if (_connection == null || levelIds.Count == 0)
+            {
+                SingletonBase<EditorUIMgr>.GetInstance().ShowTip("log in and tick the levels first", true);
+                return;
+            }
+            PBM3LevelBatchDeleteRequest req = new PBM3LevelBatchDeleteRequest();
+            req.dir = folderKey;
+            req.level_id_list.AddRange(levelIds);
+            _connection.Send(EMessageId.MSG_M3LevelBatchDelete_Request, req);
         }
 
         public void SendEditorBIMsg(int resultStatus, EBIItemUseStatus itemUseStatus)
@@ -598,6 +649,18 @@ namespace MatchGame.MatchEditor
                     PBM3LevelImportResponse imported = LevelServerConnection.Parse<PBM3LevelImportResponse>(body);
                     NewLevelAnswered(imported.cur_folder, imported.dir, imported.level_id);
                     break;
+                case EMessageId.MSG_M3LevelBatchDelete_Response:
+                    PBM3LevelBatchDeleteResponse deleted = LevelServerConnection.Parse<PBM3LevelBatchDeleteResponse>(body);
+                    if (deleted.folder_list != null)
+                    {
+                        _folders = deleted.folder_list.folders;
+                    }
+                    if (deleted.ret_code != 0)
+                    {
+                        ui.ShowTip("no permission to delete level " + deleted.err_level_id + " (or another account holds its lock)", true);
+                    }
+                    FolderViewUpdated();
+                    break;
                 case EMessageId.MSG_M3BIPanelInfo_Response:
                     if (OnBIUpdateEvent != null)
                     {
@@ -674,6 +737,7 @@ namespace MatchGame.MatchEditor
             des.Title = level.level_name;
             des.Creator = _username;
             PBLevelSetting setting = level.SaveToPB();
+            des.chips_cnt = ChipCounts(setting);
             if (id == EMessageId.MSG_M3LevelCreate_Request)
             {
                 PBM3LevelIdCreateRequest req = new PBM3LevelIdCreateRequest();
@@ -737,7 +801,7 @@ namespace MatchGame.MatchEditor
             {
                 return null;
             }
-            if (_openId != null && level != _serverLevel && string.IsNullOrEmpty(level.FullPath) && string.IsNullOrEmpty(level.LevelId))
+            if (_openId != null && level != _serverLevel && string.IsNullOrEmpty(level.FullPath) && (string.IsNullOrEmpty(level.LevelId) || level.LevelId == _openId))
             {
                 level.LevelId = _openId;
                 _serverLevel = level;
@@ -767,6 +831,43 @@ namespace MatchGame.MatchEditor
             {
                 folder.level_desc_list.Add(des);
             }
+        }
+
+        /// <summary>
+        /// How many cells of the level hold each chip, in any layer (the search by chips reads these).
+        /// </summary>
+        private static List<PBChipCnt> ChipCounts(PBLevelSetting setting)
+        {
+            List<PBChipCnt> counts = new List<PBChipCnt>();
+            if (setting == null || setting.chess_board == null)
+            {
+                return counts;
+            }
+            foreach (PBCell cell in setting.chess_board.cells)
+            {
+                CountChip(counts, cell.init_chip_id);
+                foreach (PBCellLayer layer in cell.cell_layer)
+                {
+                    CountChip(counts, layer.chip_id);
+                }
+            }
+            return counts;
+        }
+
+        private static void CountChip(List<PBChipCnt> counts, uint chipId)
+        {
+            if (chipId == 0)
+            {
+                return;
+            }
+            PBChipCnt count = counts.Find(c => c.chip_id == chipId);
+            if (count == null)
+            {
+                count = new PBChipCnt();
+                count.chip_id = chipId;
+                counts.Add(count);
+            }
+            count.cnt++;
         }
 
         private bool MatchesSearch(PBLevelDescription des)
