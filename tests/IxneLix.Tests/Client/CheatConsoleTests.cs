@@ -10,7 +10,7 @@ namespace IxneLix.Tests.Client
     public class CheatConsoleTests
     {
         // A swipe up from the screen's bottom opens the console (the trigger's Inspector-wired call); the command
-        // typed there runs on Enter through the database's wired SetLevel: that level is the one the game plays.
+        // typed there runs on Enter through the database's wired SetLevel: that level becomes the game's level data.
         [Fact]
         public void SetLevelTypedInTheConsoleSetsTheLevelToPlay()
         {

@@ -14,6 +14,8 @@ namespace IxneLix.Tests.Client
         internal static void Start()
         {
             TestEnvironment.Ensure();
+            // The client plays in the game state; an editor test before may have left the editor's.
+            SingletonBase<GlobalProfileData>.GetInstance().GameState = GlobalProfileData.PlayState.E_Game;
             if (!PlayerLoop.HasScene(ClientScene.Name))
             {
                 PlayerLoop.RegisterScene(ClientScene.Name, ClientScene.Build);

@@ -3,6 +3,7 @@ using System.Linq;
 using IxneLix.Common.Config;
 using ReplayLogManager = IxneLix.Common.Game.ReplayLogManager;
 using IxneLix.Common.Utility;
+using IxneLixHost;
 using MatchGame.MatchEditor;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -93,7 +94,8 @@ namespace IxneLix.Tests.Editor
         }
 
         // Run: with a birth point on cell (0,0) and a red chip beside it (which makes red a goal), the checks pass;
-        // the level goes to GlobalProfileData for the game and is saved to its file.
+        // the level goes to GlobalProfileData for the game and is saved to its file, and the level scene plays it
+        // (in the editor's play state, not the player's chapter level).
         [Fact]
         public void LevelThatPassesChecksIsHandedToTheGame()
         {
@@ -104,12 +106,17 @@ namespace IxneLix.Tests.Editor
             EditorSession.Click("Color_Red");
             EditorSession.Press(EditorSession.Cell00 + new Vector2(80f, 0f));
 
+            IxneLix.Tests.Level.LevelGame.Prepare();
             EditorSession.Click("enter_game");
 
             LevelData level = SingletonBase<EditorLevelDataMgr>.GetInstance().CurrentLevel;
             Assert.Same(level, SingletonBase<GlobalProfileData>.GetInstance().LevelData);
             Assert.Null(GameObject.Find("Canvas_Editor/Canvas2/UITipPanel"));
             Assert.True(File.Exists(MonoBehaviourSingle<LevelManager>.instance.GetCurrentLevelPath()));
+
+            EditorSession.Frames(30);
+            Assert.Equal(GameScene.Name, SceneManager.GetActiveScene().name);
+            Assert.Equal(level.LevelId, SingletonBase<GlobalProfileData>.GetInstance().GetData().level_id);
         }
 
         // Replay list: the level's replay logs (ReplayLog/<level id>/) are listed; pressing a row shows its result
@@ -123,6 +130,7 @@ namespace IxneLix.Tests.Editor
             PBReplayLog log = new PBReplayLog { level_setting = new PBLevelSetting { level_id = level.LevelId }, seed = 4242, result = EPlayResult.Success };
             // As after a game of the level: the game starts the log writer, which writes the log on its thread.
             IxneLix.FileWriter.ReplayLogWriter.GetInstance().Start();
+            IxneLix.FileWriter.ReplayLogWriter.GetInstance().Resume();
             ReplayLogManager.GetInstance().AddReplayLog(name, log);
             string file = Path.Combine(Application.persistentDataPath, "ReplayLog", level.LevelId, name);
             for (int i = 0; i < 300 && !File.Exists(file); i++)

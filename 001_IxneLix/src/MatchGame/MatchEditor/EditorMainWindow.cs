@@ -23,6 +23,7 @@ namespace MatchGame.MatchEditor
         {
             SingletonBase<DisplayResolution.GameViewUtils>.GetInstance().UI_Camera= GameObject.Find("Main Camera").GetComponent<Camera>();
             Inst = this;
+            SingletonBase<GlobalProfileData>.GetInstance().GameState = GlobalProfileData.PlayState.E_Editor;
             if (!s_Inited)
             {
                 s_Inited = true;
