@@ -2,8 +2,9 @@
 // an input file loads scene "Home"): the task profile is read (MilestoneManager.Init), the milestone of the born
 // scene becomes current (TaskHelper.ChangeCurMilestone) and SceneMgr loads that home scene by id, which builds
 // the furniture and makes the tasks active. Each home scene of config "scenes" is built here: the UI root and
-// UIManager (the client scene's are not kept across a load), the main camera, "AnimationNode" (its Animator
-// drives the furniture and decoration animations), "FurnitureDottedBoxs" and "Timelines".
+// UIManager (the client scene's are not kept across a load), the main camera (its CameraMovement slides it on
+// swipes: range and tuning in Resources/Home), "AnimationNode" (its Animator drives the furniture and decoration
+// animations), "FurnitureDottedBoxs" and "Timelines".
 using System.Collections.Generic;
 using IxneLix.Common.Config;
 using IxneLix.Common.Game;
@@ -40,8 +41,14 @@ namespace IxneLixHost
         {
             ClientScene.BuildUIRoot();
             GameObject cameraObject = new GameObject("Main Camera");
+            cameraObject.SetActive(false);
             cameraObject.tag = "MainCamera";
+            cameraObject.transform.position = new Vector3(0f, 3f, -10f);
             cameraObject.AddComponent<Camera>();
+            CameraMovement movement = cameraObject.AddComponent<CameraMovement>();
+            movement.RangeData = Resources.Load<CameraRangeData>("Home/CameraRange");
+            movement.movementConfigure = Resources.Load<CameraMovementConfigureData>("Home/CameraMovement");
+            cameraObject.SetActive(true);
             new GameObject("AnimationNode").AddComponent<Animator>();
             new GameObject("FurnitureDottedBoxs");
             new GameObject("Timelines");

@@ -11,6 +11,7 @@
 //                                object; if none has it, the OnGUI button with that label), then one frame
 //   choose OBJECT N              picks option N of the dropdown on OBJECT, then one frame
 //   dump [OBJECT]                prints the active objects (under OBJECT) with their texts, and the OnGUI texts
+//   pose OBJECT                  prints the position and rotation (euler angles) of an active object
 //   screen W H                   sets the screen size
 //   scene NAME                   loads a registered scene now
 // Usage: dotnet run --project host -- game|editor [input file]. With no file it runs 300 frames (or until
@@ -147,6 +148,10 @@ namespace IxneLixHost
                     break;
                 case "dump":
                     Dump(rest.Length > 0 ? rest : null);
+                    break;
+                case "pose":
+                    Transform posed = GameObject.Find(rest).transform;
+                    Console.WriteLine("pose " + rest + ": position " + posed.position + " rotation " + posed.eulerAngles);
                     break;
                 case "screen":
                     PlayerLoop.SetScreen(int.Parse(w[1], CultureInfo.InvariantCulture), int.Parse(w[2], CultureInfo.InvariantCulture));

@@ -2,8 +2,9 @@
  * Loads scenes and answers which scene is current. A scene is loaded by name (the match-3 scene
  * "Portrait_Game", the editor scene "Editor_Landscape") or by home scene id, whose name comes from
  * config "scenes". Loading a home scene builds its furniture, makes its tasks active once the scene
- * is up and plays the scene's first dialogue the first time the player enters it; leaving it drops
- * what was loaded for it (DynamicResMgr.OnSceneChange). The NPC (map) of a home scene is the
+ * is up and plays the scene's first dialogue the first time the player enters it (the first home
+ * scene also starts the home-design states, HomeDesignMgr); leaving it drops what was loaded for it
+ * (DynamicResMgr.OnSceneChange). The NPC (map) of a home scene is the
  * map of config "maps" that lists the scene among its rooms.
  * Global namespace: callers in several namespaces (and in the global one) reach it without a using.
  */
@@ -30,6 +31,7 @@ public class SceneMgr
     private string _loadingScene;
     private Action _onLoaded;
     private bool _homeLoaded;
+    private HomeDesignMgr _homeDesign;
 
     public static SceneMgr Instance
     {
@@ -193,13 +195,18 @@ public class SceneMgr
     }
 
     /// <summary>
-    /// Builds the scene's furniture. Groups fetched while the scene was loading were neither
+    /// Starts the home-design states once (HomeDesignMgr follows event 500031 from then on; its handler
+    /// stays registered, so one manager serves every home scene). Builds the scene's furniture. Groups fetched while the scene was loading were neither
     /// preloaded nor activated (TaskManager.FetchTask waits for IsEndLoading): do it now, then
     /// the scene's first dialogue.
     /// </summary>
     private void OnHomeSceneLoaded()
     {
         _homeLoaded = true;
+        if (_homeDesign == null)
+        {
+            _homeDesign = new HomeDesignMgr();
+        }
         PBScene scene = GetScene(_curSceneId);
         DynamicResMgr.GetInstance().LoadSceneFurniture(_curSceneId, scene.item_groups, GetMilestoneByScene(_curSceneId));
 

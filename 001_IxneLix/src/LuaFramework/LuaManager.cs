@@ -32,6 +32,9 @@ namespace LuaFramework
             lua.BeginModule("ClientEvents");
             IxneLix.Common.ClientEvents.ClientEventHelperWrap.Register(lua);
             lua.EndModule();
+            lua.BeginModule("Task");
+            IxneLix_Common_Task_TaskHelperWrap.Register(lua);
+            lua.EndModule();
             lua.BeginModule("Game");
             IxneLix_Common_Game_LevelManagerWrap.Register(lua);
             lua.EndModule();

@@ -1,3 +1,6 @@
+using System.IO;
+using System.Reflection;
+using IxneLix.Common.Task;
 using IxneLix.Tests.Client;
 using IxneLix.UI;
 using IxneLixHost;
@@ -16,6 +19,19 @@ namespace IxneLix.Tests.Home
             PlayerLoop.RegisterScene(HomeScene.EntryName, HomeScene.Enter);
             PlayerLoop.LoadScene(HomeScene.EntryName);
             ClientGame.Frames(10);
+        }
+
+        internal static string ProfileFile
+        {
+            get { return Application.persistentDataPath + "/PlayerSave/TaskProfile"; }
+        }
+
+        // As at the next client start: the task profile put back as it was and read again by a new MilestoneManager
+        // at the next Enter (the tests share one process, where the manager would keep the tasks a test finished).
+        internal static void Restart(string profile)
+        {
+            File.WriteAllText(ProfileFile, profile);
+            typeof(SingletonBase<MilestoneManager>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         // An object of an open panel: "Panel/child/path".

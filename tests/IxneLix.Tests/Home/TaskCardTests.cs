@@ -38,19 +38,5 @@ namespace IxneLix.Tests.Home
             Assert.True(UIManager.Instance.IsUIOpen("UIMoreBulbs"));
             Assert.Equal(0, PlayerData.GetInstance().GetMp());
         }
-
-        // With enough MP the card spends its cost. (Finishing the task needs a performer character in the scene,
-        // which only a task dialogue loads: not covered yet.)
-        [Fact]
-        public void EnoughMpSpendsIt()
-        {
-            HomeGame.Enter();
-            PlayerData.GetInstance().SetMp(3, PlayerData.Cheat);
-            HomeGame.Click("UIMain/Tasks");
-            ClientGame.Frames(20);
-            HomeGame.Click(Card + "btn_green/btn_task");
-            ClientGame.Frames(90);
-            Assert.Equal(2, PlayerData.GetInstance().GetMp());
-        }
     }
 }

@@ -1,7 +1,7 @@
 /*
  * Keeps the node graphs (roadmaps) that are running, by graph id, and the one started last (the current one).
  * Clear and RemoveAndClear stop graphs without their completion callback; Pause/Resume hold and release the
- * node outputs of every running graph. dataMgr counts the UI locks and timelines the graphs hold.
+ * node outputs of every running graph; Skip ends one at once as its end node would. dataMgr counts the UI locks and timelines the graphs hold.
  */
 using System.Collections.Generic;
 
@@ -67,6 +67,21 @@ namespace IxneLix.AurorNode
             {
                 roadmap.Resume();
             }
+        }
+
+        /// <summary>
+        /// The player skips a graph: each node does its skip work (AurorNodeBase.OnSkip), then the graph ends
+        /// as at its end node (its completion callback runs, the next queued story plays).
+        /// </summary>
+        public void Skip(int graphId)
+        {
+            AurorNodeRoadmap roadmap = FindRoadMap(graphId);
+            if (roadmap == null)
+            {
+                return;
+            }
+            roadmap.Skip();
+            roadmap.EndRoadmap();
         }
 
         /// <summary>

@@ -65,6 +65,9 @@ namespace IxneLix.SceneResLoad
         /// each showing the furniture the player chose (or the group's first). A group that a task
         /// of the milestone adds or replaces shows only once recorded; any group shows unless a task
         /// removed it. The scene needs the "AnimationNode" object that FurnitureInstance reads.
+        /// A prefab group's spot is an empty object holding the chosen variant's object; a material
+        /// group's spot is the mesh itself (the first furniture's prefab), whose own renderer
+        /// FurnitureInstance.SetTargetMaterial gives the chosen material.
         /// </summary>
         public void LoadSceneFurniture(int sceneId, List<int> groupIds, int milestoneId)
         {
@@ -80,24 +83,25 @@ namespace IxneLix.SceneResLoad
                 }
                 PBFurnitureData saved = record != null ? record.save_furnitures.Find(x => x.group_id == groupId) : null;
                 bool deleted = record != null && record.deleted_furnitures.Exists(x => x.group_id == groupId);
-
-                GameObject go = new GameObject("Furniture_" + groupId);
-                go.transform.SetParent(root, false);
-                new GameObject("Animator", typeof(Animator)).transform.SetParent(go.transform, false);
-                go.AddComponent<FurnitureInstance>();
-                Furniture furniture = go.AddComponent<Furniture>();
-                FurnitureMgr.GetInstance().Add(groupId, furniture);
-                furniture.id = saved != null ? saved.furniture_id : group.furnitures[0];
-                furniture.taskId = saved != null ? saved.task_id : 0;
-                furniture.isEnd = saved != null;
                 bool visible = !deleted && (saved != null || !taskGroups.Contains(groupId));
-                LoadFurnitureObject(furniture, group, visible);
+                string mesh = group.action_code == EFurnitureMode.Replace_Material ? GetPrefab(group.furnitures[0]) : null;
+                if (mesh == null)
+                {
+                    BuildSpot(new GameObject(), root, group, saved, visible);
+                    continue;
+                }
+                PBFurnitureGroup materialGroup = group;
+                FurnitureResMgr.GetInstance().LoadGameObject(mesh, (obj, arms) =>
+                {
+                    BuildSpot(obj != null ? obj : new GameObject(), root, materialGroup, saved, visible);
+                });
             }
         }
 
         /// <summary>
-        /// Instantiates each character prefab (EResType.AssetType_Character) and registers it in
-        /// CharacterMgr under its actor id; onComplete runs when all are in.
+        /// Loads each character (EResType.AssetType_Character: the loader hands an instance) and registers
+        /// it in CharacterMgr under its actor id, or drops it when that id is in already; onComplete runs
+        /// when all are in.
         /// </summary>
         public void LoadCharacter(List<CharacterLoadData> characters, Action onComplete)
         {
@@ -105,11 +109,14 @@ namespace IxneLix.SceneResLoad
             foreach (CharacterLoadData data in characters)
             {
                 CharacterLoadData load = data;
-                GeneralResLoader.GetInstance().LoadRes<GameObject>(EResType.AssetType_Character, load.prefab, (prefab, arms) =>
+                GeneralResLoader.GetInstance().LoadRes<GameObject>(EResType.AssetType_Character, load.prefab, (go, arms) =>
                 {
-                    if (prefab != null && !CharacterMgr.GetInstance().Has(load.id))
+                    if (go != null && CharacterMgr.GetInstance().Has(load.id))
                     {
-                        GameObject go = UnityEngine.Object.Instantiate(prefab);
+                        UnityEngine.Object.Destroy(go);
+                    }
+                    else if (go != null)
+                    {
                         go.name = load.prefab;
                         Character character = go.GetComponent<Character>();
                         if (character == null)
@@ -196,33 +203,60 @@ namespace IxneLix.SceneResLoad
             return null;
         }
 
-        /// <summary>
-        /// Material groups share the first furniture's prefab and swap the chosen material on it.
-        /// The group is shown (fired) or hidden once its object is in, or at once when it has none.
-        /// </summary>
-        private void LoadFurnitureObject(Furniture furniture, PBFurnitureGroup group, bool visible)
+        private void BuildSpot(GameObject go, Transform root, PBFurnitureGroup group, PBFurnitureData saved, bool visible)
         {
-            bool byMaterial = group.action_code == EFurnitureMode.Replace_Material;
-            int prefabId = byMaterial ? group.furnitures[0] : furniture.id;
-            PBFurniture config;
-            if (!PBFurnituresMgr.GetInstance().TryGetValue(prefabId, out config) || string.IsNullOrEmpty(config.prefab))
+            go.name = "Furniture_" + group.id;
+            go.transform.SetParent(root, false);
+            new GameObject("Animator", typeof(Animator)).transform.SetParent(go.transform, false);
+            go.AddComponent<FurnitureInstance>();
+            Furniture furniture = go.AddComponent<Furniture>();
+            FurnitureMgr.GetInstance().Add(group.id, furniture);
+            furniture.id = saved != null ? saved.furniture_id : group.furnitures[0];
+            furniture.taskId = saved != null ? saved.task_id : 0;
+            furniture.isEnd = saved != null;
+            if (group.action_code == EFurnitureMode.Replace_Material)
+            {
+                if (furniture.id != group.furnitures[0])
+                {
+                    furniture._furnitures.LoadMaterial(furniture.id, true);
+                }
+                SetFurnitureShown(furniture, visible);
+                return;
+            }
+            LoadFurnitureObject(furniture, visible);
+        }
+
+        /// <summary>
+        /// A prefab group's spot gets the chosen variant's object, then is shown (fired) or hidden;
+        /// at once when the variant has no prefab.
+        /// </summary>
+        private void LoadFurnitureObject(Furniture furniture, bool visible)
+        {
+            string prefab = GetPrefab(furniture.id);
+            if (prefab == null)
             {
                 SetFurnitureShown(furniture, visible);
                 return;
             }
-            FurnitureResMgr.GetInstance().LoadGameObject(config.prefab, (obj, arms) =>
+            FurnitureResMgr.GetInstance().LoadGameObject(prefab, (obj, arms) =>
             {
                 if (obj != null)
                 {
                     obj.SetActive(false);
                     furniture._furnitures.Add(furniture.id, obj);
-                    if (byMaterial && furniture.id != prefabId)
-                    {
-                        furniture._furnitures.LoadMaterial(furniture.id, true);
-                    }
                 }
                 SetFurnitureShown(furniture, visible);
             });
+        }
+
+        private static string GetPrefab(int furnitureId)
+        {
+            PBFurniture config;
+            if (!PBFurnituresMgr.GetInstance().TryGetValue(furnitureId, out config) || string.IsNullOrEmpty(config.prefab))
+            {
+                return null;
+            }
+            return config.prefab;
         }
 
         private static void SetFurnitureShown(Furniture furniture, bool visible)

@@ -1,10 +1,12 @@
 /*
  * The dialogue panel of a story (ConversationNode, AsideNode): a speaker name on a coloured plate and the
  * line typed out by a UITypewriterEffect. A click on the panel while the line types shows all of it; the
- * next click hands on to the node. View: "img_name$" (children "Blue", "Purple", "Green": the plates),
- * "img_name$/txt_name$" (Text), "txt_content$" (LocalizationText with UITypewriterEffect), "btn_next$" (Button).
+ * next click hands on to the node. The skip button closes the panel and skips the rest of the graph
+ * (AurorNodeMgr.Skip). View: "img_name$" (children "Blue", "Purple", "Green": the plates), "img_name$/txt_name$"
+ * (Text), "txt_content$" (LocalizationText with UITypewriterEffect), "btn_next$" and "btn_skip$" (Buttons).
  */
 using System;
+using IxneLix.AurorNode;
 using IxneLix.Common.Config;
 using IxneLix.Common.Game;
 using UnityEngine;
@@ -21,6 +23,7 @@ namespace IxneLix.UI
         private LocalizationText _txtContent;
         private UITypewriterEffect _typewriter;
         private Action _onEnd;
+        private int _graphId;
 
         protected override void Awake()
         {
@@ -30,6 +33,7 @@ namespace IxneLix.UI
             _txtContent = transform.Find("txt_content$").GetComponent<LocalizationText>();
             _typewriter = _txtContent.GetComponent<UITypewriterEffect>();
             transform.Find("btn_next$").GetComponent<Button>().onClick.AddListener(OnClickNext);
+            transform.Find("btn_skip$").GetComponent<Button>().onClick.AddListener(OnClickSkip);
         }
 
         /// <summary>
@@ -43,6 +47,7 @@ namespace IxneLix.UI
         public void ShowText(string key, string name, ENameBG nameBG, int graphId, Action onEnd)
         {
             _onEnd = onEnd;
+            _graphId = graphId;
             _nameRoot.SetActive(!string.IsNullOrEmpty(name));
             if (!string.IsNullOrEmpty(name))
             {
@@ -77,6 +82,13 @@ namespace IxneLix.UI
                 _onEnd = null;
                 onEnd();
             }
+        }
+
+        private void OnClickSkip()
+        {
+            _onEnd = null;
+            CloseWindow();
+            AurorNodeMgr.GetInstance().Skip(_graphId);
         }
     }
 }

@@ -1,0 +1,41 @@
+using System.IO;
+using IxneLix.AurorNode;
+using IxneLix.Common.Config;
+using IxneLix.Common.Game;
+using IxneLix.Common.Task;
+using IxneLix.SceneResLoad;
+using IxneLix.Tests.Client;
+using Xunit;
+
+namespace IxneLix.Tests.Home
+{
+    [Collection("Engine")]
+    public class TaskFinishTests
+    {
+        const string Card = "UITask/ScalePanel/widget_task$/bg/";
+
+        // A card with enough MP finishes its task: task 104000001's pre-dialogue (graph 30000090) loaded Iris
+        // (actor 2), she casts, the group closes, the next group runs and the task's story (graph 30000001) plays.
+        [Fact]
+        public void EnoughMpFinishesTheTask()
+        {
+            HomeGame.Enter();
+            string saved = File.ReadAllText(HomeGame.ProfileFile);
+            Assert.True(CharacterMgr.GetInstance().Has(2));
+            PlayerData.GetInstance().SetMp(3, PlayerData.Cheat);
+            HomeGame.Click("UIMain/Tasks");
+            ClientGame.Frames(20);
+            HomeGame.Click(Card + "btn_green/btn_task");
+            ClientGame.Frames(90);
+
+            Assert.Equal(2, PlayerData.GetInstance().GetMp());
+            MilestoneTask milestone = MilestoneManager.GetInstance().GetCurMileStone();
+            Assert.Equal(ETaskState.TS_Close, milestone.GetTaskGroupInfo(103000001).task_state);
+            Assert.NotNull(AppFacade.Instance.TaskManager.FindRunningTaskGroup(103000002));
+            Assert.NotNull(AurorNodeMgr.GetInstance().FindRoadMap(30000001));
+
+            AurorNodeMgr.GetInstance().Clear();
+            HomeGame.Restart(saved);
+        }
+    }
+}

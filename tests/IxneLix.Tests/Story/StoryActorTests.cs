@@ -1,0 +1,95 @@
+using IxneLix.AurorNode;
+using IxneLix.SceneResLoad;
+using IxneLix.Tests.Client;
+using IxneLix.UI;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace IxneLix.Tests.Story
+{
+    // Story graphs with actors, camera, timeline, audio and UI nodes, and the skip of a graph.
+    [Collection("Engine")]
+    public class StoryActorTests
+    {
+        const int DialogueGraph = 30000001;
+        const int ActorGraph = 30000004;
+
+        // The skip button of the dialogue panel ends the graph at once, with its completion callback.
+        [Fact]
+        public void SkipEndsTheGraph()
+        {
+            StoryGame.Start();
+            AurorNodeRoadmap.Start(DialogueGraph, RoadmapType.Decorate);
+            AurorNodeRoadmap roadmap = AurorNodeMgr.GetInstance().FindRoadMap(DialogueGraph);
+            bool completed = false;
+            roadmap.OnComplete = () => completed = true;
+            ClientGame.Frames(60);
+            UIBase panel = UIManager.Instance.FindOpenUI("UIConversation");
+
+            panel.transform.Find("btn_skip$").GetComponent<Button>().onClick.Invoke();
+            ClientGame.Frames(20);
+            Assert.True(completed);
+            Assert.Equal(RoadmapState.Complete, roadmap.State);
+            Assert.Null(AurorNodeMgr.GetInstance().FindRoadMap(DialogueGraph));
+            Assert.False(UIManager.Instance.IsUIOpen("UIConversation"));
+        }
+
+        // Loaded and started as a task's story is (DialogueLoader, Scenario), the graph blacks the screen, places
+        // Mia, moves the camera, walks Mia, plays her two animations, then a 1.5 s timeline cut, a screen mask, the
+        // audio nodes, and ends.
+        [Fact]
+        public void ActorGraphPlaysToTheEnd()
+        {
+            StoryGame.Start();
+            bool loaded = false;
+            DialogueLoader loader = new DialogueLoader();
+            loader.Init();
+            loader.Load(ActorGraph, () => loaded = true);
+            ClientGame.Frames(2);
+            Assert.True(loaded);
+            Character mia;
+            Assert.True(CharacterMgr.GetInstance().TryGetValue(1, out mia));
+            GameObject timeline;
+            Assert.True(TimelineMgr.GetInstance().TryGetValue("Tl_garden", out timeline));
+            Assert.False(timeline.activeSelf);
+            Camera camera = Camera.main;
+
+            AurorNodeRoadmap.Start(ActorGraph, RoadmapType.Scenario);
+            bool completed = false;
+            AurorNodeMgr.GetInstance().FindRoadMap(ActorGraph).OnComplete = () => completed = true;
+            ClientGame.Frames(5);
+            Assert.True(UIManager.Instance.IsUIOpen("UIBlack"));
+            Assert.True(mia.gameObject.activeSelf);
+            Assert.True(mia.transform.position.x > 1f && mia.transform.position.x < 3f);
+            Assert.False(CameraMgr.GetInstance().MovementEnabled);
+
+            ClientGame.Frames(31);
+            Assert.Equal(new Vector3(3, 0, 2), mia.transform.position);
+            Assert.Equal(new Vector3(0, 6, -10), camera.transform.position);
+            Assert.False(timeline.activeSelf);
+
+            ClientGame.Frames(62);
+            Transform cut = timeline.transform.Find("Cut_1");
+            Assert.True(cut.gameObject.activeSelf);
+            Assert.False(camera.enabled);
+            Assert.False(timeline.transform.Find("Character/Crowd").gameObject.activeSelf);
+            Assert.False(completed);
+
+            ClientGame.Frames(46);
+            Assert.False(cut.gameObject.activeSelf);
+            Assert.True(UIManager.Instance.IsUIOpen("ScreenMaskUI"));
+            Assert.False(completed);
+
+            ClientGame.Frames(30);
+            Assert.True(completed);
+            Assert.False(UIManager.Instance.IsUIOpen("ScreenMaskUI"));
+            Assert.False(timeline.activeSelf);
+            Assert.True(camera.enabled);
+            Assert.True(CameraMgr.GetInstance().MovementEnabled);
+            Assert.False(UIManager.Instance.IsUIOpen("UIBlack"));
+            Assert.False(CharacterMgr.GetInstance().TryGetValue(1, out mia));
+            Assert.Null(GameObject.Find("Mia"));
+        }
+    }
+}
