@@ -365,7 +365,13 @@ namespace UnityEngine
             {
                 return;
             }
-            foreach (Component c in go.components.ToArray())
+            // As in Unity, every component of the object is disabled before any is destroyed.
+            Component[] components = go.components.ToArray();
+            foreach (Component c in components)
+            {
+                Deactivate(c, false);
+            }
+            foreach (Component c in components)
             {
                 if (!(c is Transform))
                 {
