@@ -1,7 +1,8 @@
 /*
  * Exposes the UI manager to Lua as tolua's generator would, for what the Lua panels call:
- * UIManager.Instance, OpenUI(id) (the main panel's task button) and CloseUI(name) (a panel closes itself once
- * the player has answered).
+ * UIManager.Instance, OpenUI(id) (the main panel's task button), CloseUI(name) (a panel closes itself once
+ * the player has answered) and PreloadUI(name) (the main panel loads the story's speech bubble ahead, which
+ * BubbleNode opens and looks up in the same frame).
  */
 using System;
 using IxneLix.UI;
@@ -15,6 +16,7 @@ public class IxneLix_UI_UIManagerWrap
         L.BeginClass(typeof(UIManager), typeof(MonoBehaviour), null);
         L.RegFunction("OpenUI", new LuaCSFunction(IxneLix_UI_UIManagerWrap.OpenUI));
         L.RegFunction("CloseUI", new LuaCSFunction(IxneLix_UI_UIManagerWrap.CloseUI));
+        L.RegFunction("PreloadUI", new LuaCSFunction(IxneLix_UI_UIManagerWrap.PreloadUI));
         L.RegFunction("__tostring", new LuaCSFunction(ToLua.op_ToString));
         L.RegVar("Instance", new LuaCSFunction(IxneLix_UI_UIManagerWrap.get_Instance), null);
         L.EndClass();
@@ -44,6 +46,22 @@ public class IxneLix_UI_UIManagerWrap
             ToLua.CheckArgsCount(L, 2);
             UIManager obj = (UIManager)ToLua.CheckObject<UIManager>(L, 1);
             obj.CloseUI(ToLua.CheckString(L, 2));
+            return 0;
+        }
+        catch (Exception e)
+        {
+            return LuaDLL.toluaL_exception(L, e);
+        }
+    }
+
+    [MonoPInvokeCallback(typeof(LuaCSFunction))]
+    private static int PreloadUI(IntPtr L)
+    {
+        try
+        {
+            ToLua.CheckArgsCount(L, 2);
+            UIManager obj = (UIManager)ToLua.CheckObject<UIManager>(L, 1);
+            obj.PreloadUI(ToLua.CheckString(L, 2));
             return 0;
         }
         catch (Exception e)

@@ -9,9 +9,10 @@ namespace IxneLix.Tests.Home
     [Collection("Engine")]
     public class HomeDesignStateTests
     {
-        // The home-design states follow event 500031 (state as a Lua number, then the task): Wake hides the
-        // characters, Select with task 104000001 plays its pre-dialogue (Iris shows), Idle ends it; each change is
-        // announced with event 500030.
+        // The home-design states follow event 500031 (state as a Lua number, then the task): the main panel's Design
+        // button asks for Wake (the characters hide), Select with task 104000001 (pushed here: nothing in the code
+        // asks for it) plays its pre-dialogue (Iris shows), Design again asks for Idle; each change is announced with
+        // event 500030.
         [Fact]
         public void StatesFollowTheirEvents()
         {
@@ -22,13 +23,13 @@ namespace IxneLix.Tests.Home
             Character iris;
             CharacterMgr.GetInstance().TryGetValue(2, out iris);
 
-            ClientEventHelper.PushEvent(500031, 2.0);
+            HomeGame.Click("UIMain/Design");
             ClientGame.Frames(2);
             Assert.False(iris.gameObject.activeSelf);
             ClientEventHelper.PushEvent(500031, 3.0, 104000001);
             ClientGame.Frames(2);
             Assert.True(iris.gameObject.activeSelf);
-            ClientEventHelper.PushEvent(500031, 1.0);
+            HomeGame.Click("UIMain/Design");
             ClientGame.Frames(2);
 
             ClientEventHelper.UnRegisterEvent(500030, onState);

@@ -1,5 +1,6 @@
 using IxneLix.AurorNode;
 using IxneLix.SceneResLoad;
+using IxneLix.Tests.Home;
 using IxneLix.Tests.Client;
 using IxneLix.UI;
 using UnityEngine;
@@ -35,13 +36,13 @@ namespace IxneLix.Tests.Story
             Assert.False(UIManager.Instance.IsUIOpen("UIConversation"));
         }
 
-        // Loaded and started as a task's story is (DialogueLoader, Scenario), the graph blacks the screen, places
-        // Mia, moves the camera, walks Mia, plays her two animations, then a 1.5 s timeline cut, a screen mask, the
-        // audio nodes, and ends.
+        // Loaded and started in the home as a task's story is (DialogueLoader, Scenario), the graph blacks the screen,
+        // places Mia, moves the camera, walks Mia, plays her two animations, then a 1.5 s timeline cut, a screen mask,
+        // the audio nodes and Mia's speech bubble (preloaded by the main panel), and ends.
         [Fact]
         public void ActorGraphPlaysToTheEnd()
         {
-            StoryGame.Start();
+            HomeGame.Enter();
             bool loaded = false;
             DialogueLoader loader = new DialogueLoader();
             loader.Init();
@@ -82,7 +83,15 @@ namespace IxneLix.Tests.Story
             Assert.False(completed);
 
             ClientGame.Frames(30);
+            UIBase bubble = UIManager.Instance.FindOpenUI("UINpcBubble");
+            Assert.NotNull(bubble);
+            ClientGame.Frames(20);
+            Assert.Equal("What a lovely garden!", bubble.transform.Find("AnchorPoint/Bubble1/Bubble1$/text1$").GetComponent<LocalizationText>().text);
+            Assert.False(completed);
+
+            ClientGame.Frames(50);
             Assert.True(completed);
+            Assert.False(UIManager.Instance.IsUIOpen("UINpcBubble"));
             Assert.False(UIManager.Instance.IsUIOpen("ScreenMaskUI"));
             Assert.False(timeline.activeSelf);
             Assert.True(camera.enabled);
