@@ -1,5 +1,4 @@
 using IxneLix.Common.Game;
-using IxneLix.Common.Resource;
 using IxneLix.Common.Utility;
 using IxneLix.Common.Game.Display;
 using IxneLix.Tests.Client;
@@ -38,10 +37,6 @@ namespace IxneLix.Tests.Level
             {
                 PlayerLoop.RegisterScene(GameScene.Name, GameScene.Build);
             }
-            // The spine objects a level gives back are reused with their state: a cell object that served as a
-            // board edge keeps its collider off (DisplayCell only ever turns it off), so a second level in one
-            // run would refuse every touch. Dropped here, as the editor drops them when it closes.
-            MonoBehaviourSingle<SpineResMgr>.GetInstance().ClearAllUseless();
         }
 
         internal static void Click(string name)

@@ -2,11 +2,13 @@
  * Hands Spine objects to SpineInstance: a cached object of the same key when one is free, otherwise
  * a new instance loaded through GeneralResLoader (resident, so later ones come at once). Objects
  * given back through AddCache wait inactive under this manager until the same key is asked for
- * again or ClearAllUseless destroys them. s_playing goes false when the application quits, so
- * instances destroyed then do not try to give their objects back.
+ * again or ClearAllUseless destroys them, as it does when a new scene has loaded: a cached object
+ * keeps what its last scene did to it (a board edge cell its collider off). s_playing goes false
+ * when the application quits, so instances destroyed then do not try to give their objects back.
  */
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using IxneLix.Common.Load;
 using IxneLix.Common.Utility;
 
@@ -17,6 +19,11 @@ namespace IxneLix.Common.Resource
         public static bool s_playing = true;
 
         private Dictionary<string, List<GameObject>> m_Cache = new Dictionary<string, List<GameObject>>();
+
+        void Awake()
+        {
+            SceneManager.sceneLoaded += (scene, mode) => ClearAllUseless();
+        }
 
         /// <summary>
         /// A cached object is handed over at once, active. Otherwise GeneralResLoader answers, at
