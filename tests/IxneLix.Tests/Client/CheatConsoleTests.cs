@@ -16,14 +16,7 @@ namespace IxneLix.Tests.Client
         {
             ClientGame.Start();
             CheatEngine cheat = Object.FindObjectOfType<CheatEngine>();
-            PlayerLoop.Touch(0, TouchPhase.Began, 500, 100);
-            ClientGame.Frames(1);
-            PlayerLoop.Touch(0, TouchPhase.Moved, 500, 150);
-            ClientGame.Frames(1);
-            PlayerLoop.Touch(0, TouchPhase.Moved, 500, 400);
-            ClientGame.Frames(1);
-            PlayerLoop.Touch(0, TouchPhase.Ended, 500, 400);
-            ClientGame.Frames(1);
+            ClientGame.SwipeUpFromTheBottom();
             InputField field = cheat.GetComponentInChildren<InputField>();
             Assert.NotNull(field);
             GlobalProfileData profile = SingletonBase<GlobalProfileData>.GetInstance();

@@ -36,6 +36,19 @@ namespace IxneLix.Tests.Client
             }
         }
 
+        // A finger swiped up from the screen's bottom, a frame a step: what opens the cheat console.
+        internal static void SwipeUpFromTheBottom()
+        {
+            PlayerLoop.Touch(0, TouchPhase.Began, 500, 100);
+            Frames(1);
+            PlayerLoop.Touch(0, TouchPhase.Moved, 500, 150);
+            Frames(1);
+            PlayerLoop.Touch(0, TouchPhase.Moved, 500, 400);
+            Frames(1);
+            PlayerLoop.Touch(0, TouchPhase.Ended, 500, 400);
+            Frames(1);
+        }
+
         internal static string PlayerPrefsFile
         {
             get { return Environment.GetEnvironmentVariable("IXNELIX_PLAYERPREFS"); }

@@ -18,14 +18,8 @@ namespace IxneLix.Tests.Level
         public void GoLevelAndReshuffleFromTheCheatsPanel()
         {
             ClientGame.Start();
-            PlayerLoop.Touch(0, TouchPhase.Began, 500, 100);
+            ClientGame.SwipeUpFromTheBottom();
             ClientGame.Frames(1);
-            PlayerLoop.Touch(0, TouchPhase.Moved, 500, 150);
-            ClientGame.Frames(1);
-            PlayerLoop.Touch(0, TouchPhase.Moved, 500, 400);
-            ClientGame.Frames(1);
-            PlayerLoop.Touch(0, TouchPhase.Ended, 500, 400);
-            ClientGame.Frames(2);
             try
             {
                 Assert.True(CheatsLoader.Inst.IsActive);

@@ -23,12 +23,7 @@ namespace IxneLix.Tests.Level
             Assert.Equal(4u, steps);
             try
             {
-                HomeGame.Enter();
-                LevelGame.Prepare();
-                LevelGame.Click("Resume");
-                ClientGame.Frames(10);
-                LevelGame.Click("Start");
-                LevelGame.RunUntilWait();
+                ResumeFromTheHome();
                 Assert.Equal(GameStateMachine.eStateType.Wait, LevelGame.State);
                 Assert.Equal(steps, LevelController.Inst.Level.LevelGoal.LeftSteps);
                 Assert.Equal(board, Chips());
@@ -50,12 +45,7 @@ namespace IxneLix.Tests.Level
             GlobalProfileData profile = SingletonBase<GlobalProfileData>.GetInstance();
             try
             {
-                HomeGame.Enter();
-                LevelGame.Prepare();
-                LevelGame.Click("Resume");
-                ClientGame.Frames(10);
-                LevelGame.Click("Start");
-                LevelGame.RunUntilWait();
+                ResumeFromTheHome();
                 Assert.NotNull(profile.GetRecoverData());
                 LevelGame.Swipe(2, 2, 3, 2);
                 ClientGame.Frames(30);
@@ -93,6 +83,17 @@ namespace IxneLix.Tests.Level
                 }
             }
             return chips;
+        }
+    
+        // The home's main panel offers the stored level; Resume opens it and Start plays on to the next wait.
+        static void ResumeFromTheHome()
+        {
+            HomeGame.Enter();
+            LevelGame.Prepare();
+            LevelGame.Click("Resume");
+            ClientGame.Frames(10);
+            LevelGame.Click("Start");
+            LevelGame.RunUntilWait();
         }
     }
 }

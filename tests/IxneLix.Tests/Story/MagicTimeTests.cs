@@ -23,10 +23,7 @@ namespace IxneLix.Tests.Story
             string[] ratings = { "img_perfect$", "img_great$", "img_cool$", "img_good$" };
             for (int failures = 0; failures < ratings.Length; failures++)
             {
-                AurorNodeRoadmap.Start(MagicGraph, RoadmapType.Decorate);
-                AurorNodeRoadmap roadmap = AurorNodeMgr.GetInstance().FindRoadMap(MagicGraph);
-                bool completed = false;
-                roadmap.OnComplete = () => completed = true;
+                StoryGame.Run run = StoryGame.Play(MagicGraph, RoadmapType.Decorate);
                 ClientGame.Frames(90);
                 UIBase panel = UIManager.Instance.FindOpenUI("UIMagicTimePanel");
                 Transform bg = panel.transform.Find("img_bg");
@@ -41,10 +38,10 @@ namespace IxneLix.Tests.Story
                 Trace(panel, 1, 2, 5);
                 Assert.True(bg.Find("effect_result/" + ratings[failures]).gameObject.activeSelf);
                 Assert.False(bg.Find("btn_skip$").gameObject.activeSelf);
-                Assert.False(completed);
+                Assert.False(run.Completed);
 
                 ClientGame.Frames(70);
-                Assert.True(completed);
+                Assert.True(run.Completed);
                 Assert.False(UIManager.Instance.IsUIOpen("UIMagicTimePanel"));
             }
         }

@@ -21,17 +21,14 @@ namespace IxneLix.Tests.Story
         public void SkipEndsTheGraph()
         {
             StoryGame.Start();
-            AurorNodeRoadmap.Start(DialogueGraph, RoadmapType.Decorate);
-            AurorNodeRoadmap roadmap = AurorNodeMgr.GetInstance().FindRoadMap(DialogueGraph);
-            bool completed = false;
-            roadmap.OnComplete = () => completed = true;
+            StoryGame.Run run = StoryGame.Play(DialogueGraph, RoadmapType.Decorate);
             ClientGame.Frames(60);
             UIBase panel = UIManager.Instance.FindOpenUI("UIConversation");
 
             panel.transform.Find("btn_skip$").GetComponent<Button>().onClick.Invoke();
             ClientGame.Frames(20);
-            Assert.True(completed);
-            Assert.Equal(RoadmapState.Complete, roadmap.State);
+            Assert.True(run.Completed);
+            Assert.Equal(RoadmapState.Complete, run.Roadmap.State);
             Assert.Null(AurorNodeMgr.GetInstance().FindRoadMap(DialogueGraph));
             Assert.False(UIManager.Instance.IsUIOpen("UIConversation"));
         }
@@ -56,9 +53,7 @@ namespace IxneLix.Tests.Story
             Assert.False(timeline.activeSelf);
             Camera camera = Camera.main;
 
-            AurorNodeRoadmap.Start(ActorGraph, RoadmapType.Scenario);
-            bool completed = false;
-            AurorNodeMgr.GetInstance().FindRoadMap(ActorGraph).OnComplete = () => completed = true;
+            StoryGame.Run run = StoryGame.Play(ActorGraph, RoadmapType.Scenario);
             ClientGame.Frames(5);
             Assert.True(UIManager.Instance.IsUIOpen("UIBlack"));
             Assert.True(mia.gameObject.activeSelf);
@@ -75,22 +70,22 @@ namespace IxneLix.Tests.Story
             Assert.True(cut.gameObject.activeSelf);
             Assert.False(camera.enabled);
             Assert.False(timeline.transform.Find("Character/Crowd").gameObject.activeSelf);
-            Assert.False(completed);
+            Assert.False(run.Completed);
 
             ClientGame.Frames(46);
             Assert.False(cut.gameObject.activeSelf);
             Assert.True(UIManager.Instance.IsUIOpen("ScreenMaskUI"));
-            Assert.False(completed);
+            Assert.False(run.Completed);
 
             ClientGame.Frames(30);
             UIBase bubble = UIManager.Instance.FindOpenUI("UINpcBubble");
             Assert.NotNull(bubble);
             ClientGame.Frames(20);
             Assert.Equal("What a lovely garden!", bubble.transform.Find("AnchorPoint/Bubble1/Bubble1$/text1$").GetComponent<LocalizationText>().text);
-            Assert.False(completed);
+            Assert.False(run.Completed);
 
             ClientGame.Frames(50);
-            Assert.True(completed);
+            Assert.True(run.Completed);
             Assert.False(UIManager.Instance.IsUIOpen("UINpcBubble"));
             Assert.False(UIManager.Instance.IsUIOpen("ScreenMaskUI"));
             Assert.False(timeline.activeSelf);

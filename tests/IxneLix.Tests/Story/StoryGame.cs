@@ -1,3 +1,4 @@
+using IxneLix.AurorNode;
 using IxneLix.Tests.Client;
 using IxneLix.UI;
 using IxneLixHost;
@@ -17,6 +18,22 @@ namespace IxneLix.Tests.Story
                 PlayerLoop.LoadScene(ClientScene.Name);
                 ClientGame.Frames(5);
             }
+        }
+
+        // A graph started as the game starts it, and whether it has called back complete.
+        internal sealed class Run
+        {
+            internal AurorNodeRoadmap Roadmap;
+            internal bool Completed;
+        }
+
+        internal static Run Play(int graphId, RoadmapType type)
+        {
+            AurorNodeRoadmap.Start(graphId, type);
+            Run run = new Run();
+            run.Roadmap = AurorNodeMgr.GetInstance().FindRoadMap(graphId);
+            run.Roadmap.OnComplete = () => run.Completed = true;
+            return run;
         }
     }
 }

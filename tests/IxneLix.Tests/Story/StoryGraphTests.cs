@@ -21,11 +21,8 @@ namespace IxneLix.Tests.Story
         public void DialogueGraphPlaysToTheEnd()
         {
             StoryGame.Start();
-            AurorNodeRoadmap.Start(DialogueGraph, RoadmapType.Decorate);
-            AurorNodeRoadmap roadmap = AurorNodeMgr.GetInstance().FindRoadMap(DialogueGraph);
-            bool completed = false;
-            roadmap.OnComplete = () => completed = true;
-            Assert.Equal(RoadmapState.Start, roadmap.State);
+            StoryGame.Run run = StoryGame.Play(DialogueGraph, RoadmapType.Decorate);
+            Assert.Equal(RoadmapState.Start, run.Roadmap.State);
 
             ClientGame.Frames(60);
             UIBase panel = UIManager.Instance.FindOpenUI("UIConversation");
@@ -40,12 +37,12 @@ namespace IxneLix.Tests.Story
             panel = UIManager.Instance.FindOpenUI("UIConversation");
             Assert.False(panel.transform.Find("img_name$").gameObject.activeSelf);
             Assert.Equal("Later that day...", Content(panel));
-            Assert.False(completed);
+            Assert.False(run.Completed);
             Next(panel);
 
             ClientGame.Frames(20);
-            Assert.True(completed);
-            Assert.Equal(RoadmapState.Complete, roadmap.State);
+            Assert.True(run.Completed);
+            Assert.Equal(RoadmapState.Complete, run.Roadmap.State);
             Assert.Null(AurorNodeMgr.GetInstance().FindRoadMap(DialogueGraph));
             Assert.False(UIManager.Instance.IsUIOpen("UIConversation"));
         }
@@ -55,25 +52,19 @@ namespace IxneLix.Tests.Story
         public void PauseResumeAndStop()
         {
             StoryGame.Start();
-            AurorNodeRoadmap.Start(WaitGraph, RoadmapType.Decorate);
-            AurorNodeRoadmap roadmap = AurorNodeMgr.GetInstance().FindRoadMap(WaitGraph);
-            bool completed = false;
-            roadmap.OnComplete = () => completed = true;
+            StoryGame.Run run = StoryGame.Play(WaitGraph, RoadmapType.Decorate);
 
             AurorNodeMgr.GetInstance().Pause();
             ClientGame.Frames(90);
-            Assert.False(completed);
+            Assert.False(run.Completed);
             AurorNodeMgr.GetInstance().Resume();
             ClientGame.Frames(70);
-            Assert.True(completed);
+            Assert.True(run.Completed);
 
-            AurorNodeRoadmap.Start(WaitGraph, RoadmapType.Decorate);
-            roadmap = AurorNodeMgr.GetInstance().FindRoadMap(WaitGraph);
-            completed = false;
-            roadmap.OnComplete = () => completed = true;
+            run = StoryGame.Play(WaitGraph, RoadmapType.Decorate);
             AurorNodeMgr.GetInstance().RemoveAndClear(WaitGraph, true);
             ClientGame.Frames(90);
-            Assert.False(completed);
+            Assert.False(run.Completed);
             Assert.Null(AurorNodeMgr.GetInstance().FindRoadMap(WaitGraph));
         }
 
@@ -82,18 +73,15 @@ namespace IxneLix.Tests.Story
         public void ItemEventNodeWaitsForItsEvent()
         {
             StoryGame.Start();
-            AurorNodeRoadmap.Start(WaitGraph, RoadmapType.Decorate);
-            AurorNodeRoadmap roadmap = AurorNodeMgr.GetInstance().FindRoadMap(WaitGraph);
-            bool completed = false;
-            roadmap.OnComplete = () => completed = true;
+            StoryGame.Run run = StoryGame.Play(WaitGraph, RoadmapType.Decorate);
 
             ClientGame.Frames(5);
-            ClientEventHelper.PushEvent(GameEventID.E_AURORA_CONVERSATION_START, WaitGraph, roadmap.GetActorId(4));
+            ClientEventHelper.PushEvent(GameEventID.E_AURORA_CONVERSATION_START, WaitGraph, run.Roadmap.GetActorId(4));
             ClientGame.Frames(2);
-            Assert.False(completed);
-            ClientEventHelper.PushEvent(GameEventID.E_AURORA_CONVERSATION_START, WaitGraph, roadmap.GetActorId(5));
+            Assert.False(run.Completed);
+            ClientEventHelper.PushEvent(GameEventID.E_AURORA_CONVERSATION_START, WaitGraph, run.Roadmap.GetActorId(5));
             ClientGame.Frames(2);
-            Assert.True(completed);
+            Assert.True(run.Completed);
         }
 
         static string Content(UIBase panel)
