@@ -1,15 +1,18 @@
--- The home's main panel (UI/UIMain, LuaObjs: Tasks and Design buttons; its PlayerStateUI shows chapter, gold,
+-- The home's main panel (UI/UIMain, LuaObjs: Tasks, Design, Settings; its PlayerStateUI shows chapter, gold,
 -- HP and MP). Tasks opens the task cards; Design asks the home-design states (HomeDesignMgr, event 500031 with
 -- the state as a Lua number) for Wake (the characters hide, the story pauses) and, pressed again, for Idle.
 -- On waking it loads the story's speech bubble ahead (BubbleNode opens it and looks it up in the same frame).
 -- When the panel shows, a level left mid-play is offered for resuming (UIMainCtrl.CheckRecoverConfirm opens
--- UIRecoverConfirmPanel when there is one).
+-- UIRecoverConfirmPanel when there is one) and the home's music plays. Settings opens the settings panel.
 local UIManager = IxneLix.UI.UIManager
 local ClientEventHelper = IxneLix.Common.ClientEvents.ClientEventHelper
 
 UIMain = {}
 
 local UITask = 10012
+local UISettingPanel = 20130
+-- audio_configs: bgm_map
+local BGM_Home = 10001
 
 -- HomeDesignMgr's event and states (EHDStateType)
 local Event_HomeDesignState = 500031
@@ -29,11 +32,15 @@ function UIMain:AwakeUI(objs)
         designing = not designing
         ClientEventHelper.PushEvent(Event_HomeDesignState, designing and HD_Wake or HD_Idle)
     end
+    EventTriggerListener.Get(objs[2]).onClick = function(go)
+        UIManager.Instance:OpenUI(UISettingPanel)
+    end
     UIManager.Instance:PreloadUI("UINpcBubble")
 end
 
 function UIMain:OnUIEvent(event, arg)
     if event == Event_OnOpenUI or event == Event_OnReOpenUI then
         UIMainCtrl.CheckRecoverConfirm()
+        AudioMgr.Instance:PlayMusic(BGM_Home)
     end
 end

@@ -24,9 +24,13 @@ namespace LuaFramework
             EventTriggerListenerWrap.Register(lua);
             UIMainCtrlWrap.Register(lua);
             SingletonBase_IxneLix_Common_Game_LevelManagerWrap.Register(lua);
+            SingletonBase_IxneLix_Localization_LocalizationMgrWrap.Register(lua);
             lua.BeginModule("IxneLix");
             lua.BeginModule("UI");
             IxneLix_UI_UIManagerWrap.Register(lua);
+            lua.EndModule();
+            lua.BeginModule("Localization");
+            IxneLix_Localization_LocalizationMgrWrap.Register(lua);
             lua.EndModule();
             lua.BeginModule("Common");
             lua.BeginModule("ClientEvents");
