@@ -1,3 +1,4 @@
+using IxneLix.Tests.Home;
 using UnityEngine;
 using Xunit;
 
@@ -18,25 +19,27 @@ namespace IxneLix.Tests.Client
             return null;
         }
 
-        // A sound plays on a pooled player named after its clip and goes back to the pool when done; music
-        // plays looped; the sound and music switches are kept in PlayerPrefs and switching music off stops it.
+        // In the home the main panel plays the home's music, looped. The settings panel's Music and Sound switch the
+        // music and the sounds, kept in PlayerPrefs: music off stops it and stays off in the next home; sound on
+        // plays the button sound on a pooled player named after its clip, which goes back to the pool when done.
         [Fact]
-        public void SwitchesKeptSoundPlayedThroughThePool()
+        public void SettingsPanelSwitchesKeptHomeMusicPlayed()
         {
-            ClientGame.Start();
-            AudioMgr audio = AudioMgr.Instance;
+            HomeGame.Enter();
             try
             {
-                audio.SetMusicEnabled(true);
-                audio.SetSoundEnabled(false);
+                AudioIns music = Player("bgm_map");
+                Assert.NotNull(music);
+                Assert.True(music.IsBGM && music.loop && music.isPlaying);
+                HomeGame.Click("UIMain/Settings");
+                ClientGame.Frames(2);
+
+                HomeGame.Click("UISettingPanel/Sound");
                 Assert.Equal(0, PlayerPrefs.GetInt("SoundEnabledKey"));
-                audio.PlayButtonSound();
                 ClientGame.Frames(2);
                 Assert.Null(Player("ui_click"));
-
-                audio.SetSoundEnabled(true);
+                HomeGame.Click("UISettingPanel/Sound");
                 Assert.Equal(1, PlayerPrefs.GetInt("SoundEnabledKey"));
-                audio.PlayButtonSound();
                 ClientGame.Frames(2);
                 AudioIns click = Player("ui_click");
                 Assert.NotNull(click);
@@ -44,26 +47,24 @@ namespace IxneLix.Tests.Client
                 ClientGame.Frames(40);
                 Assert.Null(Player("ui_click"));
 
-                audio.PlayMusic(10001);
-                ClientGame.Frames(2);
-                AudioIns music = Player("bgm_map");
-                Assert.NotNull(music);
-                Assert.True(music.IsBGM && music.loop && music.isPlaying);
-
-                audio.SetMusicEnabled(false);
+                HomeGame.Click("UISettingPanel/Music");
                 Assert.Equal(0, PlayerPrefs.GetInt("MusicEnabledKey"));
                 ClientGame.Frames(30);
                 Assert.Null(Player("bgm_map"));
+                HomeGame.Enter();
+                Assert.Null(Player("bgm_map"));
 
-                audio.SetMusicEnabled(true);
+                HomeGame.Click("UIMain/Settings");
+                ClientGame.Frames(2);
+                HomeGame.Click("UISettingPanel/Music");
                 ClientGame.Frames(2);
                 Assert.NotNull(Player("bgm_map"));
             }
             finally
             {
-                audio.SetSoundEnabled(true);
-                audio.SetMusicEnabled(true);
-                audio.StopMusic(0);
+                AudioMgr.Instance.SetSoundEnabled(true);
+                AudioMgr.Instance.SetMusicEnabled(true);
+                AudioMgr.Instance.StopMusic(0);
             }
         }
 

@@ -1,4 +1,5 @@
 using IxneLix.Localization;
+using IxneLix.Tests.Home;
 using IxneLix.UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,11 +10,12 @@ namespace IxneLix.Tests.Client
     [Collection("Engine")]
     public class LocalizationTests
     {
-        // Switching the language reloads the texts by key, updates the texts on screen and is kept in PlayerPrefs.
+        // The settings panel's language buttons switch the language: the texts by key reload, the texts on screen
+        // change at once, and the choice is kept in PlayerPrefs.
         [Fact]
-        public void SwitchLanguageTextsByKeyKept()
+        public void SettingsPanelSwitchesLanguageTextsByKeyKept()
         {
-            ClientGame.Start();
+            HomeGame.Enter();
             LocalizationMgr loc = LocalizationMgr.GetInstance();
             Assert.Equal("en", LocalizationMgr.GetPlayerLanguage());
             Assert.Equal("OK", loc.GetTextContent("common_ok"));
@@ -22,18 +24,21 @@ namespace IxneLix.Tests.Client
             ClientGame.Frames(2);
             LocalizationText title = UIManager.Instance.FindOpenUI("UICommonTip").transform.Find("Title").GetComponent<LocalizationText>();
             Assert.Equal("Tip", title.text);
+            HomeGame.Click("UIMain/Settings");
+            ClientGame.Frames(2);
             try
             {
-                loc.ChangeLanguage("chs");
+                HomeGame.Click("UISettingPanel/chs");
                 Assert.Equal("确定", loc.GetTextContent("common_ok"));
                 Assert.Equal("提示", title.text);
+                Assert.Equal("设置", HomeGame.Find("UIMain/Settings/Label").GetComponent<Text>().text);
                 Assert.Equal("chs", PlayerPrefs.GetString("LocalizationLanguage"));
                 Assert.Contains("LocalizationLanguage", System.IO.File.ReadAllText(ClientGame.PlayerPrefsFile));
                 Assert.Equal(string.Empty, loc.GetTextContent("no_such_key"));
             }
             finally
             {
-                loc.ChangeLanguage("en");
+                HomeGame.Click("UISettingPanel/en");
                 UIManager.Instance.ForceCloseUI(10009);
             }
             Assert.Equal("Tip", title.text);

@@ -41,6 +41,7 @@ namespace IxneLix.Tests.Client
             }
             finally
             {
+                audio.SetMusicEnabled(true);
                 lua.Dispose();
                 Object.DestroyImmediate(go);
             }
