@@ -1,12 +1,18 @@
 /*
- * Runs the start-of-game update on the object that carries InstallData. On Start it installs the
- * files packaged with the app (InstallData) when the installed versions recorded in PlayerPrefs are
- * not this package's; no update server is rebuilt, so the update ends right after. Listeners hear
- * the control states (CC_Install, CC_InstallEnd, CC_UpdateEnd) and the install's "done:total"
- * progress, which InstallData sends to this object as ShowDownloadProgress messages.
+ * Runs the start-of-game update on the object that carries InstallData. On Start it first asks the
+ * update server, when the setting IXNELIX_UPDATE_SERVER names one (host:port), for the newest app
+ * version ("GET /version": {"version":"1.1.0","force":true}): a newer one than this package's raises
+ * CC_ForceUpgrade (the update stops there) or CC_CanUpgrade; a server that cannot be reached shows
+ * the update dialog (Update/UIUpdateDialog). Then it installs the files packaged with the app
+ * (InstallData) when the installed versions recorded in PlayerPrefs are not this package's; no
+ * resource download is rebuilt, so the update ends right after. Listeners hear the control states
+ * (CC_Install, CC_InstallEnd, CC_UpdateEnd, CC_ForceUpgrade, CC_CanUpgrade) and the install's
+ * "done:total" progress, which InstallData sends to this object as ShowDownloadProgress messages.
  * It also keeps the file lists: the app's packaged filelist.txt and the local one in the local
  * bundle folder (both JSON, see DataListInfo).
  */
+using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using LitJson;
@@ -56,14 +62,38 @@ public class UpdateController : MonoBehaviour
         }
     }
 
-    void Start()
+    IEnumerator Start()
     {
+        string updateServer = Environment.GetEnvironmentVariable("IXNELIX_UPDATE_SERVER");
+        if (!string.IsNullOrEmpty(updateServer))
+        {
+            WWW www = new WWW("http://" + updateServer + "/version");
+            yield return www;
+            if (!string.IsNullOrEmpty(www.error))
+            {
+                Debug.LogError("Update server " + updateServer + ": " + www.error);
+                Instantiate(Resources.Load<GameObject>("Update/UIUpdateDialog"), transform, false);
+            }
+            else
+            {
+                JsonData newest = JsonMapper.ToObject(www.text);
+                if (new ServiceManager.PackVersion((string)newest["version"]).AppVersionInt > ServiceManager.PackResVersion.AppVersionInt)
+                {
+                    bool force = (bool)newest["force"];
+                    Notify(force ? UpdateControlState.CC_ForceUpgrade : UpdateControlState.CC_CanUpgrade);
+                    if (force)
+                    {
+                        yield break;
+                    }
+                }
+            }
+        }
         bool installed = PlayerPrefs.GetInt(ServiceManager.ClientVersionKey, -1) == ServiceManager.PackResVersion.AppVersionInt
             && PlayerPrefs.GetInt(ServiceManager.ResVersionKey, -1) == ServiceManager.PackResVersion.ResVersionInt;
         if (installed)
         {
             Notify(UpdateControlState.CC_UpdateEnd);
-            return;
+            yield break;
         }
         InstallData install = GetComponent<InstallData>();
         if (install == null)
