@@ -59,7 +59,7 @@ namespace UnityEngine
             }
         }
 
-        public bool isDone
+        bool Done
         {
             get { return request == null || request.IsCompleted; }
         }
@@ -67,7 +67,7 @@ namespace UnityEngine
         // An http answer, once it has come: its bytes, or the failure's message (refused, timed out, not found).
         void Finish()
         {
-            if (data != null || !isDone)
+            if (data != null || !Done)
             {
                 return;
             }
@@ -97,7 +97,7 @@ namespace UnityEngine
 
         public override bool keepWaiting
         {
-            get { return !isDone; }
+            get { return !Done; }
         }
     }
 }
