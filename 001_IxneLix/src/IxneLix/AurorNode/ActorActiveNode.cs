@@ -60,7 +60,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-	        return (ushort)AurorNodeFactory.NodeType.ActorActiveNode;
+	        return 401;
         }
 
         public override void SetPBData(byte[] data)

@@ -36,7 +36,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-	        return (ushort)AurorNodeFactory.NodeType.ActorFireNode;
+	        return 406;
         }
 
         public override void SetPBData(byte[] data)

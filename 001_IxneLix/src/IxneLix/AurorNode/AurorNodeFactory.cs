@@ -2,6 +2,7 @@
  * The node type ids of the graph data (PBAurorNodeTemplate.type) and the node each one makes. Every member of
  * NodeType is named after its node class; ids are grouped by kind: 1xx flow, 2xx dialogue, 3xx camera and
  * screen, 4xx actors and items, 5xx audio, 6xx UI, 7xx scene objects, 8xx timelines, 9xx furniture preview.
+ * Where AurorNodeType or XmlNodeType names a node, its id is taken from there.
  */
 using System;
 using UnityEngine;
@@ -12,30 +13,30 @@ namespace IxneLix.AurorNode
     {
         public enum NodeType
         {
-            StartNode = 101,
-            EndNode = 102,
-            TimerNode = 103,
-            RandomNode = 104,
-            PrintNode = 105,
-            LoopNode = 106,
-            OnSkipNode = 107,
+            StartNode = AurorNodeType.Start,
+            EndNode = AurorNodeType.End,
+            TimerNode = AurorNodeType.Timer,
+            RandomNode = AurorNodeType.Random,
+            PrintNode = AurorNodeType.DebugPrint,
+            LoopNode = XmlNodeType.LoopNode,
+            OnSkipNode = XmlNodeType.OnSkipNode,
 
             DialogNode = 201,
-            DialogSwitchNode = 202,
+            DialogSwitchNode = AurorNodeType.DialogSwitch,
             ConversationNode = 203,
             AsideNode = 204,
             BubbleNode = 205,
-            EnterNameNode = 206,
-            ItemDialogEventNode = 207,
-            ClickReactionNode = 208,
+            EnterNameNode = AurorNodeType.EnterName,
+            ItemDialogEventNode = AurorNodeType.ItemDialogEvent,
+            ClickReactionNode = AurorNodeType.ClickReaction,
 
             CameraNode = 301,
             CameraCtrlNode = 302,
             CameraReparentNode = 303,
-            ScreenMaskNode = 304,
+            ScreenMaskNode = AurorNodeType.ScreenMask,
 
             ActorActiveNode = 401,
-            CharacterCreateNode = 402,
+            CharacterCreateNode = AurorNodeType.CreateCharacter,
             ItemCreateNode = 403,
             CharacterAnimatorNode = 404,
             StaticItemNode = 405,
@@ -49,18 +50,18 @@ namespace IxneLix.AurorNode
             AudioStopNode = 502,
             AudioResumeBgmNode = 503,
 
-            UINode = 601,
-            MagicTimeNode = 602,
+            UINode = AurorNodeType.UI,
+            MagicTimeNode = AurorNodeType.MagicTime,
 
             GetGameObjectNode = 701,
             SetGameObjectNode = 702,
 
-            TimelineCreateNode = 801,
+            TimelineCreateNode = AurorNodeType.TimelineCreate,
             TimelinePlayNode = 802,
-            TimelineHideNode = 803,
+            TimelineHideNode = AurorNodeType.TimelineHide,
 
-            FurnituresPreviewNode = 901,
-            FurnituresVanishNode = 902,
+            FurnituresPreviewNode = XmlNodeType.FurnituresPreviewNode,
+            FurnituresVanishNode = XmlNodeType.FurnituresVanishNode,
         }
 
         /// <summary>

@@ -304,7 +304,7 @@ namespace IxneLix.AurorNode
             bool hasCreateLocalPlayer = false;
             foreach (var pair in _aurorNodes)
             {
-                if (pair.Value.GetNodeType() == (ushort)AurorNodeFactory.NodeType.CharacterCreateNode)
+                if (pair.Value.GetNodeType() == AurorNodeType.CreateCharacter)
                 {
                     CharacterCreateNode create = pair.Value as CharacterCreateNode;
                     if (create != null && create.IsLocal)
@@ -324,16 +324,16 @@ namespace IxneLix.AurorNode
             bool isUIMainRemove = dataMgr.RemoveUIMains(_graphId);
             if (isUIBlackRemove && dataMgr.IsUIBlacksEmpty())
             {
-                UIManager.Instance.CloseUI("UIBlack");
+                UIManager.Instance.CloseUI(EUIIDs.UIBlack);
             }
 
             if (isUIBlockRemove && dataMgr.IsUIBlocksEmpty())
             {
-                UIManager.Instance.CloseUI("UIBlock");
+                UIManager.Instance.CloseUI(EUIIDs.UIBlock);
             }
 
             if (_graphType != RoadmapType.Marshals && !skipOpenMain && isUIMainRemove && dataMgr.IsUIMainsEmpty()
-                && !UIManager.Instance.IsUIOpen("UIMain") && !SceneMgr.Instance.IsPlayingSceneDialog)
+                && !UIManager.Instance.IsUIOpen(EUIIDs.UIMain) && !SceneMgr.Instance.IsPlayingSceneDialog)
             {
                 if(AppFacade.Instance.SceneTutorialMgr.IfTrigerTutorialPlus(_graphId))
                 {
@@ -385,13 +385,13 @@ namespace IxneLix.AurorNode
             foreach (var pair in _aurorNodes)
             {
                 ushort nodeType = pair.Value.GetNodeType();
-                if (nodeType == (ushort)AurorNodeFactory.NodeType.ClickReactionNode)
+                if (nodeType == AurorNodeType.ClickReaction)
                 {
                     _reactionNodes.Add((pair.Value as ClickReactionNode).ID);
                 }
                 else
                 {
-                    if (_startNode == null && nodeType == (ushort)AurorNodeFactory.NodeType.StartNode)
+                    if (_startNode == null && nodeType == AurorNodeType.Start)
                     {
                         _startNode = pair.Value;
                     }

@@ -78,7 +78,7 @@ public class CharacterAlphaNode : AurorNodeBase
 
         public override ushort GetNodeType()
         {
-	        return (ushort)AurorNodeFactory.NodeType.CharacterAlphaNode;
+	        return 408;
 
         }
 

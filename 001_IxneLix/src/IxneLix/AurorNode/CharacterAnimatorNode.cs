@@ -53,7 +53,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-	        return (ushort)AurorNodeFactory.NodeType.CharacterAnimatorNode;
+	        return 404;
         }
 
         public override void SetPBData(byte[] data)

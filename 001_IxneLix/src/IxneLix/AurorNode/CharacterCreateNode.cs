@@ -79,7 +79,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-	        return (ushort)AurorNodeFactory.NodeType.CharacterCreateNode;
+	        return 402;
         }
 
         public override void SetPBData(byte[] data)

@@ -66,7 +66,7 @@ namespace IxneLix.AurorNode
 
 	    public override ushort GetNodeType()
 	    {
-		    return (ushort)AurorNodeFactory.NodeType.CharacterMoveNode;
+		    return 407;
 	    }
 
 	    public override void SetPBData(byte[] data)

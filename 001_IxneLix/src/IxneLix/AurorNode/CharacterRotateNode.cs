@@ -45,7 +45,7 @@ namespace IxneLix.AurorNode
 
 	    public override ushort GetNodeType()
 	    {
-		    return (ushort)AurorNodeFactory.NodeType.CharacterRotateNode;
+		    return 409;
 	    }
 
 	    public override void SetPBData(byte[] data)

@@ -31,7 +31,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort)AurorNodeFactory.NodeType.ClickReactionNode;
+            return (ushort) AurorNodeType.ClickReaction;
         }
 
         public override void SetPBData(byte[] data)

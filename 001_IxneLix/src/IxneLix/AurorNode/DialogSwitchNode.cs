@@ -69,7 +69,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort)AurorNodeFactory.NodeType.DialogSwitchNode;
+            return (ushort) AurorNodeType.DialogSwitch;
         }
 
         public override object GetValue(NodePort port)

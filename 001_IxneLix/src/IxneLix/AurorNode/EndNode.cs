@@ -22,7 +22,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort)AurorNodeFactory.NodeType.EndNode;
+            return (ushort) AurorNodeType.End;
         }
 
         public override byte[] GetNodeDataInEditor()

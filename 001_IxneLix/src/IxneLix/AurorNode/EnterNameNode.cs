@@ -28,7 +28,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort)AurorNodeFactory.NodeType.EnterNameNode;
+            return (ushort) AurorNodeType.EnterName;
         }
         
         public override void SetPBData(byte[] data)

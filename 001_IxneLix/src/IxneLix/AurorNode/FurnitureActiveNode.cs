@@ -44,7 +44,7 @@ namespace IxneLix.AurorNode
 
 	    public override ushort GetNodeType()
 	    {
-		    return (ushort)AurorNodeFactory.NodeType.FurnitureActiveNode;
+		    return 410;
 	    }
 
 	    public override void SetPBData(byte[] data)

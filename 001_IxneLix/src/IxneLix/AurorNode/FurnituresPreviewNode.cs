@@ -167,7 +167,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort)AurorNodeFactory.NodeType.FurnituresPreviewNode;
+            return (ushort)XmlNodeType.FurnituresPreviewNode;
         }
 
         public override void SetPBData(byte[] data)
@@ -234,7 +234,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort)AurorNodeFactory.NodeType.FurnituresVanishNode;
+            return (ushort)XmlNodeType.FurnituresVanishNode;
         }
 
         public override void SetPBData(byte[] data)

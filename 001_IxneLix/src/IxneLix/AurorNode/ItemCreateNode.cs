@@ -49,7 +49,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-	        return (ushort)AurorNodeFactory.NodeType.ItemCreateNode;
+	        return 403;
         }
         
         public override void SetPBData(byte[] data)

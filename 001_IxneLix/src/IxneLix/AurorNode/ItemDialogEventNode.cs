@@ -30,7 +30,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort)AurorNodeFactory.NodeType.ItemDialogEventNode;
+            return (ushort) AurorNodeType.ItemDialogEvent;
         }
 
         public override void SetPBData(byte[] data)

@@ -36,7 +36,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort)AurorNodeFactory.NodeType.LoopNode;
+            return (ushort)XmlNodeType.LoopNode;
         }
 
         public override void SetPBData(byte[] data)

@@ -38,7 +38,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort)AurorNodeFactory.NodeType.MagicTimeNode;
+            return (ushort) AurorNodeType.MagicTime;
         }
         
         

@@ -28,7 +28,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort)AurorNodeFactory.NodeType.OnSkipNode;
+            return (ushort)XmlNodeType.OnSkipNode;
         }
 
         public override void SetPBData(byte[] data)

@@ -24,7 +24,7 @@ namespace IxneLix.AurorNode
         
         public override ushort GetNodeType()
         {
-            return (ushort)AurorNodeFactory.NodeType.PrintNode;
+            return (ushort) AurorNodeType.DebugPrint;
         }
 
         public override byte[] GetNodeDataInEditor()

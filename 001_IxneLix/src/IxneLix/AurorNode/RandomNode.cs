@@ -30,7 +30,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort)AurorNodeFactory.NodeType.RandomNode;
+            return (ushort) AurorNodeType.Random;
         }
 
         public override void SetPBData(byte[] data)

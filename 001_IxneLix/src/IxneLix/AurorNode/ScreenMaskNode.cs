@@ -37,7 +37,7 @@ namespace IxneLix.AurorNode
         
         public override ushort GetNodeType()
         {
-            return (ushort)AurorNodeFactory.NodeType.ScreenMaskNode;
+            return (ushort) AurorNodeType.ScreenMask;
         }
         
         public override void SetPBData(byte[] data)

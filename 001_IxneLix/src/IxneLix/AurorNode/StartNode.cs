@@ -16,7 +16,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort)AurorNodeFactory.NodeType.StartNode;
+            return (ushort) AurorNodeType.Start;
         }
 
         public override byte[] GetNodeDataInEditor()

@@ -47,7 +47,7 @@ namespace IxneLix.AurorNode
         
         public override ushort GetNodeType()
         {
-            return (ushort)AurorNodeFactory.NodeType.TimelineCreateNode;
+            return (ushort) AurorNodeType.TimelineCreate;
         }
 
         public override void SetPBData(byte[] data)

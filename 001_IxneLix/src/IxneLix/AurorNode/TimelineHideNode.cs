@@ -41,7 +41,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort)AurorNodeFactory.NodeType.TimelineHideNode;
+            return (ushort) AurorNodeType.TimelineHide;
         }
         
         public override void SetPBData(byte[] data)

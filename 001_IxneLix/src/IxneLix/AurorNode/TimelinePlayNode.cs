@@ -149,7 +149,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort)AurorNodeFactory.NodeType.TimelinePlayNode;
+            return 802;
         }
         public override void SetPBData(byte[] data)
         {

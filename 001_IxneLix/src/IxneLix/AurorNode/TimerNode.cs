@@ -26,7 +26,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort)AurorNodeFactory.NodeType.TimerNode;
+            return (ushort) AurorNodeType.Timer;
         }
         
         public override void SetPBData(byte[] data)

@@ -69,7 +69,7 @@ namespace IxneLix.AurorNode
 
         public override ushort GetNodeType()
         {
-            return (ushort)AurorNodeFactory.NodeType.UINode;
+            return (ushort) AurorNodeType.UI;
         }
         
         public override void SetPBData(byte[] data)
