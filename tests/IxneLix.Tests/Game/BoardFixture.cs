@@ -3,7 +3,6 @@
 // bonuses 7-11, block 20, wall 30, fox 40 and 41, collection 50).
 using System;
 using System.Collections.Generic;
-using System.IO;
 using IxneLix.Common.Config;
 using IxneLix.Common.Game;
 using UnityEngine;
@@ -24,24 +23,6 @@ namespace IxneLix.Tests.Game
             if (_tablesReady) return;
             _tablesReady = true;
             TestEnvironment.Ensure();
-            string xmlDir = TestEnvironment.ConfXml;
-            // The chip tables are the game's own (conf/data_xml/chips_*); the tables a level may lack are added empty.
-            Action<string, object> write = (name, table) =>
-            {
-                if (File.Exists(Path.Combine(xmlDir, name + ".xml")))
-                {
-                    return;
-                }
-                var serializer = new System.Xml.Serialization.XmlSerializer(table.GetType());
-                using (var stream = File.Create(Path.Combine(xmlDir, name + ".xml")))
-                {
-                    serializer.Serialize(stream, table);
-                }
-            };
-            write("obstacles_config", new PBObstaclesConfigs());
-            write("swap_tips", new PBSwapTips());
-            write("kite_targets", new PBKiteTargetConfigsRules());
-
             AppFacade.Instance.StartUp();
             PlayerLoop.Step(1f / 60);
             foreach (var obj in PlayerLoop.RootObjects) _keep.Add(obj);

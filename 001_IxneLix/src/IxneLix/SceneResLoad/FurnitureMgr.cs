@@ -16,11 +16,6 @@ namespace IxneLix.SceneResLoad
 
         private Dictionary<int, GameObject> _showEffects = new Dictionary<int, GameObject>();
 
-        /// <summary>
-        /// The furniture (variant) id the decoration panel shows now; 0 when none.
-        /// </summary>
-        private int _currentSelection;
-
         public static FurnitureMgr GetInstance()
         {
             if (_instance == null)
@@ -32,7 +27,6 @@ namespace IxneLix.SceneResLoad
 
         public void SetCurrentFurnitureSelection(int furnitureId)
         {
-            _currentSelection = furnitureId;
         }
 
         /// <summary>
@@ -101,7 +95,6 @@ namespace IxneLix.SceneResLoad
         {
             base.Clear();
             _showEffects.Clear();
-            _currentSelection = 0;
         }
 
         private List<Furniture> GetTaskFurnitures(PBTask task)

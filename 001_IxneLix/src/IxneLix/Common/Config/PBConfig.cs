@@ -191,7 +191,6 @@ namespace IxneLix.Common.Config {
 		private int _group;
 		private int _index;
 		private int _count;
-		private int _prev_index;
 		
 		public PBGroupInfo() {
 		}
@@ -229,19 +228,8 @@ namespace IxneLix.Common.Config {
 			}
 		}
 		
-		[global::ProtoBuf.ProtoMember(4)]
-		[global::System.Xml.Serialization.XmlAttributeAttribute("prev_index")]
-		public int prev_index {
-			get {
-				return this._prev_index;
-			}
-			set {
-				this._prev_index = value;
-			}
-		}
-		
 		public override string ToString() {
-			return string.Format("[PBGroupInfo]{{group:{0}, index:{1}, count:{2}, prev_index:{3}}}", group, index, count, prev_index);
+			return string.Format("[PBGroupInfo]{{group:{0}, index:{1}, count:{2}}}", group, index, count);
 		}
 	}
 	

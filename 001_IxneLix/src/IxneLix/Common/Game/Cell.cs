@@ -225,8 +225,6 @@ namespace IxneLix.Common.Game
 
         public LinkedListNode<ICellChip> FirstChipNode { get { return _chips.First; } }
 
-        public ICellChip FirstChip { get { return _chips.First != null ? _chips.First.Value : null; } }
-
         /// <summary>
         /// Chips that have not been destroyed. While a chip blocks destruction (a closed flip
         /// board), only the blocking chips can be hit.

@@ -156,15 +156,9 @@ namespace IxneLix.Common.Game
             return SelectedBooster.HasValue && SelectedPos1.HasValue && (SelectedBooster.Value != eBoosterType.Exchange || SelectedPos2.HasValue);
         }
 
-        /// <summary>
-        /// Counts the player's moves (swaps and boosters) this level.
-        /// </summary>
         public void OnUserOperation()
         {
-            UserOperationCount++;
         }
-
-        public int UserOperationCount { get; private set; }
 
         public void AddOnlyEnableInputCell(Position pos, ETutorialAnimType type)
         {

@@ -19,7 +19,6 @@ namespace IxneLix.Common.Game
     {
         private Cell[,] _grid;
         private bool _isInitializeFalling;
-        private int _sequenceMatchTimes;
         private readonly Dictionary<Position, ETutorialAnimType> _onlyEnableInputCells = new Dictionary<Position, ETutorialAnimType>();
         private readonly List<Cell> _lockFallingBy = new List<Cell>();
 
@@ -678,7 +677,6 @@ namespace IxneLix.Common.Game
             for (int i = 0; i < matchResultList.Count; i++)
             {
                 var matchResult = matchResultList[i];
-                _sequenceMatchTimes++;
                 int score = 0;
                 if (matchResult.BonusType == EBonusType.Bonus_None)
                 {
@@ -750,7 +748,6 @@ namespace IxneLix.Common.Game
 
         public void ResetSequenceMatchTimes()
         {
-            _sequenceMatchTimes = 0;
         }
 
         #endregion
