@@ -35,7 +35,8 @@ namespace IxneLix.Tests.Story
 
         // Loaded and started in the home as a task's story is (DialogueLoader, Scenario), the graph blacks the screen,
         // places Mia, moves the camera, walks Mia, plays her two animations, then a 1.5 s timeline cut, a screen mask,
-        // the audio nodes and Mia's speech bubble (preloaded by the main panel), and ends.
+        // the audio nodes and Mia's speech bubble (preloaded by the main panel), and ends. A swipe moves the home
+        // camera only after the end.
         [Fact]
         public void ActorGraphPlaysToTheEnd()
         {
@@ -58,11 +59,14 @@ namespace IxneLix.Tests.Story
             Assert.True(UIManager.Instance.IsUIOpen("UIBlack"));
             Assert.True(mia.gameObject.activeSelf);
             Assert.True(mia.transform.position.x > 1f && mia.transform.position.x < 3f);
-            Assert.False(CameraMgr.GetInstance().MovementEnabled);
+            PlayerLoop.Touch(0, TouchPhase.Began, 800, 1700);
+            ClientGame.Frames(1);
+            PlayerLoop.Touch(0, TouchPhase.Moved, 740, 1700);
 
-            ClientGame.Frames(31);
+            ClientGame.Frames(30);
             Assert.Equal(new Vector3(3, 0, 2), mia.transform.position);
             Assert.Equal(new Vector3(0, 6, -10), camera.transform.position);
+            PlayerLoop.Touch(0, TouchPhase.Ended, 740, 1700);
             Assert.False(timeline.activeSelf);
 
             ClientGame.Frames(62);
@@ -90,7 +94,12 @@ namespace IxneLix.Tests.Story
             Assert.False(UIManager.Instance.IsUIOpen("ScreenMaskUI"));
             Assert.False(timeline.activeSelf);
             Assert.True(camera.enabled);
-            Assert.True(CameraMgr.GetInstance().MovementEnabled);
+            PlayerLoop.Touch(0, TouchPhase.Began, 800, 1700);
+            ClientGame.Frames(1);
+            PlayerLoop.Touch(0, TouchPhase.Moved, 740, 1700);
+            ClientGame.Frames(2);
+            PlayerLoop.Touch(0, TouchPhase.Ended, 740, 1700);
+            Assert.True(camera.transform.position.x > 0.1f);
             Assert.False(UIManager.Instance.IsUIOpen("UIBlack"));
             Assert.False(CharacterMgr.GetInstance().TryGetValue(1, out mia));
             Assert.Null(GameObject.Find("Mia"));

@@ -1,7 +1,8 @@
 /*
  * The game's main camera (the board camera in the level scene, the home camera at home), found
  * again after each scene load. Storyline nodes place it or move it over time, and switch the
- * player's camera movement off while they run and on again at their end.
+ * player's camera movement (the home camera's CameraMovement input) off while they run and on
+ * again at their end.
  */
 using DG.Tweening;
 using UnityEngine;
@@ -24,16 +25,22 @@ namespace IxneLix.SceneResLoad
             }
         }
 
-        public bool MovementEnabled { get; private set; } = true;
-
         public void DisableCameraMovement()
         {
-            MovementEnabled = false;
+            CameraMovement movement = Camera != null ? Camera.GetComponent<CameraMovement>() : null;
+            if (movement != null)
+            {
+                movement.DisableInput();
+            }
         }
 
         public void EnableCameraMovement()
         {
-            MovementEnabled = true;
+            CameraMovement movement = Camera != null ? Camera.GetComponent<CameraMovement>() : null;
+            if (movement != null)
+            {
+                movement.EnableInput();
+            }
         }
 
         public void SetCamera(Vector3 position, Vector3 eulerAngles, bool isLocal)
