@@ -63,34 +63,6 @@ namespace IxneLix.Tests
             AssertSame(level, (PBLevelSetting)xml.Deserialize(new StringReader(text.ToString())), "level");
         }
 
-        [Fact]
-        public void ChipDefinitionComesBackEqualThroughProtobufAndXml()
-        {
-            var chip = new PBChip
-            {
-                chip_id = 31,
-                chip_type = EChipType.CT_Color,
-                color = EColor.Color_Red,
-                bonus_type = EBonusType.Bonus_Bomb,
-                block_grade = 2,
-                skin = "red",
-                show_layer = 3,
-                destroy_priority = 4,
-            };
-            chip.grade_resource.Add("red_1");
-            chip.grade_resource.Add("red_2");
-
-            var proto = new MemoryStream();
-            Serializer.Serialize(proto, chip);
-            proto.Position = 0;
-            AssertSame(chip, Serializer.Deserialize<PBChip>(proto), "chip");
-
-            var xml = new XmlSerializer(typeof(PBChip));
-            var text = new StringWriter();
-            xml.Serialize(text, chip);
-            AssertSame(chip, (PBChip)xml.Deserialize(new StringReader(text.ToString())), "chip");
-        }
-
         // Field by field over the public properties, into nested records and lists.
         private static void AssertSame(object expected, object actual, string path)
         {

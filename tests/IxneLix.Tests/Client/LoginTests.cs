@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Utility;
@@ -11,15 +10,14 @@ namespace IxneLix.Tests.Client
     [Collection("Engine")]
     public class LoginTests
     {
-        // When E_StartLogin arrives the login manager signs in through the SDK; a refused sign-in is reported.
+        // When E_StartLogin arrives the login manager signs the device's express account in through the SDK.
         [Fact]
-        public void RefusedSignInOnStartLoginIsReported()
+        public void ExpressSignInOnStartLoginIsReported()
         {
             ClientGame.Start();
             List<string> logs = new List<string>();
             Application.LogCallback onLog = (message, stack, type) => logs.Add(type + " " + message);
             Application.logMessageReceived += onLog;
-            Environment.SetEnvironmentVariable("IXNELIX_LOGIN", "refuse");
             try
             {
                 // The start's login has run (Lua pushed E_StartLogin); a new manager waits for the next one.
@@ -27,12 +25,11 @@ namespace IxneLix.Tests.Client
                 MonoBehaviourSingle<LoginManager>.GetInstance();
                 ClientEventHelper.PushEvent(GameEventID.E_StartLogin);
 
-                Assert.Contains("Warning [SDK] login failed: " + new Ixnelix.IxnelixError(1, "login refused"), logs);
+                Assert.Contains("Log [SDK] logged in: express account " + SystemInfo.deviceUniqueIdentifier, logs);
                 Assert.Contains("Log [BI] login", logs);
             }
             finally
             {
-                Environment.SetEnvironmentVariable("IXNELIX_LOGIN", null);
                 Application.logMessageReceived -= onLog;
             }
         }

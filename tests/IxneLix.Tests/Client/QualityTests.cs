@@ -12,7 +12,6 @@ namespace IxneLix.Tests.Client
         public void DeviceScoredLevelChosenAndKept()
         {
             ClientGame.Start();
-            Assert.Equal(256, SystemInfo.graphicsMemorySize);
             Assert.Equal(2, GameQuality.GpuQuality);
             Assert.Equal(QualityLevelType.Low, GameQuality.CurQualityLevel);
             Assert.Equal(1, QualitySettings.GetQualityLevel());

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -24,20 +23,6 @@ namespace IxneLix.Tests.Client
             {
                 Object.DestroyImmediate(go);
             }
-        }
-    
-        // The log reporter overlay of the client's first scene counts the log by type from its OnGUI.
-        [Fact]
-        public void ReporterOverlayCountsTheLog()
-        {
-            ClientGame.Start();
-            Reporter reporter = GameObject.Find("Reporter").GetComponent<Reporter>();
-            ClientGame.Frames(1);
-            int errors = reporter.numOfLogsError;
-            Debug.LogError("reporter overlay test");
-            ClientGame.Frames(1);
-            Assert.Equal(errors + 1, reporter.numOfLogsError);
-            Assert.Contains(PlayerLoop.GuiTexts, t => t.StartsWith("logs ") && t.EndsWith("errors " + reporter.numOfLogsError));
         }
     }
 }

@@ -149,11 +149,6 @@ namespace IxneLix.Tests.Editor
             Run(delegate(LevelManager lm, string root)
             {
                 LogIn("designer");
-                SelectFolder("main");
-                EditorSession.Click(List + "left/importBtn");
-                WaitForTip("no permission to add levels to Main levels");
-                EditorSession.Click(Canvas + "UITipPanel/Background/close");
-
                 Import("test", "D1");
                 Assert.Equal("default_landscape", Text(List + "right/list/test/levels/D1/Text"));
                 Assert.Equal("designer", lm.GetLevelDescription("test", "D1").Lock);

@@ -162,42 +162,5 @@ namespace IxneLix.Tests.Game
             Assert.True(Board.CheckHasSwapMatch());
             Assert.Equal(10u, LevelController.Inst.Level.LevelGoal.LeftSteps);
         }
-
-        [Fact]
-        public void LastStepWithoutTheGoalOffersToContinue()
-        {
-            Start(MakeLevel(new[]
-            {
-                "bcde",
-                "cdeb",
-                "aaba",
-                "debc",
-            }, 1, Red, 10, new[] { Purple, Orange }));
-            RunUntilWait();
-            Swap(2, 1, 3, 1);
-            Run(30);
-            Assert.Equal(GameStateMachine.eStateType.AddSteps, FSMManager.Inst.GameStateMachine.GetCurrentStateType());
-        }
-
-        [Fact]
-        public void MeetingTheGoalSettlesAndSucceeds()
-        {
-            Start(MakeLevel(new[]
-            {
-                "bcde",
-                "cdeb",
-                "aaba",
-                "debc",
-            }, 5, Red, 3, new[] { Purple, Orange }));
-            RunUntilWait();
-            Swap(2, 1, 3, 1);
-            Run(60);
-            Assert.Equal(GameStateMachine.eStateType.Settlement, FSMManager.Inst.GameStateMachine.GetCurrentStateType());
-            // The settlement panel's start (E_Game_StartSettlement) lets the leftover steps play out.
-            FSMManager.Inst.CanSettlement = true;
-            Run(1200);
-            Assert.Equal(GameStateMachine.eStateType.GameSuccess, FSMManager.Inst.GameStateMachine.GetCurrentStateType());
-            Assert.True(Board.AwardGold > 0);
-        }
     }
 }

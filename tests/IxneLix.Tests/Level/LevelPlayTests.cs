@@ -37,6 +37,7 @@ namespace IxneLix.Tests.Level
             LevelGame.Click("Settle");
             ClientGame.Frames(200);
             Assert.Equal(GameStateMachine.eStateType.GameSuccess, LevelGame.State);
+            Assert.True(LevelController.Inst.Level.ChessBoard.AwardGold > 0);
             Assert.Equal(2, SingletonBase<PlayerData>.GetInstance().GetChapter());
         }
 
