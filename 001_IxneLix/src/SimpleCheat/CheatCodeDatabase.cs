@@ -17,6 +17,14 @@ namespace SimpleCheat
             var name = args[0];
             var levelData = AppFacade.Instance.gameConfigManager.GetXmlByName<IxneLix.Common.Config.PBLevelSetting>(name);
             SingletonBase<GlobalProfileData>.GetInstance().SetLevelData(levelData);
+            // A game's level scene loads the chapter's level: the chapter of the named level is the one to play.
+            foreach (var level in SingletonBase<LevelManager>.GetInstance().Levels.Values)
+            {
+                if (level.name == name)
+                {
+                    SingletonBase<PlayerData>.GetInstance().SetChapter(level.id);
+                }
+            }
         }
     }
 }

@@ -97,6 +97,27 @@ namespace SimpleCheat
 
                 RegisterCommand(data.command, data.cheatEvent, data.help);
             }
+
+            // The engine's own handlers below: a database asset cannot point at the engine in the scene.
+            RegisterHandler("babble", Babble, "babble <text> <count>: logs the text count times");
+            RegisterHandler("echo", Echo, "echo <args...>: logs the arguments");
+            RegisterHandler("help", Help, "help: lists the commands");
+            RegisterHandler("hotkeys", HotKeys, "hotkeys: lists the console's keys");
+            RegisterHandler("fps", ToggleFPS, "fps: hides or shows the FPS overlay");
+            RegisterHandler("clear", Clear, "clear: clears the log");
+            RegisterHandler("resetprefs", ResetPrefs, "resetprefs: clears the player prefs");
+            RegisterHandler("reload", Reload, "reload: reloads the current scene");
+            RegisterHandler("quit", Quit, "quit: quits the application");
+            RegisterHandler("about", About, "about: the product and its version");
+            RegisterHandler("sysinfo", SysInfo, "sysinfo: logs the system information");
+            RegisterHandler("logtypesample", LogTypeSample, "logtypesample: logs an error, a log and a warning");
+        }
+
+        private void RegisterHandler(string command, UnityEngine.Events.UnityAction<string[]> handler, string help)
+        {
+            CheatCommand cheatEvent = new CheatCommand();
+            cheatEvent.AddListener(handler);
+            RegisterCommand(command, cheatEvent, help);
         }
 
         private static void ClearPlayerData()
@@ -345,9 +366,20 @@ namespace SimpleCheat
             Debug.Log("<color=#" + cmdColor + ">Toogle Sidebar:</color> Crtl + Left/Right Arrow");
         }
 
+        //Registered to the fps command, hides or shows the FPS overlay.
         void ToggleFPS(string[] args)
         {
+            if (fpsOverlay == null)
+            {
+                fpsOverlay = FindObjectOfType<ShowFPS>();
+            }
+            if (fpsOverlay != null)
+            {
+                fpsOverlay.enabled = !fpsOverlay.enabled;
+            }
         }
+
+        private ShowFPS fpsOverlay;
 
         //Registered to the clear command, clears the log.
         private void Clear(string[] args)

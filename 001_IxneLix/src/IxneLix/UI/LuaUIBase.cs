@@ -128,6 +128,7 @@ namespace IxneLix.UI
                 _luaTable.Dispose();
                 _luaAwake.Dispose();
                 _luaOnUIEvent.Dispose();
+                _isInit = false;
             }
 
             base.OnDestroy();
