@@ -47,6 +47,35 @@ namespace IxneLix.Tests.Level
             }
         }
 
+        // Level 2 with the cheats panel on: a kite put on the board, Restart (Cheats.OnClickRestart) plays the level
+        // anew without it; Editor (Cheats.OnClickEditor) hides the panel and opens the level editor.
+        [Fact]
+        public void RestartAndEditorFromTheCheatsPanel()
+        {
+            KiteTests.OpenWithCheats(2);
+            try
+            {
+                KiteTests.PutKite(0, 0);
+                LevelGame.Click("CheatRestart");
+                ClientGame.Frames(10);
+                LevelGame.Click("Start");
+                LevelGame.RunUntilWait();
+                Assert.False(KiteTests.HasKite(LevelController.Inst.Level.ChessBoard));
+                if (!PlayerLoop.HasScene(IxneLixHost.EditorScene.Name))
+                {
+                    PlayerLoop.RegisterScene(IxneLixHost.EditorScene.Name, IxneLixHost.EditorScene.Build);
+                }
+                LevelGame.Click("CheatEditor");
+                ClientGame.Frames(2);
+                Assert.Equal(IxneLixHost.EditorScene.Name, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+                Assert.Null(GameObject.Find("UICheatsPanel"));
+            }
+            finally
+            {
+                CheatsLoader.Inst.SetActive(false);
+            }
+        }
+
         private static List<uint> Chips(ChessBoard board)
         {
             var chips = new List<uint>();

@@ -40,6 +40,27 @@ namespace IxneLix.Tests.Level
             Assert.Equal(2, SingletonBase<PlayerData>.GetInstance().GetChapter());
         }
 
+        // Leaving the level scene closes its game panel after the panel's own OnDestroy: no Lua error is logged.
+        [Fact]
+        public void LevelSceneClosesWithoutLuaError()
+        {
+            TestEnvironment.Ensure();
+            LevelGame.Open(2);
+            var log = new System.Collections.Generic.List<string>();
+            Application.LogCallback onLog = (text, stack, type) => log.Add(text);
+            Application.logMessageReceived += onLog;
+            try
+            {
+                PlayerLoop.LoadScene(IxneLixHost.ClientScene.Name);
+                ClientGame.Frames(5);
+            }
+            finally
+            {
+                Application.logMessageReceived -= onLog;
+            }
+            Assert.DoesNotContain(log, l => l.Contains("LuaException"));
+        }
+
         // A touch outside the board selects nothing; cells that are not neighbours do not swap.
         [Fact]
         public void OutsideTouchAndFarSwapRefused()
