@@ -7,7 +7,10 @@
  *   designer and test folders when missing.
  * - levels/<folder>/<level id>.xml: each level (PBLevelSetting as XML).
  * - plays/<level id>.txt: play records, one play a line, "result steps_left seconds coins
- *   reshuffles boosters" (result 1 won, 2 failed, 3 quit; boosters "type:count,..." or "-").
+ *   reshuffles boosters dispares fuuu progress targets_left" (result 1 won, 2 failed, 3 quit;
+ *   boosters "type:count,..." or "-"; fuuu 1 for a near miss, else 0; progress the moves used when
+ *   the goals were 25, 50, 75, 90 and 100% done, "n,n,..." as far as the play got, or "-";
+ *   targets_left the goals left when it failed or was quit, "chip id:count,..." or "-").
  * Guests read only; designers add to (and delete from) designer and test folders; admins anywhere. A
  * level is saved only by the account holding its lock, and deleted only when no other account holds it.
  */
@@ -218,7 +221,7 @@ namespace IxneLixLevelServer
                 foreach (string line in File.ReadAllLines(path))
                 {
                     string[] play = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-                    if (play.Length < 6)
+                    if (play.Length < 10)
                     {
                         continue;
                     }
@@ -246,9 +249,38 @@ namespace IxneLixLevelServer
             }
             int won = 0;
             Dictionary<int, PBBIItemUseInfo> boosters = new Dictionary<int, PBBIItemUseInfo>();
+            List<int> reached = new List<int>();
+            Dictionary<int, PBBITargetRemain> targets = new Dictionary<int, PBBITargetRemain>();
             foreach (string[] play in plays)
             {
                 res.base_info.avg_reshuffle += Number(play[4]) / plays.Count;
+                res.base_info.avg_dispare += Number(play[6]) / plays.Count;
+                res.base_info.fuuu_percent += Number(play[7]) / plays.Count;
+                string[] steps = play[8] == "-" ? new string[0] : play[8].Split(',');
+                for (int i = 0; i < steps.Length; i++)
+                {
+                    if (reached.Count == i)
+                    {
+                        reached.Add(0);
+                        res.avg_progress.avg_progress_list.Add(0);
+                    }
+                    reached[i]++;
+                    res.avg_progress.avg_progress_list[i] += Number(steps[i]);
+                }
+                foreach (string item in play[0] == "1" || play[9] == "-" ? new string[0] : play[9].Split(','))
+                {
+                    string[] pair = item.Split(':');
+                    int type = int.Parse(pair[0]);
+                    PBBITargetRemain remain;
+                    if (!targets.TryGetValue(type, out remain))
+                    {
+                        remain = new PBBITargetRemain();
+                        remain.target_type = type;
+                        targets.Add(type, remain);
+                        res.failed_info.avg_targetremain_list.Add(remain);
+                    }
+                    remain.avg_remain += Number(pair[1]);
+                }
                 if (play[0] == "1")
                 {
                     won++;
@@ -291,6 +323,14 @@ namespace IxneLixLevelServer
                 res.success_info.avg_remain_step /= won;
                 res.success_info.avg_time /= won;
                 res.success_info.avg_coin_num /= won;
+            }
+            for (int i = 0; i < reached.Count; i++)
+            {
+                res.avg_progress.avg_progress_list[i] /= reached[i];
+            }
+            foreach (PBBITargetRemain remain in res.failed_info.avg_targetremain_list)
+            {
+                remain.avg_remain /= plays.Count - won;
             }
             return res;
         }

@@ -69,6 +69,11 @@ namespace UnityEngine
             return go.GetComponentInChildren<T>(false);
         }
 
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            return go.GetComponentInChildren<T>(includeInactive);
+        }
+
         public Component GetComponentInChildren(Type type)
         {
             return go.GetComponentInChildren(type, false);

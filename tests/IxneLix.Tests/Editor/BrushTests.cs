@@ -197,7 +197,8 @@ namespace IxneLix.Tests.Editor
             Assert.Contains(EditorSession.CellAt(3, 1).cell_layers, l => l.chip_id == 2);
         }
 
-        // Camera: a press adds a camera area (9 x 5 cells) centred on the cell, drawn on the board's camera layer.
+        // Camera: a press adds a camera area (9 x 5 cells) centred on the cell, drawn on the board's camera layer; save
+        // writes it into the level's file.
         [Fact]
         public void CameraPressAddsAnArea()
         {
@@ -210,6 +211,11 @@ namespace IxneLix.Tests.Editor
             camera.GetCameraData(out maxX, out maxY, out minX, out minY);
             Assert.Equal(new[] { 8, 4, 0, 0 }, new[] { maxX, maxY, minX, minY });
             Assert.NotNull(GameObject.Find("Canvas_Editor/Canvas0/EditorMainPanel/ChessBoardPanel/root/chessboard/cameras/cameracontroller(Clone)"));
+
+            EditorSession.Click("save");
+            PBLevelSetting saved = PBUtility.LoadPbFromXmlFile<PBLevelSetting>(IxneLix.Common.Utility.MonoBehaviourSingle<LevelManager>.instance.GetCurrentLevelPath());
+            PBCameraInfo area = Assert.Single(saved.cameras);
+            Assert.Equal(new[] { 8, 4, 0, 0 }, new[] { area.pos_max.x, area.pos_max.y, area.pos_min.x, area.pos_min.y });
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using IxneLix.Common.Config;
@@ -95,7 +96,7 @@ namespace IxneLix.Tests.Editor
 
         // Run: with a birth point on cell (0,0) and a red chip beside it (which makes red a goal), the checks pass;
         // the level goes to GlobalProfileData for the game and is saved to its file, and the level scene plays it
-        // (in the editor's play state, not the player's chapter level).
+        // (in the editor's play state, not the player's chapter level) with no exception logged.
         [Fact]
         public void LevelThatPassesChecksIsHandedToTheGame()
         {
@@ -107,6 +108,9 @@ namespace IxneLix.Tests.Editor
             EditorSession.Press(EditorSession.Cell00 + new Vector2(80f, 0f));
 
             IxneLix.Tests.Level.LevelGame.Prepare();
+            List<string> exceptions = new List<string>();
+            Application.LogCallback onLog = (message, stack, type) => { if (type == LogType.Exception) exceptions.Add(message + stack); };
+            Application.logMessageReceived += onLog;
             EditorSession.Click("enter_game");
 
             LevelData level = SingletonBase<EditorLevelDataMgr>.GetInstance().CurrentLevel;
@@ -115,6 +119,8 @@ namespace IxneLix.Tests.Editor
             Assert.True(File.Exists(MonoBehaviourSingle<LevelManager>.instance.GetCurrentLevelPath()));
 
             EditorSession.Frames(30);
+            Application.logMessageReceived -= onLog;
+            Assert.Empty(exceptions);
             Assert.Equal(GameScene.Name, SceneManager.GetActiveScene().name);
             Assert.Equal(level.LevelId, SingletonBase<GlobalProfileData>.GetInstance().GetData().level_id);
         }

@@ -90,6 +90,12 @@ namespace IxneLix.Tests.Editor
                 EditorSession.Click(List + "left/syncBtn");
                 Assert.True(WaitFor(() => GameObject.Find(List + "right/list/test/levels/A1") != null));
                 Assert.Equal("from elsewhere", Text(List + "right/list/test/levels/A1/Text"));
+
+                // Closed, and opened again with the login button: the list shows with its levels.
+                EditorSession.Click(List + "left/exitBtn");
+                Assert.Null(GameObject.Find(Canvas + "LevelListPanel"));
+                EditorSession.Click("login");
+                Assert.True(WaitFor(() => GameObject.Find(List + "right/list/test/levels/A1") != null));
             });
         }
 
@@ -276,14 +282,16 @@ namespace IxneLix.Tests.Editor
             });
         }
 
-        // Play records: "result steps_left seconds coins reshuffles boosters" (1 won, 2 failed, 3 quit).
+        // Play records: "result steps_left seconds coins reshuffles boosters dispares fuuu progress targets_left" (1 won,
+        // 2 failed, 3 quit).
         [Fact]
         public void PlayStatisticsAreComputedFromThePlayRecords()
         {
             Run(delegate(LevelManager lm, string root)
             {
                 Directory.CreateDirectory(Path.Combine(root, "plays"));
-                File.WriteAllText(Path.Combine(root, "plays", "D1.txt"), "1 4 60 10 0 -\n1 2 80 20 2 3:1\n2 0 90 0 1 3:2,4:1\n3 5 30 0 0 -\n");
+                File.WriteAllText(Path.Combine(root, "plays", "D1.txt"), "1 4 60 10 0 - 0 0 2,5,9,12,16 -\n1 2 80 20 2 3:1 1 0 3,6,10,14,18 -\n"
+                    + "2 0 90 0 1 3:2,4:1 3 1 4,8,13,17 1:2\n3 5 30 0 0 - 0 0 6 1:10,2:4\n");
                 LogIn("designer");
                 Import("test", "D1");
                 EditorSession.Click("details");
@@ -292,6 +300,11 @@ namespace IxneLix.Tests.Editor
                 EditorSession.Click(Stats + "searchPanel/Button");
                 Assert.True(WaitFor(() => Text(Stats + "InfoPanel/baseInfoPanel/LevelInfo1/LevelInfoDes") == "4"));
                 Assert.Equal("50.00%", Text(Stats + "InfoPanel/baseInfoPanel/LevelInfo2/LevelInfoDes"));
+                Assert.Equal("1", Text(Stats + "InfoPanel/baseInfoPanel/LevelInfo4/LevelInfoDes"));
+                Assert.Equal("25.00%", Text(Stats + "InfoPanel/baseInfoPanel/LevelInfo5/LevelInfoDes"));
+                Assert.Equal("3.75", Text(Stats + "InfoPanel/levelInfoPanel/LevelInfo0/LevelInfoDes"));
+                Assert.Equal("17.00", Text(Stats + "InfoPanel/levelInfoPanel/LevelInfo4/LevelInfoDes"));
+                Assert.Equal("6.00", Text(Stats + "InfoPanel/FailInfoPanel/targetPanel/templete(Clone)/LevelInfoDes"));
                 Assert.Equal("70", Text(Stats + "InfoPanel/SuccessInfoPanel/LevelInfo0/LevelInfoDes"));
                 Assert.Equal("1", Text(Stats + "InfoPanel/FailInfoPanel/LevelInfo0/LevelInfoDes"));
                 Assert.Equal("2", Text(Stats + "InfoPanel/ItemInfoPanel/LevelInfo0/LevelInfoDes"));

@@ -93,15 +93,14 @@ namespace IxneLix.Tests.Editor
             Transform root = EditorSession.Find("Canvas_Editor/Canvas0/EditorMainPanel/TargetPanel/Scroll_View/Viewport/root").transform;
             Assert.Equal("12", root.GetChild(0).Find("number").GetComponent<Text>().text);
 
-            // A new target keeps weight 0 (AddCollection sets the weight only on an existing one); the target's
-            // button reopens the panel on it, and enter sets its weight.
-            Assert.Equal(0u, target.weight);
+            // The new target has its weight; the target's button reopens the panel on it, and enter sets a new one.
+            Assert.Equal(80u, target.weight);
             EditorSession.Click(root.GetChild(0).gameObject);
             EditorSession.Frames(1);
             panel = EditorSession.Find("CollectionSettingPanel").transform;
-            panel.Find("bg/weightinput").GetComponent<InputField>().text = "80";
+            panel.Find("bg/weightinput").GetComponent<InputField>().text = "60";
             EditorSession.Click(panel.Find("bg/enter_btn").gameObject);
-            Assert.Equal(80u, target.weight);
+            Assert.Equal(60u, target.weight);
             Assert.Equal(12u, target.number);
         }
 

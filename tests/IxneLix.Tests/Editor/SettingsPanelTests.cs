@@ -166,7 +166,7 @@ namespace IxneLix.Tests.Editor
         }
 
         // Background: the board's background list holds editor_config's backgrounds; the second one chosen is the
-        // level's background.
+        // level's background, saved with it and read back when the level loads again.
         [Fact]
         public void BackgroundChosenIsTheLevels()
         {
@@ -177,6 +177,11 @@ namespace IxneLix.Tests.Editor
             list.value = 1;
             EditorSession.Frames(5);
 
+            Assert.Equal("bg_kitchen", Level.level_background);
+
+            EditorSession.Click("save");
+            SingletonBase<EditorLevelDataMgr>.GetInstance().LoadFileFromLocal(Level.FullPath);
+            EditorSession.Frames(5);
             Assert.Equal("bg_kitchen", Level.level_background);
         }
 

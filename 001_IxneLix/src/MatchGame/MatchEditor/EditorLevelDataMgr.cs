@@ -2865,6 +2865,7 @@ namespace MatchGame.MatchEditor
             _data = new PBCollection();
             _data.chip_id = id;
             _data.number = count;
+            _data.weight = Pweight;
             CurrentLevel.level_goal.collections.Add(_data);
             OnAddCollect(_data);
             return _data.number;

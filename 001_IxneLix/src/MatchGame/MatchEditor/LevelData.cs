@@ -282,6 +282,7 @@ namespace MatchGame.MatchEditor
             pbconfig.level_id = m_LevelId;
             pbconfig.level_num = (uint)level_num;
             pbconfig.level_name = level_name;
+            pbconfig.background = level_background;
             pbconfig.level_goal = m_level_goal;
 
             if (pbconfig.hero == null)
@@ -367,6 +368,7 @@ namespace MatchGame.MatchEditor
             LevelId = pb.level_id;
             level_num = (int)pb.level_num;
             level_name = pb.level_name;
+            level_background = pb.background;
             GetLevelGoalData(pb.level_goal);
             level_droptable = pb.drop_table;
             level_cameraData = pb.cameras;

@@ -45,7 +45,7 @@ namespace MatchGame.MatchEditor
                 item.transform.SetParent(LevelItemTemplate.transform.parent);
                 item.transform.localScale = Vector3.one;
                 item.gameObject.SetActive(true);
-                item.GetComponentInChildren<Text>().text = des != null ? des.Title : levelIds[i];
+                item.GetComponentInChildren<Text>(true).text = des != null ? des.Title : levelIds[i];
                 item.onClick.AddListener(() => OpenLevel(des));
                 LevelItems.Add(item);
             }

@@ -499,11 +499,12 @@ namespace MatchGame.MatchEditor
         }
 
         /// <summary>
-        /// Saves the open server level to the server and keeps (or takes) its lock; a level that is
-        /// not from the server is saved locally.
+        /// Saves the open server level (with the board's camera areas) to the server and keeps (or
+        /// takes) its lock; a level that is not from the server is saved locally.
         /// </summary>
         public void WithOutUnlockLevel()
         {
+            SingletonBase<EditorLevelDataMgr>.GetInstance().SetCameraData();
             PBLevelDescription des = ServerLevel();
             if (des == null)
             {
