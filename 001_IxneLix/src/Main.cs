@@ -1,14 +1,17 @@
 /*
  * Start component of the client's first scene: starts the framework once (AppFacade), then the
  * client services of this scene that read config: quality (before the UI, whose panel cache depends
- * on it), the UI manager's panel table, localization and the scene's audio manager. The level list
- * loads once the Lua layer runs (GameManager).
+ * on it), the UI manager's panel table, localization and the scene's audio manager. Once the Lua
+ * layer runs (the player's chapter and test group live there), it loads the level list.
  */
+using System.Collections;
+using IxneLix.Common.Game;
 using IxneLix.Common.Utility;
 using IxneLix.Game;
 using IxneLix.Localization;
 using IxneLix.Login;
 using IxneLix.UI;
+using LuaFramework;
 using UnityEngine;
 
 public class Main : MonoBehaviour
@@ -28,6 +31,16 @@ public class Main : MonoBehaviour
         UIManager.Instance.Init();
         LocalizationMgr.GetInstance();
         AudioMgr.Instance.Init();
+        StartCoroutine(InitLevels());
+    }
+
+    IEnumerator InitLevels()
+    {
+        while (!GameManager.initialize)
+        {
+            yield return null;
+        }
+        SingletonBase<LevelManager>.GetInstance().Init();
     }
 
     // The log file's last lines are written when the app stops.

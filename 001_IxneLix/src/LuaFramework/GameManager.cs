@@ -1,7 +1,6 @@
 /*
- * Last of the managers: starts the Lua layer once the other managers are awake, reports the client
- * initialized and loads the level list (the player's chapter and test group live in Lua), for the
- * client's start and the editor's alike. Also answers the HP countdown that the UI shows.
+ * Last of the managers: starts the Lua layer once the other managers are awake and then reports the
+ * client initialized. Also answers the HP countdown that the UI shows.
  */
 using IxneLix.Common.Config;
 using IxneLix.Common.Game;
@@ -24,7 +23,6 @@ namespace LuaFramework
         {
             AppFacade.Instance.LuaManager.InitStart();
             initialize = true;
-            SingletonBase<LevelManager>.GetInstance().Init();
         }
 
         /// <summary>

@@ -73,7 +73,18 @@ namespace MatchGame.MatchEditor
         {
             InvokeRepeating("CheckResFinish", 0.0f, 1.0f);
             InvokeRepeating("CheakResolution", 0.0f, 1.0f);
+            StartCoroutine(InitLevels());
 
+        }
+
+        // The level list, as the client's Main loads it once the Lua layer runs: the level scene reads it.
+        System.Collections.IEnumerator InitLevels()
+        {
+            while (!LuaFramework.GameManager.initialize)
+            {
+                yield return null;
+            }
+            SingletonBase<IxneLix.Common.Game.LevelManager>.GetInstance().Init();
         }
 
         void CheckResFinish()
