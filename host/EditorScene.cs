@@ -1,7 +1,6 @@
 // The level editor's scene ("Editor_Landscape"): the camera, the editor canvas with its three layers (panels parent
 // to Canvas0-2 by name), the "FrameWork" object, an event system, and the object with EditorUIConfig and
-// EditorMainWindow. The framework starts first, as EditorMainWindow reads config while it wakes. Public: the
-// editor tests build the same scene.
+// EditorMainWindow (which starts the framework as it wakes). Public: the editor tests build the same scene.
 using MatchGame.MatchEditor;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -15,8 +14,6 @@ namespace IxneLixHost
 
         public static void Build()
         {
-            AppFacade.Instance.StartUp();
-
             GameObject cameraObject = new GameObject("Main Camera");
             cameraObject.tag = "MainCamera";
             Camera camera = cameraObject.AddComponent<Camera>();

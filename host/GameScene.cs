@@ -1,6 +1,7 @@
 // The level scene ("Portrait_Game"): the board camera (Camera.main, which the game-side CameraMgr and the cheat
-// engine take), the UI root with its layers and its own UIManager (the client scene's one goes with that scene),
-// the board root that Game hands to the Spawner, GeneralInput (touches to cells, through the board camera),
+// engine take), the UI root with its layers and its own UIManager (the client scene's one goes with that scene;
+// SceneMgr has it read its panel table), the board root that Game hands to the Spawner, GeneralInput (touches to
+// cells, through the board camera),
 // GameConfig, and Game, the scene's start component. Public: the level tests build the same scene.
 using System.Collections.Generic;
 using IxneLix.Common.Game.Display;
@@ -22,8 +23,7 @@ namespace IxneLixHost
             boardCamera.orthographic = true;
             boardCamera.orthographicSize = 6;
 
-            UIManager uiManager = ClientScene.BuildUIRoot();
-            uiManager.Init();
+            ClientScene.BuildUIRoot();
 
             GameObject inputObject = new GameObject("GeneralInput");
             GeneralInput input = inputObject.AddComponent<GeneralInput>();

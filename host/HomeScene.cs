@@ -1,14 +1,10 @@
-// The home: the client enters it as its start flow does (no C# caller does it, so the host plays that part when
-// an input file loads scene "Home"): the task profile is read (MilestoneManager.Init), the milestone of the born
-// scene becomes current (TaskHelper.ChangeCurMilestone) and SceneMgr loads that home scene by id, which builds
-// the furniture and makes the tasks active. Each home scene of config "scenes" is built here: the UI root and
-// UIManager (the client scene's are not kept across a load), the main camera (its CameraMovement slides it on
-// swipes: range and tuning in Resources/Home), "AnimationNode" (its Animator drives the furniture and decoration
-// animations), "FurnitureDottedBoxs" and "Timelines".
-using System.Collections.Generic;
-using IxneLix.Common.Config;
-using IxneLix.Common.Game;
-using IxneLix.Common.Task;
+// The home scenes: the client enters one after sign-in (Lua Home.Start) and when a level ends; SceneMgr loads it by
+// id, which builds the furniture and makes the tasks active. Each home scene named in config "scenes" (read here
+// from conf/data_xml/scenes.xml, beside Application.dataPath) is built here: the UI root and UIManager (the client
+// scene's are not kept across a load), the main camera (its CameraMovement slides it on swipes: range and tuning
+// in Resources/Home), "AnimationNode" (its Animator drives the furniture and decoration animations),
+// "FurnitureDottedBoxs", "Timelines" and the scene's AudioMgr.
+using System.Xml;
 using IxneLix.UI;
 using UnityEngine;
 
@@ -16,25 +12,14 @@ namespace IxneLixHost
 {
     public static class HomeScene
     {
-        public const string EntryName = "Home";
-
         public static void Register()
         {
-            PlayerLoop.RegisterScene(EntryName, Enter);
-        }
-
-        // Runs in the started client (the config is up): registers the home scenes, then enters the born one.
-        public static void Enter()
-        {
-            List<PBScene> scenes = AppFacade.Instance.gameConfigManager.GetXmlByName<PBScenes>("scenes").scenes;
-            foreach (PBScene scene in scenes)
+            XmlDocument scenes = new XmlDocument();
+            scenes.Load(Application.dataPath + "/../conf/data_xml/scenes.xml");
+            foreach (XmlElement scene in scenes.DocumentElement.SelectNodes("scenes"))
             {
-                PlayerLoop.RegisterScene(scene.name, Build);
+                PlayerLoop.RegisterScene(scene.GetAttribute("name"), Build);
             }
-            MilestoneManager.GetInstance().Init();
-            int sceneId = SceneMgr.Instance.GetBornSceneId();
-            TaskHelper.ChangeCurMilestone(sceneId);
-            SceneMgr.Instance.LoadScene(sceneId, () => UIMainCtrl.RequestShow());
         }
 
         public static void Build()
@@ -52,8 +37,7 @@ namespace IxneLixHost
             new GameObject("AnimationNode").AddComponent<Animator>();
             new GameObject("FurnitureDottedBoxs");
             new GameObject("Timelines");
-            new GameObject("AudioMgr").AddComponent<AudioMgr>().Init();
-            UIManager.Instance.Init();
+            new GameObject("AudioMgr").AddComponent<AudioMgr>();
         }
     }
 }

@@ -1,8 +1,8 @@
 // The update screen, part of the client's first scene ("Main"): UIUpdateInfoPanel parents the new-version
 // panel under Canvas0 and, once the update ends, follows the next scene's loading, so it lives with the UI root.
 // Its view (Resources Update/UIUpdateInfoPanel) carries the updater: UpdateController on the object with
-// InstallData, before the panel, which listens to it from OnEnable. The tips are set before the first frame,
-// when UpdateController starts the install. Public: the client tests build the same scene.
+// InstallData, before the panel, which listens to it from OnEnable and gets its tips from it when it starts.
+// Public: the client tests build the same scene.
 using UnityEngine;
 
 namespace IxneLixHost
@@ -14,7 +14,6 @@ namespace IxneLixHost
             GameObject panel = Object.Instantiate(UnityEngine.Resources.Load<GameObject>("Update/UIUpdateInfoPanel"));
             panel.name = "UIUpdateInfoPanel";
             panel.transform.SetParent(canvas, false);
-            panel.GetComponent<UIUpdateInfoPanel>().SetTips(new UpdateLocalizationMgr());
         }
     }
 }

@@ -1,5 +1,6 @@
 /*
- * Start component of the client's first scene: starts the framework once (AppFacade), then the
+ * Start component of the client's first scene: once the start-of-game update has ended (UpdateController,
+ * on the update screen: the Lua scripts and config come with it), starts the framework once (AppFacade), then the
  * client services of this scene that read config: quality (before the UI, whose panel cache depends
  * on it), the UI manager's panel table, localization and the scene's audio manager. Once the Lua
  * layer runs (the player's chapter and test group live there), it loads the level list.
@@ -16,7 +17,7 @@ using UnityEngine;
 
 public class Main : MonoBehaviour
 {
-    void Start()
+    IEnumerator Start()
     {
         // Log lines (Debug.Log) go to a file under persistentDataPath/LogDir, once per run.
         if (!LogManager.GetInstance().Initialized && LogManager.GetInstance().Init())
@@ -26,6 +27,10 @@ public class Main : MonoBehaviour
         }
         // Waits for E_StartLogin, which the Lua layer pushes.
         MonoBehaviourSingle<LoginManager>.GetInstance();
+        while (UpdateController.instance != null && !UpdateController.instance.IsUpdateEnd)
+        {
+            yield return null;
+        }
         AppFacade.Instance.StartUp();
         GameQuality.Init();
         UIManager.Instance.Init();

@@ -4,7 +4,9 @@
  * config "scenes". Loading a home scene builds its furniture, makes its tasks active once the scene
  * is up and plays the scene's first dialogue the first time the player enters it (the first home
  * scene also starts the home-design states, HomeDesignMgr); leaving it drops what was loaded for it
- * (DynamicResMgr.OnSceneChange). The NPC (map) of a home scene is the
+ * (DynamicResMgr.OnSceneChange). Once a scene is up, its own UI manager and audio manager (each scene of the
+ * client carries them) read their config, and the loading screen (LoadingUI) shows over it until its fade has
+ * run. The NPC (map) of a home scene is the
  * map of config "maps" that lists the scene among its rooms.
  * Global namespace: callers in several namespaces (and in the global one) reach it without a using.
  */
@@ -15,6 +17,7 @@ using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Config;
 using IxneLix.Common.Task;
 using IxneLix.SceneResLoad;
+using IxneLix.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -182,6 +185,15 @@ public class SceneMgr
         _loadingScene = null;
         _curScene = scene.name;
         IsEndLoading = true;
+        if (UIManager.Instance != null)
+        {
+            UIManager.Instance.Init();
+            UIManager.Instance.OpenUIWithCB((int)EUIIDs.LoadingUI, LoadingUI.TryClose);
+        }
+        if (AudioMgr.Instance != null)
+        {
+            AudioMgr.Instance.Init();
+        }
         if (_curSceneId != 0)
         {
             OnHomeSceneLoaded();

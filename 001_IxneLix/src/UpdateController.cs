@@ -4,6 +4,8 @@
  * not this package's; no update server is rebuilt, so the update ends right after. Listeners hear
  * the control states (CC_Install, CC_InstallEnd, CC_UpdateEnd) and the install's "done:total"
  * progress, which InstallData sends to this object as ShowDownloadProgress messages.
+ * The update screen's panel on the same object gets its tips before the first state. Once the update has
+ * ended, IsUpdateEnd is true (the client's start, Main, goes on from then).
  * It also keeps the file lists: the app's packaged filelist.txt and the local one in the local
  * bundle folder (both JSON, see DataListInfo).
  */
@@ -40,6 +42,8 @@ public class UpdateController : MonoBehaviour
 
     public DataListInfo LocalDataListInfo = new DataListInfo();
 
+    public bool IsUpdateEnd { get; private set; }
+
     private DownLoadProcess _downLoadProcess;
     private UpdateCtrlDelegate _ctrl;
 
@@ -58,6 +62,11 @@ public class UpdateController : MonoBehaviour
 
     void Start()
     {
+        UIUpdateInfoPanel panel = GetComponent<UIUpdateInfoPanel>();
+        if (panel != null)
+        {
+            panel.SetTips(new UpdateLocalizationMgr());
+        }
         bool installed = PlayerPrefs.GetInt(ServiceManager.ClientVersionKey, -1) == ServiceManager.PackResVersion.AppVersionInt
             && PlayerPrefs.GetInt(ServiceManager.ResVersionKey, -1) == ServiceManager.PackResVersion.ResVersionInt;
         if (installed)
@@ -94,6 +103,7 @@ public class UpdateController : MonoBehaviour
 
     void Notify(UpdateControlState state)
     {
+        IsUpdateEnd = state == UpdateControlState.CC_UpdateEnd;
         if (_ctrl != null)
         {
             _ctrl(state, 0, string.Empty);

@@ -1,4 +1,8 @@
--- The start of the session: asks the C# LoginManager to sign in (GameEventID.E_StartLogin).
+-- The start of the session: asks the C# LoginManager to sign in (GameEventID.E_StartLogin), then the player
+-- enters the home (Home.lua); the level editor's scene starts the same Lua layer and stays.
 local E_StartLogin = 40001
 
 IxneLix.Common.ClientEvents.ClientEventHelper.PushEvent(E_StartLogin)
+if not SceneMgr.Instance:IsEditorScene() then
+    Home.Start()
+end

@@ -1,6 +1,6 @@
 -- The out-of-steps offer (UI/UIContinuePanel, LuaObjs: Yes, No buttons): the player's answer goes back to
--- the level, which adds 5 steps (Yes) or ends in a loss (No; a resumed level's recover data is done with);
--- the panel closes.
+-- the level, which adds 5 steps (Yes) or ends in a loss (No; a resumed level's recover data is done with, and
+-- the player goes back to the home, Home.Enter); the panel closes.
 local ClientEventHelper = IxneLix.Common.ClientEvents.ClientEventHelper
 local UIManager = IxneLix.UI.UIManager
 
@@ -17,6 +17,7 @@ function UIContinuePanel:AwakeUI(objs)
         UIManager.Instance:CloseUI("UIContinuePanel")
         GlobalProfileData.GetInstance():SetRecoverData(nil)
         ClientEventHelper.PushEvent(E_Add_Five_Steps_Popup_Sure, false)
+        Home.Enter()
     end
 end
 

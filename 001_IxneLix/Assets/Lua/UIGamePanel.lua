@@ -1,6 +1,7 @@
 -- The level's game panel (UI/UIGamePanel, LuaObjs: Start, Settle, Finish, Hammer, Cross, Exchange, Rainbow, Bomb
 -- buttons). Start shows the board and starts play; Settle lets the settlement run once the goals are collected;
--- Finish ends the won level (the board closes; a resumed level's recover data is done with); Hammer, Cross and
+-- Finish ends the won level (the board closes, then the C# Game goes back to the home, Home.Enter; a resumed
+-- level's recover data is done with); Hammer, Cross and
 -- Exchange pick a booster for the next touch on the board (the C# checks the touched cells); Rainbow, before
 -- Start, adds the front booster the level starts with (placed when play starts); Bomb uses the instant booster
 -- (the board takes it only while it waits for a move).

@@ -29,6 +29,10 @@ function UIMain:AwakeUI(objs)
         designing = not designing
         ClientEventHelper.PushEvent(Event_HomeDesignState, designing and HD_Wake or HD_Idle)
     end
+    -- Play (LuaObjs[2]): the level scene for the player's chapter, as UIMainCtrl loads a resumed level.
+    EventTriggerListener.Get(objs[2]).onClick = function(go)
+        SceneMgr.Instance:LoadScene("Portrait_Game")
+    end
     UIManager.Instance:PreloadUI("UINpcBubble")
 end
 

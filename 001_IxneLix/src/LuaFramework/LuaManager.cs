@@ -24,6 +24,8 @@ namespace LuaFramework
             EventTriggerListenerWrap.Register(lua);
             UIMainCtrlWrap.Register(lua);
             SingletonBase_IxneLix_Common_Game_LevelManagerWrap.Register(lua);
+            SingletonBase_IxneLix_Common_Task_MilestoneManagerWrap.Register(lua);
+            SceneMgrWrap.Register(lua);
             lua.BeginModule("IxneLix");
             lua.BeginModule("UI");
             IxneLix_UI_UIManagerWrap.Register(lua);
@@ -34,6 +36,7 @@ namespace LuaFramework
             lua.EndModule();
             lua.BeginModule("Task");
             IxneLix_Common_Task_TaskHelperWrap.Register(lua);
+            IxneLix_Common_Task_MilestoneManagerWrap.Register(lua);
             lua.EndModule();
             lua.BeginModule("Game");
             IxneLix_Common_Game_LevelManagerWrap.Register(lua);

@@ -21,6 +21,8 @@ namespace MatchGame.MatchEditor
 
         void Awake()
         {
+            // The framework (config, Lua) starts first: the editor reads config while it wakes.
+            AppFacade.Instance.StartUp();
             SingletonBase<DisplayResolution.GameViewUtils>.GetInstance().UI_Camera= GameObject.Find("Main Camera").GetComponent<Camera>();
             Inst = this;
             SingletonBase<GlobalProfileData>.GetInstance().GameState = GlobalProfileData.PlayState.E_Editor;

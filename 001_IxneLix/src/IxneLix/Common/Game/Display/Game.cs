@@ -382,8 +382,9 @@ namespace IxneLix.Common.Game.Display
 
         private void OnSuccess(ClientEvent eve)
         {
-            // The camera is hidden only in the callback, after the board has finished ending.
-            ChessBoardController.End(() => { CameraController.GetInstance().HideCamera(); });
+            // The camera is hidden only in the callback, after the board has finished ending; then the
+            // player goes back to the home (Lua Home.Enter).
+            ChessBoardController.End(() => { CameraController.GetInstance().HideCamera(); ClientEventHelper.PostTableEventToLua("Home", "Enter"); });
         }
 
         private void OnShowChessBoard(ClientEvent eve)
