@@ -170,6 +170,11 @@ public class SceneMgr
             _homeLoaded = false;
             DynamicResMgr.GetInstance().OnSceneChange();
         }
+        // A loading screen still up goes with the scene it is in: closed, so that the next one shows in full.
+        if (UIManager.Instance != null && UIManager.Instance.IsUIOpen(EUIIDs.LoadingUI))
+        {
+            UIManager.Instance.ForceCloseUI(EUIIDs.LoadingUI);
+        }
         IsEndLoading = false;
         _loadingScene = sceneName;
         _onLoaded = onLoaded;

@@ -18,7 +18,7 @@ namespace UnityEngine
         internal static void Write(LogType type, string message, string stackTrace)
         {
             string prefix = type == LogType.Log ? "" : type == LogType.Warning ? "Warning: " : type + ": ";
-            Console.WriteLine(prefix + message + (type == LogType.Exception ? "\n" + stackTrace : ""));
+            Console.WriteLine(prefix + message);
             Application.RaiseLog(message, stackTrace, type);
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using IxneLixHost;
 using MatchGame.MatchEditor;
+using IxneLix.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -32,7 +33,12 @@ namespace IxneLix.Tests.Editor
             string level = Path.Combine(LevelFolder, "test_1.xml").Replace('\\', '/');
             File.Copy(Application.streamingAssetsPath + "/default_landscape.xml", level);
             PlayerPrefs.SetString("EditorLastLevelPath", level);
-            // A fresh scene each time: running a level, for one, leaves the editor to the game.
+            // A fresh scene each time: running a level, for one, leaves the editor to the game (whose loading
+            // screen is waited out first, as a player does).
+            if (UIManager.Instance != null && UIManager.Instance.IsUIOpen("LoadingUI"))
+            {
+                IxneLix.Tests.Client.ClientGame.UntilLoaded();
+            }
             PlayerLoop.LoadScene(EditorScene.Name);
             // The chip art loads, the last level reopens and its cells are drawn over the next frames.
             Frames(200);

@@ -9,16 +9,15 @@ using UnityEngine.EventSystems;
 
 namespace IxneLix.Tests.Home
 {
-    // Enters the home as the host's scene "Home" does (task profile read, born milestone current, home scene loaded,
-    // main panel open), from the started client.
+    // Enters the home as the client does at its start (Lua Login.Start: sign-in, then Home.Start: task profile read,
+    // born milestone current, home scene loaded, main panel open), from the started client.
     internal static class HomeGame
     {
         internal static void Enter()
         {
             ClientGame.Start();
-            PlayerLoop.RegisterScene(HomeScene.EntryName, HomeScene.Enter);
-            PlayerLoop.LoadScene(HomeScene.EntryName);
-            ClientGame.Frames(10);
+            AppFacade.Instance.LuaManager.GetFunction("Login.Start").Call();
+            ClientGame.UntilLoaded();
         }
 
         internal static string ProfileFile

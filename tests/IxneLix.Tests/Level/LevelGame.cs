@@ -2,14 +2,16 @@ using IxneLix.Common.Game;
 using IxneLix.Common.Utility;
 using IxneLix.Common.Game.Display;
 using IxneLix.Tests.Client;
+using IxneLix.Tests.Home;
 using IxneLixHost;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
 namespace IxneLix.Tests.Level
 {
-    // Reaches a level as the host does: the client's start, then the level scene for the player's chapter,
-    // the game panel's Start; touches and clicks go through the input and event systems as a player's do.
+    // Reaches a level as the player does: the client's start, the home, its main panel's Play (the level scene for
+    // the player's chapter), the game panel's Start; touches and clicks go through the input and event systems as
+    // a player's do.
     internal static class LevelGame
     {
         internal static void Open(int chapter)
@@ -25,9 +27,9 @@ namespace IxneLix.Tests.Level
             ClientGame.Start();
             ClientGame.Frames(2);
             SingletonBase<PlayerData>.GetInstance().SetChapter(chapter);
-            Prepare();
-            PlayerLoop.LoadScene(GameScene.Name);
-            ClientGame.Frames(10);
+            HomeGame.Enter();
+            HomeGame.Click("UIMain/Play");
+            ClientGame.UntilLoaded();
         }
 
         /// <summary>The level scene ready to load, by this helper or by a route of the game.</summary>

@@ -1,6 +1,11 @@
 using IxneLix.Common.Game;
 using IxneLix.Tests.Client;
+using IxneLix.Tests.Home;
+using IxneLix.UI;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 namespace IxneLix.Tests.Level
@@ -9,6 +14,8 @@ namespace IxneLix.Tests.Level
     public class LevelPlayTests
     {
         // Level 1: 4 red in 1 move. The move (2,2)-(3,2) lines up 3 reds; out of moves, the continue panel asks.
+        // No loses the level and goes back to the home (under the loading screen until it has faded), whose main
+        // panel shows again.
         [Fact]
         public void LossByTouches()
         {
@@ -17,17 +24,27 @@ namespace IxneLix.Tests.Level
             LevelGame.Swipe(2, 2, 3, 2);
             ClientGame.Frames(30);
             Assert.Equal(GameStateMachine.eStateType.AddSteps, LevelGame.State);
-            LevelGame.Click("No");
-            ClientGame.Frames(5);
+            ExecuteEvents.Execute(GameObject.Find("No"), new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
             Assert.Equal(GameStateMachine.eStateType.GameFail, LevelGame.State);
+            for (int i = 0; i < 30 && (SceneManager.GetActiveScene().name != HomeSceneName || !UIManager.Instance.IsUILoaded("LoadingUI")); i++)
+            {
+                ClientGame.Frames(1);
+            }
+            Assert.True(UIManager.Instance.IsUIOpen("LoadingUI"));
+            BackHome();
+            Assert.Equal(HomeSceneName, SceneManager.GetActiveScene().name);
+            Assert.False(UIManager.Instance.IsUIOpen("LoadingUI"));
+            Assert.True(UIManager.Instance.IsUIOpen("UIMain"));
         }
 
-        // Yes buys 5 moves; (2,0)-(3,0) lines up the fourth red; the settlement runs on the panel's click.
+        // Yes buys 5 moves; (2,0)-(3,0) lines up the fourth red; the settlement runs on the panel's click. Finish
+        // goes back to the home, whose main panel shows the next chapter and the MP the level gave.
         [Fact]
         public void WinByTouches()
         {
             TestEnvironment.Ensure();
             LevelGame.Open(1);
+            int mp = SingletonBase<PlayerData>.GetInstance().GetMp();
             LevelGame.Swipe(2, 2, 3, 2);
             ClientGame.Frames(30);
             LevelGame.Click("Yes");
@@ -38,6 +55,24 @@ namespace IxneLix.Tests.Level
             ClientGame.Frames(200);
             Assert.Equal(GameStateMachine.eStateType.GameSuccess, LevelGame.State);
             Assert.Equal(2, SingletonBase<PlayerData>.GetInstance().GetChapter());
+            LevelGame.Click("Finish");
+            BackHome();
+            Assert.Equal(HomeSceneName, SceneManager.GetActiveScene().name);
+            Assert.Equal("2", HomeGame.Find("UIMain/Chapter").GetComponent<Text>().text);
+            Assert.Equal((mp + 52).ToString(), HomeGame.Find("UIMain/Mp").GetComponent<Text>().text);
+        }
+
+        // The born home scene (config "scenes" and "milestones").
+        const string HomeSceneName = "Home_Garden";
+
+        // Frames until the level has gone back to the home and its loading screen has closed.
+        static void BackHome()
+        {
+            for (int i = 0; i < 300 && SceneManager.GetActiveScene().name != HomeSceneName; i++)
+            {
+                ClientGame.Frames(1);
+            }
+            ClientGame.UntilLoaded();
         }
 
         // A touch outside the board selects nothing; cells that are not neighbours do not swap.

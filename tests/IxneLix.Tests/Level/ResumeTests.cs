@@ -91,7 +91,7 @@ namespace IxneLix.Tests.Level
             HomeGame.Enter();
             LevelGame.Prepare();
             LevelGame.Click("Resume");
-            ClientGame.Frames(10);
+            ClientGame.UntilLoaded();
             LevelGame.Click("Start");
             LevelGame.RunUntilWait();
         }
