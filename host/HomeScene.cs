@@ -3,7 +3,7 @@
 // from conf/data_xml/scenes.xml, beside Application.dataPath) is built here: the UI root and UIManager (the client
 // scene's are not kept across a load), the main camera (its CameraMovement slides it on swipes: range and tuning
 // in Resources/Home), "AnimationNode" (its Animator drives the furniture and decoration animations),
-// "FurnitureDottedBoxs", "Timelines" and the scene's AudioMgr.
+// "FurnitureDottedBoxs", "Timelines", the scene's AudioMgr and the cheat console.
 using System.Xml;
 using IxneLix.UI;
 using UnityEngine;
@@ -38,6 +38,7 @@ namespace IxneLixHost
             new GameObject("FurnitureDottedBoxs");
             new GameObject("Timelines");
             new GameObject("AudioMgr").AddComponent<AudioMgr>();
+            Object.Instantiate(Resources.Load<GameObject>("Cheat/CheatEngine")).name = "CheatEngine";
         }
     }
 }

@@ -4,10 +4,9 @@
  * config "scenes". Loading a home scene builds its furniture, makes its tasks active once the scene
  * is up and plays the scene's first dialogue the first time the player enters it (the first home
  * scene also starts the home-design states, HomeDesignMgr); leaving it drops what was loaded for it
- * (DynamicResMgr.OnSceneChange). Once a scene is up, its own UI manager and audio manager (each scene of the
- * client carries them) read their config, and the loading screen (LoadingUI) shows over it until its fade has
- * run. The NPC (map) of a home scene is the
- * map of config "maps" that lists the scene among its rooms.
+ * (DynamicResMgr.OnSceneChange). Once a scene is up, its own UI manager, audio manager and cheat console (each
+ * scene of the client carries them) read their config, and the loading screen (LoadingUI) shows over it until
+ * its fade has run. The NPC (map) of a home scene is the map of config "maps" that lists the scene among its rooms.
  * Global namespace: callers in several namespaces (and in the global one) reach it without a using.
  */
 using System;
@@ -198,6 +197,11 @@ public class SceneMgr
         if (AudioMgr.Instance != null)
         {
             AudioMgr.Instance.Init();
+        }
+        SimpleCheat.CheatEngine cheatEngine = UnityEngine.Object.FindObjectOfType<SimpleCheat.CheatEngine>();
+        if (cheatEngine != null)
+        {
+            cheatEngine.Init();
         }
         if (_curSceneId != 0)
         {
