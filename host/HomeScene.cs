@@ -3,7 +3,7 @@
 // from conf/data_xml/scenes.xml, beside Application.dataPath) is built here: the UI root and UIManager (the client
 // scene's are not kept across a load), the main camera (its CameraMovement slides it on swipes: range and tuning
 // in Resources/Home), "AnimationNode" (its Animator drives the furniture and decoration animations),
-// "FurnitureDottedBoxs", "Timelines", the scene's AudioMgr and the cheat console.
+// "FurnitureDottedBoxs", "Timelines", the scene's AudioMgr, the cheat console and the FPS overlay.
 using System.Xml;
 using IxneLix.UI;
 using UnityEngine;
@@ -39,6 +39,7 @@ namespace IxneLixHost
             new GameObject("Timelines");
             new GameObject("AudioMgr").AddComponent<AudioMgr>();
             Object.Instantiate(Resources.Load<GameObject>("Cheat/CheatEngine")).name = "CheatEngine";
+            new GameObject("ShowFPS").AddComponent<ShowFPS>();
         }
     }
 }

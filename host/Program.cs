@@ -13,7 +13,6 @@
 //   dump [OBJECT]                prints the active objects (under OBJECT) with their texts, and the OnGUI texts
 //   pose OBJECT                  prints the position and rotation (euler angles) of an active object
 //   screen W H                   sets the screen size
-//   scene NAME                   loads a registered scene now
 // Usage: dotnet run --project host -- game|editor [input file]. With no file it runs 300 frames (or until
 // Application.Quit) and dumps. The log (Debug.Log) is printed as it comes; each step is echoed with "> ".
 using System;
@@ -155,9 +154,6 @@ namespace IxneLixHost
                     break;
                 case "screen":
                     PlayerLoop.SetScreen(int.Parse(w[1], CultureInfo.InvariantCulture), int.Parse(w[2], CultureInfo.InvariantCulture));
-                    break;
-                case "scene":
-                    PlayerLoop.LoadScene(rest);
                     break;
                 default:
                     Console.WriteLine("host: unknown step " + w[0]);
