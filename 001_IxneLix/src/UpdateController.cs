@@ -8,6 +8,8 @@
  * resource download is rebuilt, so the update ends right after. Listeners hear the control states
  * (CC_Install, CC_InstallEnd, CC_UpdateEnd, CC_ForceUpgrade, CC_CanUpgrade) and the install's
  * "done:total" progress, which InstallData sends to this object as ShowDownloadProgress messages.
+ * The update screen's panel on the same object gets its tips before the first state. Once the update has
+ * ended, IsUpdateEnd is true (the client's start, Main, goes on from then).
  * It also keeps the file lists: the app's packaged filelist.txt and the local one in the local
  * bundle folder (both JSON, see DataListInfo).
  */
@@ -46,6 +48,8 @@ public class UpdateController : MonoBehaviour
 
     public DataListInfo LocalDataListInfo = new DataListInfo();
 
+    public bool IsUpdateEnd { get; private set; }
+
     private DownLoadProcess _downLoadProcess;
     private UpdateCtrlDelegate _ctrl;
 
@@ -64,6 +68,11 @@ public class UpdateController : MonoBehaviour
 
     IEnumerator Start()
     {
+        UIUpdateInfoPanel panel = GetComponent<UIUpdateInfoPanel>();
+        if (panel != null)
+        {
+            panel.SetTips(new UpdateLocalizationMgr());
+        }
         string updateServer = Environment.GetEnvironmentVariable("IXNELIX_UPDATE_SERVER");
         if (!string.IsNullOrEmpty(updateServer))
         {
@@ -124,6 +133,7 @@ public class UpdateController : MonoBehaviour
 
     void Notify(UpdateControlState state)
     {
+        IsUpdateEnd = state == UpdateControlState.CC_UpdateEnd;
         if (_ctrl != null)
         {
             _ctrl(state, 0, string.Empty);

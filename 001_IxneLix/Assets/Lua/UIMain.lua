@@ -1,4 +1,4 @@
--- The home's main panel (UI/UIMain, LuaObjs: Tasks, Design, Settings; its PlayerStateUI shows chapter, gold,
+-- The home's main panel (UI/UIMain, LuaObjs: Tasks, Design, Settings, Play; its PlayerStateUI shows chapter, gold,
 -- HP and MP). Tasks opens the task cards; Design asks the home-design states (HomeDesignMgr, event 500031 with
 -- the state as a Lua number) for Wake (the characters hide, the story pauses) and, pressed again, for Idle.
 -- On waking it loads the story's speech bubble ahead (BubbleNode opens it and looks it up in the same frame).
@@ -34,6 +34,10 @@ function UIMain:AwakeUI(objs)
     end
     EventTriggerListener.Get(objs[2]).onClick = function(go)
         UIManager.Instance:OpenUI(UISettingPanel)
+    end
+    -- Play (LuaObjs[3]): the level scene for the player's chapter, as UIMainCtrl loads a resumed level.
+    EventTriggerListener.Get(objs[3]).onClick = function(go)
+        SceneMgr.Instance:LoadScene("Portrait_Game")
     end
     UIManager.Instance:PreloadUI("UINpcBubble")
 end

@@ -25,6 +25,8 @@ namespace LuaFramework
             UIMainCtrlWrap.Register(lua);
             SingletonBase_IxneLix_Common_Game_LevelManagerWrap.Register(lua);
             SingletonBase_IxneLix_Localization_LocalizationMgrWrap.Register(lua);
+            SingletonBase_IxneLix_Common_Task_MilestoneManagerWrap.Register(lua);
+            SceneMgrWrap.Register(lua);
             lua.BeginModule("IxneLix");
             lua.BeginModule("UI");
             IxneLix_UI_UIManagerWrap.Register(lua);
@@ -38,6 +40,7 @@ namespace LuaFramework
             lua.EndModule();
             lua.BeginModule("Task");
             IxneLix_Common_Task_TaskHelperWrap.Register(lua);
+            IxneLix_Common_Task_MilestoneManagerWrap.Register(lua);
             lua.EndModule();
             lua.BeginModule("Game");
             IxneLix_Common_Game_LevelManagerWrap.Register(lua);
