@@ -11,6 +11,7 @@ using IxneLix.Common.Game;
 using IxneLix.Common.Task;
 using IxneLix.UI;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace IxneLixHost
 {
@@ -45,6 +46,7 @@ namespace IxneLixHost
             cameraObject.tag = "MainCamera";
             cameraObject.transform.position = new Vector3(0f, 3f, -10f);
             cameraObject.AddComponent<Camera>();
+            cameraObject.AddComponent<PhysicsRaycaster>();
             CameraMovement movement = cameraObject.AddComponent<CameraMovement>();
             movement.RangeData = Resources.Load<CameraRangeData>("Home/CameraRange");
             movement.movementConfigure = Resources.Load<CameraMovementConfigureData>("Home/CameraMovement");

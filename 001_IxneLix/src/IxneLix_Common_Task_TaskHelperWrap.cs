@@ -1,6 +1,7 @@
 /*
- * Exposes TaskHelper to Lua as tolua's generator would, for what the Lua panels call: CompleteAward
- * (the milestone reward panel takes the current reward). Lua reaches it as IxneLix.Common.Task.TaskHelper.
+ * Exposes TaskHelper to Lua as tolua's generator would, for what the Lua panels call: GetCurRewardId and
+ * CompleteAward (the milestone reward panel gives the current reward and takes it), ChangeCurMilestone(sceneId)
+ * (the scene cards make the next scene's milestone current). Lua reaches it as IxneLix.Common.Task.TaskHelper.
  */
 using System;
 using IxneLix.Common.Task;
@@ -11,7 +12,9 @@ public class IxneLix_Common_Task_TaskHelperWrap
     public static void Register(LuaState L)
     {
         L.BeginClass(typeof(TaskHelper), typeof(object));
+        L.RegFunction("GetCurRewardId", new LuaCSFunction(IxneLix_Common_Task_TaskHelperWrap.GetCurRewardId));
         L.RegFunction("CompleteAward", new LuaCSFunction(IxneLix_Common_Task_TaskHelperWrap.CompleteAward));
+        L.RegFunction("ChangeCurMilestone", new LuaCSFunction(IxneLix_Common_Task_TaskHelperWrap.ChangeCurMilestone));
         L.EndClass();
     }
 
@@ -22,6 +25,36 @@ public class IxneLix_Common_Task_TaskHelperWrap
         {
             ToLua.CheckArgsCount(L, 0);
             TaskHelper.CompleteAward();
+            return 0;
+        }
+        catch (Exception e)
+        {
+            return LuaDLL.toluaL_exception(L, e);
+        }
+    }
+
+    [MonoPInvokeCallback(typeof(LuaCSFunction))]
+    private static int GetCurRewardId(IntPtr L)
+    {
+        try
+        {
+            ToLua.CheckArgsCount(L, 0);
+            LuaDLL.lua_pushinteger(L, TaskHelper.GetCurRewardId());
+            return 1;
+        }
+        catch (Exception e)
+        {
+            return LuaDLL.toluaL_exception(L, e);
+        }
+    }
+
+    [MonoPInvokeCallback(typeof(LuaCSFunction))]
+    private static int ChangeCurMilestone(IntPtr L)
+    {
+        try
+        {
+            ToLua.CheckArgsCount(L, 1);
+            TaskHelper.ChangeCurMilestone((int)LuaDLL.luaL_checknumber(L, 1));
             return 0;
         }
         catch (Exception e)

@@ -1,6 +1,7 @@
 /*
  * Exposes UIMainCtrl to Lua as tolua's generator would, for what the main panel calls:
- * CheckRecoverConfirm() when it shows (offers a level left mid-play).
+ * CheckRecoverConfirm() when it shows (offers a level left mid-play); RequestShow() (the scene cards show the
+ * main panel in the next scene; true when it opened).
  */
 using System;
 using LuaInterface;
@@ -11,6 +12,7 @@ public class UIMainCtrlWrap
     {
         L.BeginClass(typeof(UIMainCtrl), typeof(System.Object), null);
         L.RegFunction("CheckRecoverConfirm", new LuaCSFunction(UIMainCtrlWrap.CheckRecoverConfirm));
+        L.RegFunction("RequestShow", new LuaCSFunction(UIMainCtrlWrap.RequestShow));
         L.RegFunction("__tostring", new LuaCSFunction(ToLua.op_ToString));
         L.EndClass();
     }
@@ -23,6 +25,21 @@ public class UIMainCtrlWrap
             ToLua.CheckArgsCount(L, 0);
             UIMainCtrl.CheckRecoverConfirm();
             return 0;
+        }
+        catch (Exception e)
+        {
+            return LuaDLL.toluaL_exception(L, e);
+        }
+    }
+
+    [MonoPInvokeCallback(typeof(LuaCSFunction))]
+    private static int RequestShow(IntPtr L)
+    {
+        try
+        {
+            ToLua.CheckArgsCount(L, 0);
+            LuaDLL.lua_pushboolean(L, UIMainCtrl.RequestShow());
+            return 1;
         }
         catch (Exception e)
         {

@@ -24,6 +24,8 @@ namespace LuaFramework
             EventTriggerListenerWrap.Register(lua);
             UIMainCtrlWrap.Register(lua);
             SingletonBase_IxneLix_Common_Game_LevelManagerWrap.Register(lua);
+            SceneMgrWrap.Register(lua);
+            SingletonBase_IxneLix_Common_Config_PBMilestonesMgrWrap.Register(lua);
             lua.BeginModule("IxneLix");
             lua.BeginModule("UI");
             IxneLix_UI_UIManagerWrap.Register(lua);
@@ -31,6 +33,11 @@ namespace LuaFramework
             lua.BeginModule("Common");
             lua.BeginModule("ClientEvents");
             IxneLix.Common.ClientEvents.ClientEventHelperWrap.Register(lua);
+            IxneLix.Common.ClientEvents.ClientEventWrap.Register(lua);
+            lua.EndModule();
+            lua.BeginModule("Config");
+            IxneLix_Common_Config_PBMilestonesMgrWrap.Register(lua);
+            IxneLix_Common_Config_PBMilestoneWrap.Register(lua);
             lua.EndModule();
             lua.BeginModule("Task");
             IxneLix_Common_Task_TaskHelperWrap.Register(lua);

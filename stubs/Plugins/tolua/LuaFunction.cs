@@ -8,6 +8,11 @@ namespace LuaInterface
         {
         }
 
+        public void Call()
+        {
+            luaState.Call(reference, new object[0]);
+        }
+
         public void Call<T1>(T1 arg1)
         {
             luaState.Call(reference, new object[] { arg1 });

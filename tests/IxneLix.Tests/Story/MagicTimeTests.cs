@@ -7,8 +7,8 @@ using Xunit;
 
 namespace IxneLix.Tests.Story
 {
-    // The magic-time node of graph 30000003 opens UIMagicTimePanel on game 2 of magictime_config (trace points
-    // 1, 2, 5): after the guide line, the player touches a point, drags through the others and lets go.
+    // The magic-time node of graph 30000003 opens UIMagicTimePanel on its game, 3 of magictime_config (trace points
+    // 1, 7, 8): after the guide line, the player touches a point, drags through the others and lets go.
     [Collection("Engine")]
     public class MagicTimeTests
     {
@@ -35,7 +35,7 @@ namespace IxneLix.Tests.Story
                     Assert.Equal(i == 2, bg.Find("btn_skip$").gameObject.activeSelf);
                     ClientGame.Frames(50);
                 }
-                Trace(panel, 1, 2, 5);
+                Trace(panel, 1, 7, 8);
                 Assert.True(bg.Find("effect_result/" + ratings[failures]).gameObject.activeSelf);
                 Assert.False(bg.Find("btn_skip$").gameObject.activeSelf);
                 Assert.False(run.Completed);

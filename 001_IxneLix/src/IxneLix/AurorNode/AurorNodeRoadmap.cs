@@ -167,6 +167,7 @@ namespace IxneLix.AurorNode
             AurorNodeMgr.GetInstance().Remove(_graphId);
             SetExecEnd();
             Clear(false);
+            EndDialogue();
             ResetGraphID();
             Complete();
             if(IsSequenceEmpty())

@@ -26,6 +26,7 @@ namespace IxneLix.AurorNode
             UIManager.Instance.OpenUIWithCB((int)EUIIDs.UIMagicTimePanel,() =>
             {
                 var ui = UIManager.Instance.FindOpenUI<UIMagicTimePanel>(EUIIDs.UIMagicTimePanel);
+                ui.SetMagicID(MagicID);
                 UIMagicTimePanel.OnMagicTimeExit = OnMagicTimeEnd;
             });
         }

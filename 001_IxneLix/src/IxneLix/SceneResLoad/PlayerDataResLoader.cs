@@ -113,11 +113,12 @@ namespace IxneLix.SceneResLoad
         }
 
         /// <summary>
-        /// Records the furniture now chosen for the actor's group in the current scene.
+        /// Records the furniture now chosen for the actor's group in the current scene, and saves the record.
         /// </summary>
         public void UpdateCurSceneFurniture(Furniture actor)
         {
             SetFurniture(SceneMgr.Instance.GetCurSceneId(), actor.groupId, actor.id, actor.taskId);
+            Save();
         }
 
         private void SetFurniture(int sceneId, int groupId, int furnitureId, int taskId)
