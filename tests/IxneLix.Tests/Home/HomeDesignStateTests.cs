@@ -10,9 +10,9 @@ namespace IxneLix.Tests.Home
     public class HomeDesignStateTests
     {
         // The home-design states follow event 500031 (state as a Lua number, then the task): the main panel's Design
-        // button asks for Wake (the characters hide), Select with task 104000001 (pushed here: nothing in the code
-        // asks for it) plays its pre-dialogue (Iris shows), Design again asks for Idle; each change is announced with
-        // event 500030.
+        // button asks for Wake (the characters hide), Select with task 104000001 (pushed here; a furniture's long press
+        // asks for it, FurnitureLongPressTests) plays its pre-dialogue (Iris shows), Design again asks for Idle; each
+        // change is announced with event 500030.
         [Fact]
         public void StatesFollowTheirEvents()
         {

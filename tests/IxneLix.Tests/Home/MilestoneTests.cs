@@ -15,7 +15,8 @@ namespace IxneLix.Tests.Home
         const string Slider = "UITask/RightPanel/img_sliderBg$/";
 
         // Finishing task 104000001 (1 of the milestone's 3 stars) brings the milestone to 33%, past its first reward
-        // box (30%): the task cards show the progress and open the reward; Claim takes it (the next box is current).
+        // box (30%): the task cards show the progress and open the reward; Claim gives it (reward 1: 100 gold) and takes
+        // it (the next box is current).
         [Fact]
         public void ProgressReachesTheRewardBox()
         {
@@ -32,8 +33,10 @@ namespace IxneLix.Tests.Home
             ClientGame.Frames(40);
             Assert.Equal("33%", HomeGame.Find(Slider + "txt_award$").GetComponent<Text>().text);
             Assert.True(UIManager.Instance.IsUIOpen("UIGiftShowPanel"));
+            int gold = PlayerData.GetInstance().GetGold();
             HomeGame.Click("UIGiftShowPanel/Claim");
             ClientGame.Frames(40);
+            Assert.Equal(gold + 100, PlayerData.GetInstance().GetGold());
             Assert.False(UIManager.Instance.IsUIOpen("UIGiftShowPanel"));
             Assert.Equal(1, MilestoneManager.GetInstance().GetCurMileStone().GetCurRewardIndex());
 

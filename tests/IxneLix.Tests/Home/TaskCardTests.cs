@@ -25,7 +25,7 @@ namespace IxneLix.Tests.Home
             Assert.Equal("1", HomeGame.Find(Card + "btn_green/btn_task/txt_taskBulb").GetComponent<Text>().text);
         }
 
-        // With less MP than the card costs, the more-bulbs panel opens and no MP is spent.
+        // With less MP than the card costs, the more-bulbs panel opens and no MP is spent; a click on its mask closes it.
         [Fact]
         public void TooLittleMpOpensMoreBulbs()
         {
@@ -37,6 +37,9 @@ namespace IxneLix.Tests.Home
             ClientGame.Frames(2);
             Assert.True(UIManager.Instance.IsUIOpen("UIMoreBulbs"));
             Assert.Equal(0, PlayerData.GetInstance().GetMp());
+            HomeGame.Click("UIMoreBulbs/img_mask");
+            ClientGame.Frames(2);
+            Assert.False(UIManager.Instance.IsUIOpen("UIMoreBulbs"));
         }
     }
 }

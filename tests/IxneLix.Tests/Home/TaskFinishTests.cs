@@ -5,6 +5,7 @@ using IxneLix.Common.Game;
 using IxneLix.Common.Task;
 using IxneLix.SceneResLoad;
 using IxneLix.Tests.Client;
+using UnityEngine;
 using Xunit;
 
 namespace IxneLix.Tests.Home
@@ -15,7 +16,8 @@ namespace IxneLix.Tests.Home
         const string Card = "UITask/ScalePanel/widget_task$/bg/";
 
         // A card with enough MP finishes its task: task 104000001's pre-dialogue (graph 30000090) loaded Iris
-        // (actor 2), she casts, the group closes, the next group runs and the task's story (graph 30000001) plays.
+        // (actor 2), she casts, the group closes, the next group runs and the task's story (graph 30000001) plays;
+        // once the story is skipped, the home camera swipes again (the task's cut scene had stopped it).
         [Fact]
         public void EnoughMpFinishesTheTask()
         {
@@ -33,6 +35,18 @@ namespace IxneLix.Tests.Home
             Assert.Equal(ETaskState.TS_Close, milestone.GetTaskGroupInfo(103000001).task_state);
             Assert.NotNull(AppFacade.Instance.TaskManager.FindRunningTaskGroup(103000002));
             Assert.NotNull(AurorNodeMgr.GetInstance().FindRoadMap(30000001));
+
+            HomeGame.Click("UIConversation/btn_skip$");
+            ClientGame.Frames(10);
+            Transform camera = Camera.main.transform;
+            float startX = camera.position.x;
+            PlayerLoop.Touch(0, TouchPhase.Began, 800, 1700);
+            ClientGame.Frames(1);
+            PlayerLoop.Touch(0, TouchPhase.Moved, 740, 1700);
+            ClientGame.Frames(5);
+            PlayerLoop.Touch(0, TouchPhase.Ended, 740, 1700);
+            ClientGame.Frames(1);
+            Assert.True(camera.position.x - startX > 0.1f);
 
             AurorNodeMgr.GetInstance().Clear();
             HomeGame.Restart(saved);
