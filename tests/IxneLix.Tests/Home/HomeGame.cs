@@ -37,7 +37,7 @@ namespace IxneLix.Tests.Home
             UITaskData.Clear();
         }
 
-        // The garden milestone played to its end as the player does (home-choice.txt): MP given, task 104000001's card
+        // The garden milestone played to its end as the player does (story.txt): MP given, task 104000001's card
         // paid (its story skipped), the 30% box claimed, task 104000002's card paid with the third bench chosen, and
         // its story played out.
         internal static void FinishTheGarden()
