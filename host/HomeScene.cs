@@ -7,6 +7,7 @@
 using System.Xml;
 using IxneLix.UI;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace IxneLixHost
 {
@@ -30,6 +31,7 @@ namespace IxneLixHost
             cameraObject.tag = "MainCamera";
             cameraObject.transform.position = new Vector3(0f, 3f, -10f);
             cameraObject.AddComponent<Camera>();
+            cameraObject.AddComponent<PhysicsRaycaster>();
             CameraMovement movement = cameraObject.AddComponent<CameraMovement>();
             movement.RangeData = Resources.Load<CameraRangeData>("Home/CameraRange");
             movement.movementConfigure = Resources.Load<CameraMovementConfigureData>("Home/CameraMovement");

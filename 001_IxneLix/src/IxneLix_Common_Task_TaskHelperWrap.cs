@@ -1,7 +1,8 @@
 /*
- * Exposes TaskHelper to Lua as tolua's generator would, for what the Lua panels call: CompleteAward
- * (the milestone reward panel takes the current reward) and ChangeCurMilestone(sceneId) (the home's entry makes
- * the scene's milestone current). Lua reaches it as IxneLix.Common.Task.TaskHelper.
+ * Exposes TaskHelper to Lua as tolua's generator would, for what the Lua panels call: GetCurRewardId and
+ * CompleteAward (the milestone reward panel gives the current reward and takes it), ChangeCurMilestone(sceneId)
+ * (the home's entry and the scene cards make the scene's milestone current). Lua reaches it as
+ * IxneLix.Common.Task.TaskHelper.
  */
 using System;
 using IxneLix.Common.Task;
@@ -12,6 +13,7 @@ public class IxneLix_Common_Task_TaskHelperWrap
     public static void Register(LuaState L)
     {
         L.BeginClass(typeof(TaskHelper), typeof(object));
+        L.RegFunction("GetCurRewardId", new LuaCSFunction(IxneLix_Common_Task_TaskHelperWrap.GetCurRewardId));
         L.RegFunction("CompleteAward", new LuaCSFunction(IxneLix_Common_Task_TaskHelperWrap.CompleteAward));
         L.RegFunction("ChangeCurMilestone", new LuaCSFunction(IxneLix_Common_Task_TaskHelperWrap.ChangeCurMilestone));
         L.EndClass();
@@ -25,6 +27,21 @@ public class IxneLix_Common_Task_TaskHelperWrap
             ToLua.CheckArgsCount(L, 0);
             TaskHelper.CompleteAward();
             return 0;
+        }
+        catch (Exception e)
+        {
+            return LuaDLL.toluaL_exception(L, e);
+        }
+    }
+
+    [MonoPInvokeCallback(typeof(LuaCSFunction))]
+    private static int GetCurRewardId(IntPtr L)
+    {
+        try
+        {
+            ToLua.CheckArgsCount(L, 0);
+            LuaDLL.lua_pushinteger(L, TaskHelper.GetCurRewardId());
+            return 1;
         }
         catch (Exception e)
         {

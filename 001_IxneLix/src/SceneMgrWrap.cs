@@ -2,7 +2,8 @@
  * Exposes SceneMgr to Lua as tolua's generator would, for what the Lua layer calls: SceneMgr.Instance,
  * GetBornSceneId() (the home scene a new player starts in) and LoadScene, by name (the main panel's Play loads
  * "Portrait_Game") or by home scene id with a function called once the scene is up (the home is entered), and
- * IsEditorScene() (the editor's scene does not enter the home).
+ * IsEditorScene() (the editor's scene does not enter the home); for the scene cards GetCurSceneId() and
+ * GetMilestoneByScene(sceneId) (the next milestone's home scene).
  */
 using System;
 using LuaInterface;
@@ -13,6 +14,8 @@ public class SceneMgrWrap
     {
         L.BeginClass(typeof(SceneMgr), typeof(System.Object), null);
         L.RegFunction("GetBornSceneId", new LuaCSFunction(SceneMgrWrap.GetBornSceneId));
+        L.RegFunction("GetCurSceneId", new LuaCSFunction(SceneMgrWrap.GetCurSceneId));
+        L.RegFunction("GetMilestoneByScene", new LuaCSFunction(SceneMgrWrap.GetMilestoneByScene));
         L.RegFunction("LoadScene", new LuaCSFunction(SceneMgrWrap.LoadScene));
         L.RegFunction("IsEditorScene", new LuaCSFunction(SceneMgrWrap.IsEditorScene));
         L.RegFunction("__tostring", new LuaCSFunction(ToLua.op_ToString));
@@ -28,6 +31,38 @@ public class SceneMgrWrap
             ToLua.CheckArgsCount(L, 1);
             SceneMgr obj = (SceneMgr)ToLua.CheckObject<SceneMgr>(L, 1);
             LuaDLL.lua_pushinteger(L, obj.GetBornSceneId());
+            return 1;
+        }
+        catch (Exception e)
+        {
+            return LuaDLL.toluaL_exception(L, e);
+        }
+    }
+
+    [MonoPInvokeCallback(typeof(LuaCSFunction))]
+    private static int GetCurSceneId(IntPtr L)
+    {
+        try
+        {
+            ToLua.CheckArgsCount(L, 1);
+            SceneMgr obj = (SceneMgr)ToLua.CheckObject<SceneMgr>(L, 1);
+            LuaDLL.lua_pushinteger(L, obj.GetCurSceneId());
+            return 1;
+        }
+        catch (Exception e)
+        {
+            return LuaDLL.toluaL_exception(L, e);
+        }
+    }
+
+    [MonoPInvokeCallback(typeof(LuaCSFunction))]
+    private static int GetMilestoneByScene(IntPtr L)
+    {
+        try
+        {
+            ToLua.CheckArgsCount(L, 2);
+            SceneMgr obj = (SceneMgr)ToLua.CheckObject<SceneMgr>(L, 1);
+            LuaDLL.lua_pushinteger(L, obj.GetMilestoneByScene((int)LuaDLL.luaL_checknumber(L, 2)));
             return 1;
         }
         catch (Exception e)

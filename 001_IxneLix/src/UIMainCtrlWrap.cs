@@ -1,7 +1,8 @@
 /*
  * Exposes UIMainCtrl to Lua as tolua's generator would, for what the main panel calls:
- * CheckRecoverConfirm() when it shows (offers a level left mid-play), and for the home's entry: RequestShow()
- * once the home scene is up (the main panel opens unless a panel or story that excludes it is on).
+ * CheckRecoverConfirm() when it shows (offers a level left mid-play), and RequestShow() for the home's entry once
+ * the home scene is up and for the scene cards in the next scene (the main panel opens unless a panel or story
+ * that excludes it is on; true when it opened).
  */
 using System;
 using LuaInterface;
