@@ -182,7 +182,8 @@ public class SceneMgr
 
     private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
-        if (scene.name != _loadingScene)
+        // Its own loads, and the current scene loaded anew (the cheats panel's Restart) are set up.
+        if (scene.name != _loadingScene && scene.name != _curScene)
         {
             return;
         }

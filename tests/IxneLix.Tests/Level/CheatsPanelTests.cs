@@ -58,6 +58,7 @@ namespace IxneLix.Tests.Level
                 KiteTests.PutKite(0, 0);
                 LevelGame.Click("CheatRestart");
                 ClientGame.Frames(10);
+                Assert.NotNull(GameObject.Find("UIGamePanel"));
                 LevelGame.Click("Start");
                 LevelGame.RunUntilWait();
                 Assert.False(KiteTests.HasKite(LevelController.Inst.Level.ChessBoard));
