@@ -1,7 +1,10 @@
 using System.Collections.Generic;
+using System.IO;
 using IxneLix.Common.Game;
 using IxneLix.Tests.Client;
 using IxneLix.Tests.Home;
+using IxneLix.UI;
+using UnityEngine;
 using Xunit;
 
 namespace IxneLix.Tests.Level
@@ -67,6 +70,61 @@ namespace IxneLix.Tests.Level
             {
                 profile.SetRecoverData(null);
                 SingletonBase<RecoverManager>.GetInstance().RemoveRecoverData();
+            }
+        }
+
+        // Level 1 stored mid-play (the writer's thread given real time, as a player's pace gives it) and dropped on
+        // the home's offer: the client started anew offers nothing. Played again and won: after Finish the home
+        // offers nothing either.
+        [Fact]
+        public void DroppedOrWonLevelIsNotOfferedAgain()
+        {
+            TestEnvironment.Ensure();
+            try
+            {
+                LevelGame.Open(1);
+                UntilStored();
+                HomeGame.Enter();
+                Assert.True(UIManager.Instance.IsUIOpen("UIRecoverConfirmPanel"));
+                LevelGame.Click("Drop");
+                HomeGame.Enter();
+                Assert.False(UIManager.Instance.IsUIOpen("UIRecoverConfirmPanel"));
+
+                HomeGame.Click("UIMain/Play");
+                ClientGame.UntilLoaded();
+                LevelGame.Click("Start");
+                LevelGame.RunUntilWait();
+                UntilStored();
+                LevelGame.Swipe(2, 2, 3, 2);
+                ClientGame.Frames(30);
+                LevelGame.Click("Yes");
+                LevelGame.RunUntilWait();
+                LevelGame.Swipe(2, 0, 3, 0);
+                LevelGame.Click("Settle");
+                for (int i = 0; i < 600 && LevelGame.State != GameStateMachine.eStateType.GameSuccess; i++)
+                {
+                    ClientGame.Frames(1);
+                }
+                LevelGame.Click("Finish");
+                for (int i = 0; i < 300 && !UIManager.Instance.IsUIOpen("UIMain"); i++)
+                {
+                    ClientGame.Frames(1);
+                }
+                ClientGame.UntilLoaded();
+                Assert.True(UIManager.Instance.IsUIOpen("UIMain"));
+                Assert.False(UIManager.Instance.IsUIOpen("UIRecoverConfirmPanel"));
+            }
+            finally
+            {
+                SingletonBase<RecoverManager>.GetInstance().RemoveRecoverData();
+            }
+        }
+
+        static void UntilStored()
+        {
+            for (int i = 0; i < 300 && !File.Exists(Application.persistentDataPath + "/RecoverData"); i++)
+            {
+                System.Threading.Thread.Sleep(10);
             }
         }
 

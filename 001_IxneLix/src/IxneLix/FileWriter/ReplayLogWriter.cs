@@ -1,7 +1,9 @@
 /*
  * Writes replay logs and the resume point to disk off the main thread. A record is copied when it
  * is handed over, so the caller may keep changing its own; writes and deletes reach the disk in the
- * order they were asked for. The level scene starts it and suspends it when it closes.
+ * order they were asked for. The level scene starts it and suspends it when it closes, so a delete
+ * is done at once on the caller's thread, after the jobs queued before it: a level done with (won,
+ * or dropped in the home) must be gone before the home looks for it.
  */
 using System;
 using System.Collections.Generic;
@@ -15,6 +17,7 @@ namespace IxneLix.FileWriter
         private static ReplayLogWriter _instance;
 
         private readonly Queue<Action> _jobs = new Queue<Action>();
+        private readonly object _running = new object();
 
         public static ReplayLogWriter GetInstance()
         {
@@ -40,6 +43,7 @@ namespace IxneLix.FileWriter
                     File.Delete(path);
                 }
             });
+            WriteLoop();
         }
 
         private void Enqueue(Action job)
@@ -51,6 +55,14 @@ namespace IxneLix.FileWriter
         }
 
         protected override void WriteLoop()
+        {
+            lock (_running)
+            {
+                RunJobs();
+            }
+        }
+
+        private void RunJobs()
         {
             while (true)
             {
