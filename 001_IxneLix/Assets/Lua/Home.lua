@@ -1,6 +1,7 @@
 -- The home. After sign-in (Login.lua) Home.Start reads the saved task profile (MilestoneManager.Init), makes the
--- born scene's milestone current and enters that home scene; Home.Enter loads it again when a level ends (the
--- game panel's Finish, the continue panel's No). SceneMgr builds the scene's furniture and makes its tasks
+-- milestone of the scene of the player's latest milestone (the profile's current one; the born scene for a new
+-- player) current and enters that home scene; Home.Enter loads it again when a level ends (the game panel's
+-- Finish, the continue panel's No). SceneMgr builds the scene's furniture and makes its tasks
 -- active; once it is up the main panel shows with the player's values.
 local SceneMgr = SceneMgr
 local TaskHelper = IxneLix.Common.Task.TaskHelper
@@ -11,8 +12,10 @@ Home = {}
 local sceneId = 0
 
 function Home.Start()
-    MilestoneManager.GetInstance():Init()
-    sceneId = SceneMgr.Instance:GetBornSceneId()
+    local milestones = MilestoneManager.GetInstance()
+    milestones:Init()
+    local latest = milestones:FindMilestone(milestones:GetLatestMilestone())
+    sceneId = latest ~= nil and latest:GetSceneId() or SceneMgr.Instance:GetBornSceneId()
     TaskHelper.ChangeCurMilestone(sceneId)
     Home.Enter()
 end

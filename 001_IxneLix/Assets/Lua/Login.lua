@@ -1,6 +1,6 @@
--- The start of the session (Login.Start, run when the scripts load): asks the C# LoginManager to sign in
--- (GameEventID.E_StartLogin), then the player enters the home (Home.lua); the level editor's scene starts the
--- same Lua layer and stays.
+-- The start of the session (Login.Start, which GameManager runs once every script has loaded): asks the C#
+-- LoginManager to sign in (GameEventID.E_StartLogin), then the player enters the home (Home.lua); the level
+-- editor's scene starts the same Lua layer and stays.
 local E_StartLogin = 40001
 
 Login = {}
@@ -11,5 +11,3 @@ function Login.Start()
         Home.Start()
     end
 end
-
-Login.Start()

@@ -1,9 +1,11 @@
 /*
- * Last of the managers: starts the Lua layer once the other managers are awake and then reports the
- * client initialized. Also answers the HP countdown that the UI shows.
+ * Last of the managers: starts the Lua layer once the other managers are awake, starts the session (Lua
+ * Login.Start) once every script has loaded, and then reports the client initialized. Also answers the HP
+ * countdown that the UI shows, and has the player's values written when the app stops.
  */
 using IxneLix.Common.Config;
 using IxneLix.Common.Game;
+using IxneLix.FileWriter;
 
 namespace LuaFramework
 {
@@ -22,7 +24,13 @@ namespace LuaFramework
         void Start()
         {
             AppFacade.Instance.LuaManager.InitStart();
+            AppFacade.Instance.LuaManager.GetFunction("Login.Start").Call();
             initialize = true;
+        }
+
+        void OnApplicationQuit()
+        {
+            PlayerResDataWriter.GetInstance().Flush();
         }
 
         /// <summary>

@@ -47,10 +47,14 @@ namespace LuaFramework
             lua.BeginModule("Task");
             IxneLix_Common_Task_TaskHelperWrap.Register(lua);
             IxneLix_Common_Task_MilestoneManagerWrap.Register(lua);
+            IxneLix_Common_Task_MilestoneTaskWrap.Register(lua);
             lua.EndModule();
             lua.BeginModule("Game");
             IxneLix_Common_Game_LevelManagerWrap.Register(lua);
             lua.EndModule();
+            lua.EndModule();
+            lua.BeginModule("FileWriter");
+            IxneLix_FileWriter_PlayerResDataWriterWrap.Register(lua);
             lua.EndModule();
             lua.EndModule();
             lua.EndModule();

@@ -492,6 +492,14 @@ namespace IxneLix.Common.Task
             }
         }
 
+        /// <summary>
+        /// The player's current milestone as the saved task profile holds it (Init reads it); 0 for a new player.
+        /// </summary>
+        public int GetLatestMilestone()
+        {
+            return m_task_infor.current_milestone_id;
+        }
+
         public bool IsLatestMilestone()
         {
             int workableId = GetWorkableMilestoneID();
