@@ -18,7 +18,7 @@ PlayerData = {
 
 local Writer = IxneLix.FileWriter.PlayerResDataWriter
 
--- The values saved last.
+-- The values saved last (by the session before), over the ones above.
 local saved = Writer.GetInstance():Read()
 if saved ~= nil then
     for key, value in pairs(load(saved)()) do
@@ -132,7 +132,8 @@ local function source(value)
     return "{" .. table.concat(fields, ",") .. "}"
 end
 
--- The writer writes them off the main thread (and not while a level runs: then once it has ended).
+-- The writer writes the latest off the main thread: while a level runs, once it has ended; at the latest when the
+-- app stops.
 function calls.Save()
     Writer.GetInstance():Write("return " .. source(PlayerData))
 end
