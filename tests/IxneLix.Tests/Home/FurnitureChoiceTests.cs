@@ -1,4 +1,7 @@
+using System.IO;
+using IxneLix.AurorNode;
 using IxneLix.Common.Config;
+using IxneLix.Common.Game;
 using IxneLix.SceneResLoad;
 using IxneLix.Tests.Client;
 using IxneLix.UI;
@@ -24,6 +27,37 @@ namespace IxneLix.Tests.Home
             HomeGame.Enter();
             Assert.StartsWith("Bench_Green", GameObject.Find("Furniture_202").GetComponentInChildren<MeshRenderer>().material.name);
             DynamicResMgr.GetInstance().PlayerDataResLoader.RemoveTaskRecord(0);
+        }
+
+        // The bench's card paid (task 104000002, material group 202), another bench picked and the choice closed: the
+        // bench's material is given back, the choice closes and the main panel shows; the card paid again opens it.
+        [Fact]
+        public void ClosedMaterialChoiceGivesBackTheMaterial()
+        {
+            HomeGame.Enter();
+            string saved = File.ReadAllText(HomeGame.ProfileFile);
+            Furniture bench;
+            FurnitureMgr.GetInstance().TryGetValue(202, out bench);
+            Texture before = bench.GetComponent<MeshRenderer>().material.mainTexture;
+            HomeGame.PayTheBenchCard();
+            HomeGame.Click(Furnitures + "furniture2$");
+            HomeGame.Click(Furnitures + "close/btn_close$");
+            ClientGame.Frames(30);
+            Assert.Same(before, bench.GetComponent<MeshRenderer>().material.mainTexture);
+            Assert.False(UIManager.Instance.IsUIOpen("UIDecorationPanel"));
+            Assert.True(UIManager.Instance.IsUIOpen("UIMain"));
+
+            PlayerData.GetInstance().SetMp(2, PlayerData.Cheat);
+            HomeGame.Click("UIMain/Tasks");
+            ClientGame.Frames(20);
+            HomeGame.ClickCard();
+            ClientGame.Frames(90);
+            Assert.True(UIManager.Instance.IsUIOpen("UIDecorationPanel"));
+            Assert.Equal(0, PlayerData.GetInstance().GetMp());
+
+            UIManager.Instance.ForceCloseUI("UIDecorationPanel");
+            AurorNodeMgr.GetInstance().Clear();
+            HomeGame.Restart(saved);
         }
 
         static int Choose(int taskId, string item, int groupId)

@@ -36,12 +36,21 @@ namespace IxneLix.Tests.Home
             UITaskData.Clear();
         }
 
-        // The garden milestone played to its end as the player does (story.txt): MP given, task 104000001's card
-        // paid (its story skipped), the 30% box claimed, task 104000002's card paid with the third bench chosen, and
-        // its story played out.
+        // The garden milestone played to its end as the player does (story.txt): the bench's card paid (below), the
+        // third bench chosen, and its story played out.
         internal static void FinishTheGarden()
         {
             const string Furnitures = "UIDecorationPanel/img_bg$/img_panel/furnitures/";
+            PayTheBenchCard();
+            Click(Furnitures + "furniture3$");
+            Click(Furnitures + "confirm/btn_confirm$");
+            ClientGame.Frames(300);
+        }
+
+        // MP given, task 104000001's card paid (its story skipped), the 30% box claimed, task 104000002's card paid:
+        // its choice of the bench's material is open.
+        internal static void PayTheBenchCard()
+        {
             PlayerData.GetInstance().SetMp(3, PlayerData.Cheat);
             Click("UIMain/Tasks");
             ClientGame.Frames(20);
@@ -54,9 +63,6 @@ namespace IxneLix.Tests.Home
             ClientGame.Frames(60);
             ClickCard();
             ClientGame.Frames(90);
-            Click(Furnitures + "furniture3$");
-            Click(Furnitures + "confirm/btn_confirm$");
-            ClientGame.Frames(300);
         }
 
         // The pay button of the first task card shown (UITask shows each group on a copy of its card).

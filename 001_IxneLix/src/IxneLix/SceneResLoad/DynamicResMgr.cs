@@ -67,7 +67,8 @@ namespace IxneLix.SceneResLoad
         /// removed it. The scene needs the "AnimationNode" object that FurnitureInstance reads.
         /// A prefab group's spot is an empty object holding the chosen variant's object; a material
         /// group's spot is the mesh itself (the first furniture's prefab), whose own renderer
-        /// FurnitureInstance.SetTargetMaterial gives the chosen material.
+        /// FurnitureInstance.SetTargetMaterial gives the chosen material (the group's first too: that
+        /// call records the original material that closing a task's choice gives back).
         /// </summary>
         public void LoadSceneFurniture(int sceneId, List<int> groupIds, int milestoneId)
         {
@@ -216,10 +217,7 @@ namespace IxneLix.SceneResLoad
             furniture.isEnd = saved != null;
             if (group.action_code == EFurnitureMode.Replace_Material)
             {
-                if (furniture.id != group.furnitures[0])
-                {
-                    furniture._furnitures.LoadMaterial(furniture.id, true);
-                }
+                furniture._furnitures.LoadMaterial(furniture.id, true);
                 SetFurnitureShown(furniture, visible);
                 return;
             }
