@@ -19,7 +19,9 @@ public class Main : MonoBehaviour
 {
     IEnumerator Start()
     {
-        // Log lines (Debug.Log) go to a file under persistentDataPath/LogDir, once per run.
+        // Log lines (Debug.Log) go to a file under persistentDataPath/LogDir, once per run; this object outlives its
+        // scene (the home's load) so that it writes the file's last lines when the app stops.
+        DontDestroyOnLoad(gameObject);
         if (!LogManager.GetInstance().Initialized && LogManager.GetInstance().Init())
         {
             LogManager.GetInstance().EnableLog(LogManager.LogType.Main);
