@@ -759,7 +759,7 @@ namespace IxneLix.Common.Task
         }
 
         /// <summary>
-        /// The main UI is reset for Scenario and CompleteMilestone roadmaps. The dialogue IDs are queued in config
+        /// The main UI is only reset for Scenario roadmaps. The dialogue IDs are queued in config
         /// order and played as one roadmap. Then OnCutSceneEnd fires and the running flag clears.
         /// </summary>
         private void PlayPostCutScene(AurorNode.RoadmapType roadmapType)
@@ -769,7 +769,7 @@ namespace IxneLix.Common.Task
                 performers[i].EnableResponse = true;
             }
 
-            if (roadmapType == AurorNode.RoadmapType.Scenario || roadmapType == AurorNode.RoadmapType.CompleteMilestone)
+            if (roadmapType == AurorNode.RoadmapType.Scenario)
             {
                 ResetMainUI();
             }
