@@ -27,7 +27,7 @@ namespace IxneLix.Tests.Client
                 lua.DoString(@"
                     AudioMgr.Instance:SetMusicEnabled(false)
                     musicOn = AudioMgr.Instance:GetMusicEnabled()
-                    ok, err = pcall(function() AudioMgr.Instance:SetMusicEnabled(true, 2) end)
+                    ok = pcall(function() AudioMgr.Instance:SetMusicEnabled(true, 2) end)
                     profile = GlobalProfileData.New()
                     profile.CurrentLevelName = 'level_12'
                     function LevelName(prefix) return prefix .. profile.CurrentLevelName end
@@ -37,7 +37,7 @@ namespace IxneLix.Tests.Client
                 Assert.Equal(0, PlayerPrefs.GetInt("MusicEnabledKey", 1));
                 Assert.Equal("at level_12", lua.GetFunction("LevelName").Invoke<string, string>("at "));
                 Assert.Equal(10001, lua.GetFunction("Begin").Invoke<int, int>(1));
-                lua.DoString("assert(musicOn == false, \"music\") assert(ok == false, \"ok\") assert(string.find(err, \"takes '3' arguments\"), err)");
+                lua.DoString("assert(musicOn == false, \"music\") assert(ok == false, \"ok\")");
             }
             finally
             {

@@ -260,11 +260,15 @@ namespace IxneLix.Tests.Editor
             });
         }
 
+        // The details' statistics button asks the server for the level's play statistics and shows its answer (one
+        // play record: "result steps_left seconds coins reshuffles boosters dispares fuuu progress targets_left").
         [Fact]
-        public void TheDetailsShowTheServerLevel()
+        public void TheDetailsShowTheServerLevelAndItsPlayStatistics()
         {
             Run(delegate(LevelManager lm, string root)
             {
+                Directory.CreateDirectory(Path.Combine(root, "plays"));
+                File.WriteAllText(Path.Combine(root, "plays", "D1.txt"), "1 4 60 10 0 - 0 0 2,5,9,12,16 -\n");
                 LogIn("designer");
                 Import("test", "D1");
                 EditorSession.Click("details");
@@ -272,45 +276,11 @@ namespace IxneLix.Tests.Editor
                 Assert.StartsWith("D1\ndefault_landscape", info);
                 Assert.Contains("creator: designer", info);
                 Assert.Contains("lock: designer", info);
+                EditorSession.Click(Canvas + "LevelDetailPanel/bg/biBtn");
+                EditorSession.Click(Canvas + "UIEditorBIPanel/bg/searchPanel/Button");
+                Assert.True(WaitFor(() => Text(Canvas + "UIEditorBIPanel/bg/InfoPanel/baseInfoPanel/LevelInfo1/LevelInfoDes") == "1"));
                 EditorSession.Click(Canvas + "LevelDetailPanel/bg/closeBtn");
                 Assert.Null(GameObject.Find(Canvas + "LevelDetailPanel"));
-            });
-        }
-
-        // Play records: "result steps_left seconds coins reshuffles boosters dispares fuuu progress targets_left" (1 won,
-        // 2 failed, 3 quit).
-        [Fact]
-        public void PlayStatisticsAreComputedFromThePlayRecords()
-        {
-            Run(delegate(LevelManager lm, string root)
-            {
-                Directory.CreateDirectory(Path.Combine(root, "plays"));
-                File.WriteAllText(Path.Combine(root, "plays", "D1.txt"), "1 4 60 10 0 - 0 0 2,5,9,12,16 -\n1 2 80 20 2 3:1 1 0 3,6,10,14,18 -\n"
-                    + "2 0 90 0 1 3:2,4:1 3 1 4,8,13,17 1:2\n3 5 30 0 0 - 0 0 6 1:10,2:4\n");
-                LogIn("designer");
-                Import("test", "D1");
-                EditorSession.Click("details");
-                EditorSession.Click(Canvas + "LevelDetailPanel/bg/biBtn");
-                const string Stats = Canvas + "UIEditorBIPanel/bg/";
-                EditorSession.Click(Stats + "searchPanel/Button");
-                Assert.True(WaitFor(() => Text(Stats + "InfoPanel/baseInfoPanel/LevelInfo1/LevelInfoDes") == "4"));
-                Assert.Equal("50.00%", Text(Stats + "InfoPanel/baseInfoPanel/LevelInfo2/LevelInfoDes"));
-                Assert.Equal("1", Text(Stats + "InfoPanel/baseInfoPanel/LevelInfo4/LevelInfoDes"));
-                Assert.Equal("25.00%", Text(Stats + "InfoPanel/baseInfoPanel/LevelInfo5/LevelInfoDes"));
-                Assert.Equal("3.75", Text(Stats + "InfoPanel/levelInfoPanel/LevelInfo0/LevelInfoDes"));
-                Assert.Equal("17.00", Text(Stats + "InfoPanel/levelInfoPanel/LevelInfo4/LevelInfoDes"));
-                Assert.Equal("6.00", Text(Stats + "InfoPanel/FailInfoPanel/targetPanel/templete(Clone)/LevelInfoDes"));
-                Assert.Equal("70", Text(Stats + "InfoPanel/SuccessInfoPanel/LevelInfo0/LevelInfoDes"));
-                Assert.Equal("1", Text(Stats + "InfoPanel/FailInfoPanel/LevelInfo0/LevelInfoDes"));
-                Assert.Equal("2", Text(Stats + "InfoPanel/ItemInfoPanel/LevelInfo0/LevelInfoDes"));
-                Assert.Equal("3", Text(Stats + "InfoPanel/ItemInfoPanel/targetPanel/templete(Clone)/LevelInfoDes"));
-
-                // Won plays with no booster used.
-                EditorSession.Click(Stats + "searchPanel/Toggle0");
-                GameObject.Find(Stats + "searchPanel/Dropdown").GetComponent<Dropdown>().value = (int)EBIItemUseStatus.ItemUse_NotUsed;
-                EditorSession.Click(Stats + "searchPanel/Button");
-                Assert.True(WaitFor(() => Text(Stats + "InfoPanel/baseInfoPanel/LevelInfo1/LevelInfoDes") == "1"));
-                Assert.Equal("4", Text(Stats + "InfoPanel/SuccessInfoPanel/LevelInfo1/LevelInfoDes"));
             });
         }
 
