@@ -1,5 +1,5 @@
--- The settings panel (UI/UISettingPanel, LuaObjs: Music, Sound, Close, then one button per language of const's
--- MultiLanguages): Music and Sound switch AudioMgr's music and sounds (kept in PlayerPrefs by AudioMgr; Sound
+-- The settings panel (UI/UISettingPanel, LuaObjs: Music, Sound, Close, then one button per language of Languages,
+-- as in const's MultiLanguages): Music and Sound switch AudioMgr's music and sounds (kept in PlayerPrefs by AudioMgr; Sound
 -- plays the button sound as it switches them on), a language button changes the language
 -- (LocalizationMgr.ChangeLanguage: the open texts change at once, the choice is kept in PlayerPrefs), Close
 -- closes the panel.
