@@ -31,13 +31,15 @@ namespace IxneLixHost
             input.FingerWipeDistance = 40;
             input.CellSelectTime = 3;
 
-            // Its animation lists are serialized empty (no clips: the art is not part of the project).
+            // Its animation lists are serialized empty (no clips: the art is not part of the project); the shake
+            // of a bonus's hit is the board camera's (a clipless Animation).
             GameObject configObject = new GameObject("GameConfig");
             configObject.SetActive(false);
             GameConfig config = configObject.AddComponent<GameConfig>();
             config.DropEndAnimations = new List<AnimationClip>();
             config.ReshuffleAnimations = new List<ReshuffleAnimation>();
             config.GravityAnimations = new List<GravityAnimation>();
+            config.ShakeAnimation = boardCameraObject.AddComponent<Animation>();
             configObject.SetActive(true);
 
             GameObject boardRoot = new GameObject("ChessBoard");

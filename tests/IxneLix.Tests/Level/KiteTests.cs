@@ -11,20 +11,30 @@ namespace IxneLix.Tests.Level
     public class KiteTests
     {
         // Level 2 with the cheats panel on: a tap on cell (0,0) and the panel's kite chip put a kite there; swapped
-        // with (1,0) it flies to a target by the kite_targets rules and play comes back to Wait.
+        // with (1,0) it flies to a target by the kite_targets rules (the flying kite and its target marker on the
+        // board, no error logged), both are gone after its flight and play comes back to Wait.
         [Fact]
         public void KiteSwappedInPlayFliesAndPlayGoesOn()
         {
             OpenWithCheats(2);
+            var errors = new System.Collections.Generic.List<string>();
+            Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Error || type == LogType.Exception) errors.Add(text); };
+            Application.logMessageReceived += onLog;
             try
             {
                 PutKite(0, 0);
                 LevelGame.Swipe(0, 0, 1, 0);
+                Assert.NotNull(GameObject.Find("ChessBoard/kite_fly"));
+                ClientGame.Frames(120);
+                Assert.Null(GameObject.Find("ChessBoard/kite_fly"));
+                Assert.Null(GameObject.Find("ChessBoard/fx_chose"));
+                Assert.Empty(errors);
                 Assert.Equal(GameStateMachine.eStateType.Wait, LevelGame.State);
                 Assert.False(HasKite(LevelController.Inst.Level.ChessBoard));
             }
             finally
             {
+                Application.logMessageReceived -= onLog;
                 CheatsLoader.Inst.SetActive(false);
             }
         }

@@ -8,6 +8,7 @@
  */
 using System.Collections.Generic;
 using IxneLix.Common.Config;
+using IxneLix.Common.Game.Display;
 
 namespace IxneLix.Common.Game
 {
@@ -119,7 +120,10 @@ namespace IxneLix.Common.Game
                     var target = GetKiteTarget();
                     if (target != null)
                     {
-                        bonusLogic.RaiseBonusKiteFly(this, target, GameSingletonBase<FrameSchedule>.Inst.FrameCount, Match3Config.KiteFlyMinNeedFrame, eFlyKiteType.Kite, null, false);
+                        // Its flight path: up from the kite, turning toward the target's side (FlyingKite flies along it).
+                        var display = GameSingletonBase<LevelDisplayController>.Inst;
+                        var vectors = FlyingKite.GetVectors(display.GetPos(this), display.GetPos(target), display.CellSize / 2, target.Pos.X < Pos.X ? 15 : -15);
+                        bonusLogic.RaiseBonusKiteFly(this, target, GameSingletonBase<FrameSchedule>.Inst.FrameCount, Match3Config.KiteFlyMinNeedFrame, eFlyKiteType.Kite, vectors.ToArray(), false);
                         HitByBonus(target, eCellDestroyType.DestroyByKiteFly, Match3Config.CellDestroyByKiteBonusProtectFrame, list.Clone().Add(this, eBonusTriggerType.KiteFly));
                     }
                     bonusLogic.RaiseBonusKiteFireEnd(this);
