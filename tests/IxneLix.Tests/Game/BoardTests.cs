@@ -144,6 +144,33 @@ namespace IxneLix.Tests.Game
             Assert.Equal(0, block.Grade);
             Assert.False(block.Destroyed);
         }
+
+        // A conveyor belt (chip 122) on (0..3,0), made with the board before the game machine starts: after a
+        // swap's match on the top row, the belt carries each of its chips one cell along, the last to the first.
+        [Fact]
+        public void ConveyorBeltCarriesItsChipsAfterASwap()
+        {
+            var level = MakeLevel(new[]
+            {
+                "aabacc",
+                "dbebdd",
+                "bcdcdc",
+            }, 10, Red, 10, new[] { Purple, Orange });
+            foreach (var cell in level.chess_board.cells)
+            {
+                if (cell.pos.y == 0 && cell.pos.x < 4)
+                {
+                    cell.cell_layer.Add(new PBCellLayer { chip_id = 122, group_info = new PBGroupInfo { group = 1, index = cell.pos.x, count = 4 } });
+                }
+            }
+            Start(level);
+            RunUntilWait();
+            var first = Chip(0, 0);
+            var last = Chip(3, 0);
+            Swap(2, 2, 3, 2);
+            Assert.Same(first, Chip(1, 0));
+            Assert.Same(last, Chip(0, 0));
+        }
     }
 
     [Collection("Engine")]

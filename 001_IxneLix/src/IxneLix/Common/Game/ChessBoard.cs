@@ -152,6 +152,8 @@ namespace IxneLix.Common.Game
             Camera = new DefaultMatchCamera();
             Camera.Setup(this);
 
+            // Belts, hair balls, henhouses and foam register with the game machine's obstacle state as they are made.
+            SingletonDestroyOnLoad<FSMManager>.Inst.GameStateMachine.GetState(GameStateMachine.eStateType.CheckObstacles);
             var chipsManager = SingletonBase<PBChipsManager>.GetInstance();
             var cells = new List<Cell>();
             var newChips = new List<ICellChip>();

@@ -161,9 +161,9 @@ namespace IxneLix.Common.Game
 
                 case eStateType.CheckObstacles:
                     // The instance is kept in ObstaclesState so code outside the machine can
-                    // register obstacle handlers on it. If this runs again, the property points to
-                    // the newest instance.
-                    ObstaclesState = new CheckObstaclesState(_chessBoard, this);
+                    // register obstacle handlers on it. It is made once: the board has it made
+                    // before its chips register (ChessBoard.Setup), and Start keeps it.
+                    ObstaclesState = ObstaclesState ?? new CheckObstaclesState(_chessBoard, this);
                     return ObstaclesState;
 
                 case eStateType.ExecuteBooster:
