@@ -96,7 +96,8 @@ namespace IxneLix.Tests.Editor
 
         // Run: with a birth point on cell (0,0) and a red chip beside it (which makes red a goal), the checks pass;
         // the level goes to GlobalProfileData for the game and is saved to its file, and the level scene plays it
-        // (in the editor's play state, not the player's chapter level) with no exception logged.
+        // (in the editor's play state, not the player's chapter level) with no exception logged, foam on (2,0)
+        // shown as a set.
         [Fact]
         public void LevelThatPassesChecksIsHandedToTheGame()
         {
@@ -106,6 +107,8 @@ namespace IxneLix.Tests.Editor
             Assert.NotNull(EditorSession.CellAt(0, 0).birth_point);
             EditorSession.Click("Color_Red");
             EditorSession.Press(EditorSession.Cell00 + new Vector2(80f, 0f));
+            EditorSession.Click("Foam");
+            EditorSession.Press(EditorSession.Cell00 + new Vector2(160f, 0f));
 
             IxneLix.Tests.Level.LevelGame.Prepare();
             List<string> exceptions = new List<string>();

@@ -54,7 +54,8 @@ namespace IxneLix.Common.Game
         }
 
         /// <summary>
-        /// A view of the chip kind with no chip behind it yet (set controllers give it one).
+        /// A view of the chip kind with no chip behind it yet (SpawnChip(ICellChip) gives it one; the edge
+        /// pieces of a chip set, foam's, get none, so foam's view reads no chip).
         /// </summary>
         public DisplayChip SpawnChip(PBChip data)
         {
@@ -75,6 +76,7 @@ namespace IxneLix.Common.Game
                 case EChipType.CT_Flip: return SpawnChip<DisplayFlipBoard>(name);
                 case EChipType.CT_Collection: return SpawnChip<DisplayCollection>(name);
                 case EChipType.CT_CollectionEntry: return SpawnChip<DisplayCollectionEntry>(name);
+                case EChipType.CT_Foam: return SpawnChip<DisplayChip>(name);
                 default: return SpawnChip<DisplayBlock>(name);
             }
         }
