@@ -144,10 +144,9 @@ public class CameraCtr : MonoBehaviour
         _cameraRotion.x = transform.rotation.eulerAngles.x - drag.swipeVector.y;
         _cameraRotion.y = transform.rotation.eulerAngles.y + drag.swipeVector.x;
         _cameraRotion.z = 0;
-        if (_cameraRotion.x > Max_AngleClumpX)
-            _cameraRotion.x = Max_AngleClumpX;
-        if (_cameraRotion.x < Min_AngleClumpX)
-            _cameraRotion.x = Min_AngleClumpX;
+        float lowAngle = Mathf.Min(Min_AngleClumpX, Max_AngleClumpX);
+        float highAngle = Mathf.Max(Min_AngleClumpX, Max_AngleClumpX);
+        _cameraRotion.x = Mathf.Clamp(_cameraRotion.x, lowAngle, highAngle);
         Debug.Log(_cameraRotion.x + "        " + _cameraRotion.y);
     }
     /// <summary>
