@@ -111,9 +111,9 @@ public class CameraMovement : MonoBehaviour
         orientation = mTransform.right;
         RegisterListener();
 
-        // A width-to-height result approximately equal to 1 selects the 4:3 range; any other
-        // result selects the 16:9 range.
-        var range = Mathf.Approximately(Screen.width/ Screen.height, 1)? RangeData._4X3_Range : RangeData._16X9_Range;
+        // A width-to-height ratio approximately equal to 4:3 selects the 4:3 range; any other
+        // ratio selects the 16:9 range.
+        var range = Mathf.Approximately((float)Screen.width / Screen.height, 4f / 3f)? RangeData._4X3_Range : RangeData._16X9_Range;
         UpdateCameraRange(range);
 
         // This is an assignment, so it replaces any other OnCutSceneStart handler.
@@ -131,8 +131,8 @@ public class CameraMovement : MonoBehaviour
         MinDistance = range.y;
         limitation.x = MaxDistance;
         limitation.y = MinDistance;
-        farPos = transform.TransformPoint(orientation * MaxDistance);
-        nearPos = transform.TransformPoint(-orientation * MinDistance);
+        farPos = transform.position + orientation * MaxDistance;
+        nearPos = transform.position - orientation * MinDistance;
     }
     void BounceBackRotation()
     {
@@ -173,6 +173,7 @@ public class CameraMovement : MonoBehaviour
             if (timer > duration)
             {
                 transform.position = targetWorldPos;
+                totalDistance = Mathf.Clamp(Vector3.Dot(targetWorldPos - originalPoint, orientation), -MinDistance, MaxDistance);
                 disableInput = false;
             }
         }
@@ -331,7 +332,7 @@ public class CameraMovement : MonoBehaviour
         currentRotation += movement;
         currentRotation = Mathf.Clamp(currentRotation, -movementConfigure.rotationThreshold, movementConfigure.rotationThreshold);
 
-        if (currentRotation >= movementConfigure.rotationThreshold || currentRotation <= -movementConfigure.rotationThreshold)
+        if (Mathf.Approximately(movement, 0f))
         {
             return;
         }
