@@ -201,7 +201,7 @@ public abstract class CharacterEntity : EntityBase
                 {
                     mInstance.transform.rotation = Quaternion.Slerp(mInstance.transform.rotation,
                         m_DirectionQuaternion,
-                        mChangeDirectionLeftSeconds / oldLeftSeconds);
+                        deltaTime / oldLeftSeconds);
                 }
             }
         }
