@@ -59,8 +59,11 @@ public class DownloadHelper : SingletonBase<DownloadHelper>
             {
                 DataInfo dataInfo = tempList[i];
                 dataInfo.priority = MaxPriority;
+                if (!_workingList.Contains(dataInfo))
+                {
+                    _workingList.Add(dataInfo);
+                }
             }
-            _workingList.AddRange(tempList);
         }
     }
 
