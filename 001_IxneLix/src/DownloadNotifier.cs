@@ -148,7 +148,12 @@ public class DownloadNotifier: MonoBehaviour
             miniDel.UnRegisterComplete(this);
             miniDel.Clear();
             _miniDelList.Remove(miniDel);
-            _registerScenes.Remove(miniDel.RegisterId);
+            foreach (var pair in _registerScenes) {
+                if (pair.Value == miniDel.RegisterId) {
+                    _registerScenes.Remove(pair.Key);
+                    break;
+                }
+            }
         }
     }
 }
