@@ -830,6 +830,7 @@ public class EntityAutoMoveAbility
             OnMoveWay(true);
             return;
         }
+        StartAutoMove(new Vector3[] { m_BeginPos, m_EndPos });
     }
 
 
