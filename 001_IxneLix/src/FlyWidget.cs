@@ -49,7 +49,7 @@ public class FlyWidget : MonoBehaviour
     /// </summary>
     private bool _isDisappear;
     /// <summary>
-    /// Height of the current top item and the distance the remaining items slide up.
+    /// Height of the item being removed; the remaining items slide up by it plus OffsetY.
     /// </summary>
     private float _topHeight;
 
@@ -95,6 +95,7 @@ public class FlyWidget : MonoBehaviour
             }
             else if (index > 0)
             {
+                _topHeight = _childs[index].sizeDelta.y;
                 Disappear(_childs[index]);
                 _childs.RemoveAt(index);
                 //需要移动其它的child
@@ -121,7 +122,7 @@ public class FlyWidget : MonoBehaviour
         top.DOLocalMove(newPos, FlyTime).SetEase(EaseType).onComplete = () =>
             {
                 _isDisappear = false;
-                // Adds back the top item's height, plus OffsetY when items remain, then takes the
+                // Adds back the removed item's height, plus OffsetY when items remain, then takes the
                 // new first item's height as the next slide distance.
                 _curHeight += _topHeight;
                 top.gameObject.SetActive(false);
@@ -155,9 +156,9 @@ public class FlyWidget : MonoBehaviour
     {
         foreach (var child in others)
         {
-            // Each item slides up by _topHeight over ReplaceTime after ReplaceDelayTime; the
+            // Each item slides up by _topHeight plus OffsetY over ReplaceTime after ReplaceDelayTime; the
             // target is computed from its local y at the moment this runs.
-            child.DOLocalMoveY(child.localPosition.y + _topHeight, ReplaceTime).SetDelay(ReplaceDelayTime).SetEase(EaseType);
+            child.DOLocalMoveY(child.localPosition.y + _topHeight + OffsetY, ReplaceTime).SetDelay(ReplaceDelayTime).SetEase(EaseType);
         }
     }
 }
