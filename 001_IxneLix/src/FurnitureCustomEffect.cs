@@ -46,6 +46,7 @@ public class FurnitureCustomEffect : MonoBehaviour
         int count = runtimeSpawnEffects.Count;
         for (int i = 0; i < count; i++ )
         {
+            runtimeSpawnEffects[i].transform.SetParent(root, false);
             PlayEffect(runtimeSpawnEffects[i]);
         }
     }
