@@ -164,14 +164,19 @@ public class FurnitureInstance : MonoBehaviour, IPointerEnterHandler, IPointerEx
 
     public void LoadMaterial(PBFurniture furnitureCfg, bool autoChange = false)
     {
-        // Caps the cache at three materials. The check runs before the asynchronous load, not in
-        // its callback.
+        // Caps the cache at three materials. The check runs before the asynchronous load and again
+        // in its callback.
         if (m_Materials.Count >= 3)
             return;
 
         FurnitureResMgr.GetInstance().LoadFurnitureMat(furnitureCfg.material, (mat) =>
         {
-            m_Materials.Add(furnitureCfg.id, mat);
+            if (!m_Materials.ContainsKey(furnitureCfg.id))
+            {
+                if (m_Materials.Count >= 3)
+                    return;
+                m_Materials.Add(furnitureCfg.id, mat);
+            }
             if (autoChange)
             {
                 SetTargetMaterial(furnitureCfg.id);
@@ -508,7 +513,12 @@ public class FurnitureInstance : MonoBehaviour, IPointerEnterHandler, IPointerEx
     public void OnPointerUp(PointerEventData eventData)
     {
         if (!CanInteractive)
+        {
+            pressDown = false;
+            if (sendNotify)
+                SendNotify(false);
             return;
+        }
 
         if (TaskID == 0 || !TaskEnd) return;
         // Releasing before 0.6 seconds cancels the press and ends any notification.
