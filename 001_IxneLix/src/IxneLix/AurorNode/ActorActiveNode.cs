@@ -76,7 +76,7 @@ namespace IxneLix.AurorNode
 			        ActorIds = new List<int>();
 			        foreach (var actorId in pbData.actor_ids)
 			        {
-				        ActorIds.Add(_roadmap.GetActorId(actorId));
+				        ActorIds.Add(ActorType == DynamicResType.Character ? actorId : _roadmap.GetActorId(actorId));
 			        }
 		        }
 		        
