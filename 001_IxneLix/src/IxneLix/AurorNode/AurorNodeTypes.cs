@@ -20,6 +20,7 @@ namespace IxneLix.AurorNode
             _isInit = true;
 
             InitTypes();
+            InitTypeIndexs();
         }
 		
         public static int GetTypeIndex(Type type)
