@@ -14,6 +14,7 @@ namespace IxneLix.AurorNode
         [Output(ShowBackingValue.Never, ConnectionType.Multiple)] public Connection Out;
         
         public bool OpenCamera;//true代表camera.main开启
+        private static GameObject s_mainCameraObj;
 
         protected override void Init()
         {
@@ -23,7 +24,8 @@ namespace IxneLix.AurorNode
 
         public override void Exec()
         {
-            Camera.main.gameObject.SetActive(OpenCamera);
+            if (Camera.main != null) s_mainCameraObj = Camera.main.gameObject;
+            if (s_mainCameraObj != null) s_mainCameraObj.SetActive(OpenCamera);
         }
         public override UInt16 GetNodeType()
         {
