@@ -31,21 +31,26 @@ public class CharacterAlphaNode : AurorNodeBase
 	        if (charactor != null)
 	        {
 		        m_renders = charactor.GetComponentsInChildren<SkinnedMeshRenderer>();
-		        if (m_renders != null)
+		        if (m_renders != null && m_renders.Length > 0)
 		        {
 			        charactor.StartCoroutine(ColorChange());
+		        }
+		        else
+		        {
+			        Done(GetPort("Out"));
 		        }
 	        }
 	        else
 	        {
 		        Debug.LogError("Can`t find character in ActorBaseMgr: " + ID);
+		        Done(GetPort("Out"));
 	        }
         }
 
         System.Collections.IEnumerator ColorChange()
         {
 	        float timer = 0f;
-	        float delta = (m_renders[0].material.GetColor("_Color").a - alpha) / (time * Application.targetFrameRate);
+	        float delta = (m_renders[0].material.GetColor("_Color").a - alpha) / time;
 	        while (timer < time)
 	        {
 		        timer += Time.deltaTime;
@@ -55,7 +60,7 @@ public class CharacterAlphaNode : AurorNodeBase
 			        foreach (var material in render.materials)
 			        {
 				        Color color = material.GetColor("_Color");
-				        color.a -= delta;
+				        color.a -= delta * Time.deltaTime;
 				        material.SetColor("_Color", color);
 			        }
 		        }
