@@ -62,7 +62,7 @@ namespace IxneLix.AurorNode
 	        PBAurorNodeActorAnimations pbData;
 	        if (Deserialize(data, out pbData))
 	        {
-		        ID = _roadmap.GetActorId(pbData.id);
+		        ID = pbData.id;
 		        if ((pbData.animation_names.Count > 0))
 		        {
 			        if (AnimationNames == null)
