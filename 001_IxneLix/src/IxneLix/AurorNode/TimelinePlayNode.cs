@@ -1,7 +1,7 @@
 /*
  * Graph node that finds a named child of an input asset, activates it and plays its
  * PlayableDirector. It fires the PlayEnd port when a timer set to the timeline's duration expires,
- * or at once when the node is stopped. Prepare must run before Exec, because Exec only plays when
+ * or at once when stopped while playing. Prepare must run before Exec, because Exec only plays when
  * Prepare found the cut child. Before playing, animation tracks are bound to furniture animators
  * using id and track pairs that SetPBData loads and GetNodeDataInEditor writes back. StopGraphNode
  * lets a scene object stop a node by graph id and node id.
@@ -68,11 +68,12 @@ namespace IxneLix.AurorNode
         public override void Prepare()
         {
             base.Prepare();
+            _cutTransform = null;
             Asset = GetInputValue<GameObject>("Asset", null);
             if (Asset != null)
             {
                 // Only direct children are searched and the first exact name match wins; when
-                // nothing matches, _cutTransform keeps its earlier value.
+                // nothing matches, _cutTransform stays null.
                 for (int i = 0; i < Asset.transform.childCount; i++)
                 {
                     var item = Asset.transform.GetChild(i);
@@ -193,10 +194,10 @@ namespace IxneLix.AurorNode
             {
                 _playHandle.Cancel();
                 _playHandle = null;
+                // Ends at once through the same path as the timer, so PlayEnd fires even when playback
+                // is cut short.
+                OnPlayEnd();
             }
-            // Ends at once through the same path as the timer, so PlayEnd fires even when playback
-            // is cut short.
-            OnPlayEnd();
         }
 
         void OnPlayEnd()
