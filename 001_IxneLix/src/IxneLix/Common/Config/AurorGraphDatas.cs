@@ -612,7 +612,7 @@ namespace IxneLix.Common.Config
 
 		private bool _isLocal = true;
 		[XmlAttribute("isLocal")]
-		[ProtoMember(4)]
+		[ProtoMember(4, IsRequired = true)]
 		public bool isLocal
 		{
 			get { return _isLocal; }
