@@ -12,23 +12,35 @@ namespace IxneLix.Common.Config
     {
         static byte[] reader_buffer = new byte[4];
 
+        private static void ReadFully(Stream stream, int count)
+        {
+            int offset = 0;
+            while (offset < count)
+            {
+                int read = stream.Read(reader_buffer, offset, count - offset);
+                if (read <= 0)
+                    throw new EndOfStreamException();
+                offset += read;
+            }
+        }
+
         public static UInt16 ReadUShort(Stream stream)
         {
             // Only the first two buffer bytes are decoded. For example, bytes 01 02 on a
             // little-endian machine give 0x0201, which is 513.
-            stream.Read(reader_buffer, 0, 2);
+            ReadFully(stream, 2);
             return BitConverter.ToUInt16(reader_buffer, 0);
         }
 
         public static Int32 ReadInt(Stream stream)
         {
-            stream.Read(reader_buffer, 0, 4);
+            ReadFully(stream, 4);
             return BitConverter.ToInt32(reader_buffer, 0);
         }
 
         public static UInt32 ReadUInt(Stream stream)
         {
-            stream.Read(reader_buffer, 0, 4);
+            ReadFully(stream, 4);
             return BitConverter.ToUInt32(reader_buffer, 0);
         }
     }
