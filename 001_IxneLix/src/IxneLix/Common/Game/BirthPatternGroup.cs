@@ -138,7 +138,13 @@ namespace IxneLix.Common.Game
 			var totalCount = birthPattern.chips.Count;
 			if (excludeChipIds != null)
 			{
-				totalCount -= excludeChipIds.Count;
+				for (int j = 0; j < birthPattern.chips.Count; j++)
+				{
+					if (excludeChipIds.Contains(birthPattern.chips[j].chip_id))
+					{
+						totalCount--;
+					}
+				}
 			}
 
 			// 不能生成的地方
@@ -287,6 +293,10 @@ namespace IxneLix.Common.Game
                         for (int k = 0; k < birthPattern.chips.Count; k++)
                         {
                             var chip = birthPattern.chips[k];
+                            if (excludeChipIds != null && excludeChipIds.Contains(chip.chip_id))
+                            {
+                                continue;
+                            }
                             if (!IsCanDrop(chip))
                             {
                                 continue;
