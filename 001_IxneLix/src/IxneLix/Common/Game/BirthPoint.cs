@@ -66,7 +66,7 @@ namespace IxneLix.Common.Game
 			}
 			
 			_spawnDeltaFrameCount--;
-			if (_spawnDeltaFrameCount == 0)
+			if (_spawnDeltaFrameCount <= 0)
 			{
 				_continuousSpawnCount++;
 				uint chipId;
