@@ -28,6 +28,7 @@ namespace IxneLix.Common.Game
         public CellDestroyParam(eCellDestroyType dt, bool collect)
         {
             _dt = dt;
+            _protectFrame = Match3Config.CellDestroyProtectFrame;
             _bonusCell = null;
             _destroyEndLayer = -1;
             _collect = collect;
