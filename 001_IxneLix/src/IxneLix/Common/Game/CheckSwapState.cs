@@ -2,7 +2,8 @@
  * Evaluates a swap. Selecting the same cell twice is treated as a double-click activation;
  * otherwise the board decides whether the swap matches, forms a special combination or is blocked.
  * Transitions run synchronously, so the following states read the stored fields during
- * EnterNextState. This method clears those fields and spends a step only after that call returns.
+ * EnterNextState. This method clears those fields and spends a step only after that call returns;
+ * a blocked swap spends none.
  */
 using System.Collections.Generic;
 
@@ -94,7 +95,9 @@ namespace IxneLix.Common.Game {
                 _stateMachine.SwapType = eSwapType.Normal_Normal;
                 _stateMachine.IsSwapBlocked = false;
                 _chessBoard.ResetSequenceMatchTimes();
-                GameSingletonBase<LevelController>.Inst.Level.LevelGoal.UseSteps();
+                if (!swapBlocked) {
+                    GameSingletonBase<LevelController>.Inst.Level.LevelGoal.UseSteps();
+                }
                 _chessBoard.OnUserOperation();
             }
             else {
