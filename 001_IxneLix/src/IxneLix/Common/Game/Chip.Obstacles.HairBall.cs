@@ -39,9 +39,10 @@ namespace IxneLix.Common.Game
                 {
                     if (cell.HasChipType(EChipType.CT_Color) || cell.HasChipType(EChipType.CT_Bonus))
                     {
+                        ICell from = Cell;
                         Cell.RemoveChip(this);
                         cell.AddChip(this);                        
-                        SingletonDestroyOnLoad<CellLogicDelegate>.Inst.RaiseHairBallMove(this, Cell, cell, Match3Config.HairBallMoveFrame);
+                        SingletonDestroyOnLoad<CellLogicDelegate>.Inst.RaiseHairBallMove(this, from, cell, Match3Config.HairBallMoveFrame);
                         return true;
                     }
                 }
