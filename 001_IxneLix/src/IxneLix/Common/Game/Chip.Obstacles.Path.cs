@@ -38,7 +38,10 @@ namespace IxneLix.Common.Game
             if (chip.Path == null)
                 chip.Setup();
             for (int i = 0; i < chip.Path.Count; ++i)
+            {
                 chip.Path[i].Head = this;
+                chip.Path[i].Index = Path.Count + i;
+            }
             chip.Path[0].Prev = Path[Path.Count - 1];
             Path[Path.Count - 1].Next = chip.Path[0];
             Path[0].Prev = chip.Path[chip.Path.Count - 1];
