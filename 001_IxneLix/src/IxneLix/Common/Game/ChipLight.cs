@@ -142,7 +142,7 @@ namespace IxneLix.Common.Game
 
         public int Compare(ChipLight x, ChipLight y)
         {
-            return (x.Index < y.Index) ? -1 : 1;
+            return x.Index.CompareTo(y.Index);
         }
     }
 }
