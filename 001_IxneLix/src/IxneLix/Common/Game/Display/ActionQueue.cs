@@ -108,7 +108,7 @@ namespace IxneLix.Common.Game.Display
 
         protected void AddAction(Action action)
         {
-            if (_action == null)
+            if (_action == null && _queuedActions.Count == 0)
             {
                 action.Start();
                 if (action is DueAction) // 如果加进去的action需要直接作为action执行，那就replay之前其实是空的情况
