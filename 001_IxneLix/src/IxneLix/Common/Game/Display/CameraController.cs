@@ -80,6 +80,7 @@ public partial class CameraController : GameSingletonBase<CameraController> {
             seq1.Append(_Camera.transform.DOMove(pos, time, false));
             seq2.Append(DOTween.To(() => { return fromMask; }, v => { Shader.SetGlobalVector("_GlobalMask", v); }, nextMask, time));
             _GlobalMask = nextMask;
+            toPos = pos;
         }
 
         if (null != OnBeginCameraMove)
