@@ -17,6 +17,11 @@ namespace IxneLix.Common.Game.Display
 
         protected override void OnDestroy()
         {
+            if (GameSingletonBase<CameraController>.GetInstance() != null)
+            {
+                GameSingletonBase<CameraController>.GetInstance().OnBeginCameraMove -= OnBeginCameraMove;
+                GameSingletonBase<CameraController>.GetInstance().OnEndCameraMove -= OnEndCameraMove;
+            }
             base.OnDestroy();
         }
 
