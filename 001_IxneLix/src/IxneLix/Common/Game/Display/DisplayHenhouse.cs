@@ -25,6 +25,17 @@ namespace IxneLix.Common.Game.Display
                 {
                     _LidRender = skeletonRenderSeparator.partsRenderers[skeletonRenderSeparator.partsRenderers.Count - 1].GetComponent<Renderer>();
                 }
+
+                var henhouse = ChipOwner as ChipHenhouse;
+                var chickenModelGrade = Mathf.Min(ChipOwner.Grade, henhouse.MaxGrade - 1) + 1;
+                if (_LidRender != null)
+                {
+                    _LidRender.sortingOrder = (chickenModelGrade == 3) ? 4 : 15;
+                }
+                if (ChipOwner.Grade > 0 && chickenModelGrade != 1 && _BirthAnimation != null)
+                {
+                    _BirthAnimation.Play(ChipOwner.Grade >= henhouse.MaxGrade ? "vfx_henhouse_idle" : "vfx_henhouse_fire");
+                }
             });
             PlayIdleAnim();
         }
