@@ -49,7 +49,7 @@ namespace IxneLix.Common.Game.Display
                     {
                         prevDisplay.AccquireActionQueue(false, true)
                             .Wait(this, () => State == DisplayDefine.ES_LIGHT.ON_IN)
-                            .RunAnim(DisplayDefine.ANIM_ON_OUT, false, frame => State = DisplayDefine.ES_LIGHT.ON)
+                            .RunAnim(DisplayDefine.ANIM_ON_OUT, false, frame => prevDisplay.State = DisplayDefine.ES_LIGHT.ON)
                             .PushAction(prevDisplay.PlayIdleAnim);
                     }
                 }
