@@ -89,6 +89,7 @@ namespace IxneLix.Common.Game.Display
                 node.Value.Destroy();
                 node = node.Next;
             }
+            _actionQueues.Clear();
         }
 
         public bool IsStart { get; private set; }
