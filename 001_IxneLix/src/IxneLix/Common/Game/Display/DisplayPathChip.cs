@@ -30,13 +30,21 @@ namespace IxneLix.Common.Game.Display
             base.Initialize(chip);
 
             ChipPathBase path = chip as ChipPathBase;
-            if (path.Count == 1 || path.Prev == null || path.Next == null)
+            if (path.Count == 1 || (path.Prev == null && path.Next == null))
             {
                 _Direction = Direction.Right;
             }
             else if (path.Count == 2)
             {
                 _Direction = GetDirection(path.Head.Path[0].Cell.Pos, path.Head.Path[1].Cell.Pos);
+            }
+            else if (path.Prev == null)
+            {
+                _Direction = GetDirection(chip.Cell.Pos, path.Next.Cell.Pos);
+            }
+            else if (path.Next == null)
+            {
+                _Direction = GetDirection(path.Prev.Cell.Pos, chip.Cell.Pos);
             }
             else
             {
