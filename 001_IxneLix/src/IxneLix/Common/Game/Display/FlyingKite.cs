@@ -189,7 +189,7 @@ namespace IxneLix.Common.Game.Display
 			{
 				float angle = (i == 0) ? sign : sign + i * angleStep;
 				Vector3 direction = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.up;
-				Vector3 nextPos = vectors[i] += direction * vectorStep;
+				Vector3 nextPos = vectors[i] + direction * vectorStep;
 
 				Vector3 toDirection = (to - nextPos).normalized;
 				float vectorAngle = Vector3.Angle(direction, toDirection);
@@ -210,7 +210,7 @@ namespace IxneLix.Common.Game.Display
 						int count = Mathf.FloorToInt(distToTarget / distFinish);
 						for (int j = 0; j < count; j++)
 						{
-							Vector3 nextPos1 = vectors[i + j + 1] += toDirection * distFinish;
+							Vector3 nextPos1 = vectors[i + j + 1] + toDirection * distFinish;
 							vectors.Add(nextPos1);
 						}
 					}
