@@ -123,8 +123,7 @@ namespace IxneLix.Common.Game.Display
                         }
                         else
                         {
-                            Touch touch = Input.touches[0];
-                            Ray ray = Camera.ScreenPointToRay(touch.position);
+                            Ray ray = Camera.ScreenPointToRay(pos);
                             RaycastHit hitInfo;
                             if (Physics.Raycast(ray, out hitInfo))
                             {
