@@ -347,6 +347,7 @@ namespace IxneLix.Common.Game.Display
                     {   
                         if (paths[k].CloudParticle != null)
                         {
+                            paths[k].CloudParticle.transform.DOKill();
                             ParticleManager.GetInstance().AddCache(paths[k].CloudParticle);
                             paths[k].CloudParticle = null;
                         }
