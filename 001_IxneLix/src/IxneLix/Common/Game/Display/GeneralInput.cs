@@ -127,7 +127,7 @@ namespace IxneLix.Common.Game.Display
                             RaycastHit hitInfo;
                             if (Physics.Raycast(ray, out hitInfo))
                             {
-                                if (hitInfo.collider != null)
+                                if (hitInfo.collider != null && hitInfo.collider.transform.parent != null)
                                 {
                                     DisplayCell cellCompoent = hitInfo.collider.transform.parent.GetComponent<DisplayCell>();
                                     if (cellCompoent != null)
@@ -163,7 +163,7 @@ namespace IxneLix.Common.Game.Display
                         _fingerId = touch.fingerId;
                         _lastTouchPos = touch.position;
                         
-                        DisplayCell cellCompoent = hitInfo.collider.transform.parent.GetComponent<DisplayCell>();
+                        DisplayCell cellCompoent = hitInfo.collider.transform.parent != null ? hitInfo.collider.transform.parent.GetComponent<DisplayCell>() : null;
                         if (cellCompoent != null)
                         {
                             GameSingletonBase<LevelController>.Inst.Level.ChessBoard.SetSelectedPos(cellCompoent.Pos);

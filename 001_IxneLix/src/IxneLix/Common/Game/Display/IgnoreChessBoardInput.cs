@@ -16,7 +16,7 @@ namespace IxneLix.Common.Game.Display
             RaycastHit hitInfo;
             if (Physics.Raycast(ray, out hitInfo))
             {
-                if (hitInfo.collider != null)
+                if (hitInfo.collider != null && hitInfo.collider.transform.parent != null)
                 {
                     DisplayCell cellCompoent = hitInfo.collider.transform.parent.GetComponent<DisplayCell>();
                     if (cellCompoent != null)
