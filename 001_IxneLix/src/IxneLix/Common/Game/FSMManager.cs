@@ -104,6 +104,11 @@ namespace IxneLix.Common.Game
         {
             _inputStateMachine.Update();
 
+            if (IsWaitState())
+            {
+                IsSwap = false;
+            }
+
             if (SwapMatchResultList.Count > 0 || SwapType != eSwapType.Normal_Normal)
             {
                 IsSwap = true;
