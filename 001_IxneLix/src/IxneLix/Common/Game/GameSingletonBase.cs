@@ -1,7 +1,7 @@
 /*
  * Base for per-level components that expose their instance through a static Inst, set in Awake and
- * cleared in OnDestroy. The setup, start, pause and resume calls are no-ops that subclasses can
- * override.
+ * cleared in OnDestroy unless a newer instance has replaced it. The setup, start, pause and resume
+ * calls are no-ops that subclasses can override.
  */
 using UnityEngine;
 
@@ -27,7 +27,8 @@ namespace IxneLix.Common.Game
 
         private void OnDestroy()
         {
-            Inst = null;
+            if (Inst == this)
+                Inst = null;
         }
 
         #endregion
