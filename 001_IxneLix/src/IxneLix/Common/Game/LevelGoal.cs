@@ -112,7 +112,7 @@ namespace IxneLix.Common.Game
             UInt32 chipId = GetCanCollectChipId(chip);
             if (IsContain(chipId))
             {
-                if(!_needCollectGoals.ContainsKey(chipId)
+                if((!_needCollectGoals.ContainsKey(chipId) || _needCollectGoals[chipId] == 0)
                     && SingletonBase<PBChipsManager>.GetInstance().IsBonus(chipId)
                     && _needCollectGoals.ContainsKey(Match3Config.GoalBonusChipId))
                 {
