@@ -247,6 +247,8 @@ namespace IxneLix.Common.Game
                     case eBoosterType.Exchange:
                         ui = EpointUI.E_Item3;
                         break;
+                    default:
+                        return false;
                 }
 
                 for (int i = 0; i < tutorial.steps.Count; i++)
