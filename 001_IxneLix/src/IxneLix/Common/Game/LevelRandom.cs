@@ -71,7 +71,7 @@ namespace IxneLix.Common.Game
                         var candidate = new List<uint>();
                         for (int i = 0; i < Data.seed_num; ++i)
                         {
-                            if (i >= Data.alternative_seed.Count - 1)
+                            if (i >= Data.alternative_seed.Count)
                             {
                                 break;
                             }
@@ -89,7 +89,7 @@ namespace IxneLix.Common.Game
                             sUsedSeeds[levelId].Clear();
                             for (int i = 0; i < Data.seed_num; ++i)
                             {
-                                if (i >= Data.alternative_seed.Count - 1)
+                                if (i >= Data.alternative_seed.Count)
                                 {
                                     break;
                                 }
