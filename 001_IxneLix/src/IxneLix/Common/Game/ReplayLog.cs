@@ -36,7 +36,9 @@ namespace IxneLix.Common.Game
             if (SingletonBase<GlobalProfileData>.GetInstance().GetRecoverData() != null)
             {
                 _filename = SingletonBase<GlobalProfileData>.GetInstance().GetRecoverData().replay_key;
-                Data = SingletonBase<ReplayLogManager>.GetInstance().GetReplayLog(_filename, Data.level_setting.level_id);
+                var recoverLog = SingletonBase<ReplayLogManager>.GetInstance().GetReplayLog(_filename, Data.level_setting.level_id);
+                if (recoverLog != null)
+                    Data = recoverLog;
                 IsReplayMode = false;
             }
             else if (SingletonBase<GlobalProfileData>.GetInstance().GetReplayLogData() != null)
