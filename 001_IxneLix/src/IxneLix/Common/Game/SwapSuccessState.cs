@@ -57,7 +57,7 @@ namespace IxneLix.Common.Game {
                     () => {
                         // Results are appended to whatever FSMManager already holds. A special
                         // combination also records its type and both positions.
-                        if (matchResultList.Count > 0) {
+                        if (null != matchResultList && matchResultList.Count > 0) {
                             SingletonDestroyOnLoad<FSMManager>.Inst.SwapMatchResultList.AddRange(matchResultList);
                         }
 
