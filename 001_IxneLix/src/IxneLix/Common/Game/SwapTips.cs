@@ -90,9 +90,9 @@ namespace IxneLix.Common.Game
                 var priorityTipsList = new LinkedList<PBSwapTipsInfo>(Data[i]);
                 while (priorityTipsList.Count > 0)
                 {
-                    // A lone tip is tried directly, so even a zero-weight tip gets used once it is
-                    // all that is left.
-                    if (priorityTipsList.Count == 1)
+                    // A lone tip, or the first of tips that all have no weight, is tried directly,
+                    // so even zero-weight tips get used once they are all that is left.
+                    if (priorityTipsList.Count == 1 || priorityTipsList.All(c => c.weight <= 0))
                     {
                         var ret = chessboard.GetSwapTipsPoss(priorityTipsList.First.Value.type);
                         if (ret != null)
