@@ -235,7 +235,7 @@ namespace IxneLix.Common.Load
                     if (batch != null)
                     {
                         // The reference is added only when the batch is created, so each key holds
-                        // exactly one; Clear releases it.
+                        // exactly one; Clear or a failed load releases it.
                         batch.AddReference();
                     }                    
                 }
@@ -471,6 +471,19 @@ namespace IxneLix.Common.Load
             return _furnitureBundle;
         }
 
+        private bool RemoveBatch(LoaderBatch batch)
+        {
+            foreach (KeyValuePair<string, LoaderBatch> kvPair in _LoadingBatch)
+            {
+                if (kvPair.Value == batch)
+                {
+                    _LoadingBatch.Remove(kvPair.Key);
+                    return true;
+                }
+            }
+            return false;
+        }
+
         private LoaderBatch GetBatch(string key)
         {
             LoaderBatch batch = null;
@@ -498,20 +511,31 @@ namespace IxneLix.Common.Load
 
         /// <summary>
         /// A batch that errored, is unfinished, has no assets or lacks its key still runs its
-        /// queued callbacks, with null instead of a bundle.
+        /// queued callbacks, with null instead of a bundle, and leaves the table, so a later request
+        /// loads again.
         /// </summary>
         private void OnLoadComplete(LoaderBatch batch)
         {
             if (batch == null || !batch.isDone || batch.isError || batch.assetCount < 1)
             {
+                bool removed = RemoveBatch(batch);
                 OnResComplete(batch, null);
+                if (removed)
+                {
+                    batch.RemoveReference();
+                }
                 return;
             }
 
             string key = batch.GetParameter<string>(0);
             if (string.IsNullOrEmpty(key))
             {
+                bool removed = RemoveBatch(batch);
                 OnResComplete(batch, null);
+                if (removed)
+                {
+                    batch.RemoveReference();
+                }
                 return;
             }
 
