@@ -88,9 +88,9 @@ namespace IxneLix.Common.Load
 
         #region 获取batch
         /// <summary>
-        /// An empty key answers at once with null. A finished batch that needs no per-asset async
-        /// load answers synchronously with a fresh instance of its first asset, or null if it has
-        /// none. Otherwise fun waits in the batch queue.
+        /// An empty key, or one with no bundle paths, answers at once with null. A finished batch
+        /// that needs no per-asset async load answers synchronously with a fresh instance of its
+        /// first asset, or null if it has none. Otherwise fun waits in the batch queue.
         /// </summary>
         private void LoadResBatch(EResType type, string key, GeneralResComplete fun, bool isKeep, params object[] arms)
         {
@@ -106,6 +106,11 @@ namespace IxneLix.Common.Load
             {
                 //创建加载指定的netbundle资源
                 batch = CreateBatch(loadingKey, type, key, isKeep);
+                if (batch == null)
+                {
+                    ActionLoadCompleteDel(fun, null, arms);
+                    return;
+                }
                 batch.generalResComplete = new List<GeneralResComplete>();
                 batch.generalResArms = new List<object[]>();
             }
@@ -360,7 +365,7 @@ namespace IxneLix.Common.Load
             {
                 for (int i = 0; i < batch.generalResComplete.Count; i++)
                 {
-                    batch.generalResComplete[i](obj, batch.generalResArms[i]);
+                    ActionLoadCompleteDel(batch.generalResComplete[i], obj, batch.generalResArms[i]);
                 }
                 batch.generalResComplete.Clear();
                 batch.generalResArms.Clear();
