@@ -16,6 +16,11 @@ namespace Spine
             get { return name; }
         }
 
+        public Skin DefaultSkin
+        {
+            get { return defaultSkin; }
+        }
+
         public Animation FindAnimation(string animationName)
         {
             for (int i = 0; i < animations.Count; i++)

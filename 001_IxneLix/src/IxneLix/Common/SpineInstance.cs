@@ -300,7 +300,7 @@ namespace IxneLix.Common
         {
             // Plays the skeleton's first animation. OnSpineLoaded calls this with loop true to
             // resume a Play that was issued before loading.
-            Play(0, SpineAnimations[0], p_isloop);
+            Play(0, SpineAnimations != null ? SpineAnimations[0] : null, p_isloop);
         }
 
         public void Play(string p_name,bool p_isloop = true)
@@ -316,7 +316,7 @@ namespace IxneLix.Common
 
         public void Play(int p_index, bool p_isloop = true)
         {
-            Play(0, SpineAnimations[p_index], p_isloop);
+            Play(0, SpineAnimations != null ? SpineAnimations[p_index] : null, p_isloop);
         }
 
         public void Play(int p_index, Spine.Animation p_anima, bool p_isloop = true)
@@ -860,7 +860,11 @@ namespace IxneLix.Common
                 {
                     Skeleton skeleton = smAnimation.skeleton;
                     if (skeleton != null)
-                        return skeleton.Skin.Name;
+                    {
+                        Spine.Skin skin = skeleton.Skin ?? skeleton.Data.DefaultSkin;
+                        if (skin != null)
+                            return skin.Name;
+                    }
                 }
             }
             return null;
