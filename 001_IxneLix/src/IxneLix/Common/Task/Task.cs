@@ -123,6 +123,7 @@ namespace IxneLix.Common.Task
                         break;
                     case '}':
                         AppendToBraceList(id.Substring(startIndex, start - startIndex), phaseTasks);
+                        isStartBrace = false;
                         ++start;
                         startIndex = start + 1;
                         break;
