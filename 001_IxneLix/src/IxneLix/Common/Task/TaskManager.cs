@@ -443,6 +443,10 @@ namespace IxneLix.Common.Task
         {
             IxneLix.Common.Task.Task task = this.GetCurrentTask();
             var taskGroups = this._milestoneHost.GetCloseTaskGroupList();
+            if (task == null || taskGroups.Count == 0)
+            {
+                return;
+            }
             int lastGroupid = taskGroups[taskGroups.Count - 1];
            
             SingletonBase<MilestoneManager>.GetInstance().RemoveTask(task.taskID);
@@ -670,13 +674,13 @@ namespace IxneLix.Common.Task
                 taskConfig = task;
             }
 
-            Iris = performers[0];
+            Iris = performers.Count > 0 ? performers[0] : null;
         }
 
         /// <summary>
         /// IsRunning stays true until PlayPostCutScene finishes. Furniture data is updated at once.
         /// The scene furniture only changes after the cast animation completes, or at once when
-        /// cast_ani is empty.
+        /// cast_ani is empty or no performer was loaded.
         /// </summary>
         public void PlayCastCutScene(IxneLix.Common.Task.Task task, AurorNode.RoadmapType roadmapType)
         {
@@ -684,7 +688,7 @@ namespace IxneLix.Common.Task
             var emptyCaseAni = string.IsNullOrEmpty(taskConfig.cast_ani);
             FurnitureMgr.GetInstance().UpdateFurnitureData(task.taskID);
 
-            if (emptyCaseAni)
+            if (emptyCaseAni || Iris == null)
             {
                 UpdateScene(task);
                 PlayPostCutScene(roadmapType);
