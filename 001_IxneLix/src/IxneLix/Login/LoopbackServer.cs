@@ -64,10 +64,16 @@ namespace IxneLix.Login
                 Thread.Sleep(10);
             }
 
-            m_Code = GetResultFromListener(m_IAsyncResult);
-            m_Listener.Close();
-            m_Listener = null;
-            m_KeepWaiting = false;
+            try
+            {
+                m_Code = GetResultFromListener(m_IAsyncResult);
+            }
+            finally
+            {
+                m_Listener.Close();
+                m_Listener = null;
+                m_KeepWaiting = false;
+            }
 
         }
 
@@ -90,8 +96,15 @@ namespace IxneLix.Login
                     Thread.Sleep(10);
                 }
 
-                string code = GetResultFromListener(m_IAsyncResult);
-                listener.Close();
+                string code;
+                try
+                {
+                    code = GetResultFromListener(m_IAsyncResult);
+                }
+                finally
+                {
+                    listener.Close();
+                }
                 return code;
             }
             catch (Exception ex)
