@@ -19,6 +19,8 @@ namespace IxneLix.SceneResLoad
         private Transform _timelineTrans;
         //已经加载的列表
         private HashSet<string> _loadList = new HashSet<string>();
+        //正在加载中的回调
+        private Dictionary<string, Action> _pendingList = new Dictionary<string, Action>();
 
         public TimelineLoader()
         {
@@ -32,6 +34,7 @@ namespace IxneLix.SceneResLoad
             _npcTrans = null;
             _timelineTrans = null;
             _loadList.Clear();
+            _pendingList.Clear();
         }
 
         /// <summary>
@@ -43,11 +46,20 @@ namespace IxneLix.SceneResLoad
         {
             if (_loadList.Contains(prefab))
             {
-                onComplete();
+                Action pending;
+                if (_pendingList.TryGetValue(prefab, out pending))
+                {
+                    _pendingList[prefab] = pending + onComplete;
+                }
+                else
+                {
+                    onComplete();
+                }
                 return;
             }
 
             _loadList.Add(prefab);
+            _pendingList[prefab] = onComplete;
 
             var timeSpan = LogTimeSpan.StartLoadingSurvey(string.Format("LoadTimelines {0}", prefab));
             MonoBehaviourSingle<GeneralResLoader>.instance.
@@ -75,7 +87,16 @@ namespace IxneLix.SceneResLoad
 
                         go.SetActive(false);
 
-                        onComplete();
+                        Action callbacks;
+                        if (_pendingList.TryGetValue(prefab, out callbacks))
+                        {
+                            _pendingList.Remove(prefab);
+                        }
+                        else
+                        {
+                            callbacks = onComplete;
+                        }
+                        callbacks();
 
                         LogTimeSpan.EndLoadingSurvey(timeSpan);
                     },
