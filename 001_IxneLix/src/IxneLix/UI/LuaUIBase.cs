@@ -33,6 +33,19 @@ namespace IxneLix.UI
             catch (System.Exception e)
             {
                 Debug.LogError("UI " + LuaScript + " load lua script Error: " + e.Message);
+
+                if (_luaTable != null)
+                {
+                    _luaTable.Dispose();
+                }
+                if (_luaAwake != null)
+                {
+                    _luaAwake.Dispose();
+                }
+                if (_luaOnUIEvent != null)
+                {
+                    _luaOnUIEvent.Dispose();
+                }
             }
         }
 
