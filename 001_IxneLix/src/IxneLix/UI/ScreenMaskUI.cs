@@ -66,7 +66,7 @@ namespace IxneLix.UI
                 imgMask.color = maskColor;
                 if (fadeInTime > 0 || fadeOutTime > 0)
                 {
-                    Sequence seq = DOTween.Sequence();
+                    Sequence seq = DOTween.Sequence().SetTarget(imgMask);
                     if (fadeInTime > 0)
                     {
                         imgMask.color = new Color(maskColor.r, maskColor.g, maskColor.b, 0);
