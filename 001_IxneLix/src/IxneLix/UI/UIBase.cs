@@ -206,7 +206,7 @@ namespace IxneLix.UI
                 var scale = adaptor.GetAdaptScale();
                 //只使用padScale
                 scale = PadScale;
-                transform.localScale = new Vector2(scale, scale);
+                transform.localScale = new Vector3(scale, scale, 1f);
             }
 
         }
