@@ -343,6 +343,7 @@ namespace IxneLix.UI
                 else
                 {
                     InitSpine();
+                    _Vectors = GetVectors();
                     _Spine.AddLoadedCallBack((s) =>
                     {
                         PlayFlyStartAnim(() =>
