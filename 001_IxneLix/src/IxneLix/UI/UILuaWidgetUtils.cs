@@ -222,7 +222,8 @@ namespace IxneLix.UI{
             var tween = slider.DOValue(value, duration);
             tween.onComplete = () =>
             {
-                cb();
+                if (cb != null)
+                    cb();
             };
         }
 
@@ -608,7 +609,7 @@ namespace IxneLix.UI{
         {
             if (button != null)
             {
-                button.onClick = null;
+                button.onClick = new Button.ButtonClickedEvent();
             }
         }
 
