@@ -74,6 +74,7 @@ namespace IxneLix.UI
 
 		public void OnBeginDrag(PointerEventData eventData)
 		{
+			Content.DOKill();
 			_IsDrag = true;
 		}
 
