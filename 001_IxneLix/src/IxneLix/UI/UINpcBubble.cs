@@ -289,6 +289,10 @@ namespace IxneLix.UI
                 }
                 this.isPlaying = true;
                 this.DelayCompleteTime = lifespan;
+                if (this.delayEnd != null)
+                {
+                    this.StopCoroutine(this.delayEnd);
+                }
                 if (string.IsNullOrEmpty(msg))
                 {
                     this.Complete();
