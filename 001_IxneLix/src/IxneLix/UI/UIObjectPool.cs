@@ -39,7 +39,7 @@ namespace IxneLix.UI
 			go.SetActive(true);
 			go.transform.SetParent(Template.transform.parent);
 
-			go.transform.localPosition = Vector3.one;
+			go.transform.localPosition = Vector3.zero;
 			go.transform.localRotation = Quaternion.identity;
 			go.transform.localScale = Vector3.one;
 
