@@ -53,7 +53,7 @@ namespace IxneLix.UI
 			{
 				if (!_taskPanels[i].trans.gameObject.activeSelf)
 					break;
-				Tweener tweener = _taskPanels[i].trans.DOLocalMoveX(_taskPanels[i].trans.position.x - Screen.width, FlyOutTime);
+				Tweener tweener = _taskPanels[i].trans.DOLocalMoveX(_taskPanels[i].trans.localPosition.x - Screen.width, FlyOutTime);
 				if (curTask != null && i == 0)
 					tweener.onComplete = () =>
                     {
@@ -111,6 +111,7 @@ namespace IxneLix.UI
 		{
 			var milestone = SingletonBase<MilestoneManager>.GetInstance().GetCurMileStone();
 			int curIndex = milestone.GetCurRewardIndex();
+			curIndex = curIndex < 0 ? 0 : curIndex;
 			int len = milestone.GetRewardCount() - 1;
 			for (int i = 1; i < len; ++i)
 				CheckRewardsImage(i);
