@@ -72,9 +72,10 @@ namespace MatchGame.MatchEditor
             SingletonBase<EditorLevelDataMgr>.GetInstance().CurrentLevel.level_background = m_cur_bg;
             for (var i = 0; i < backgrounds.options.Count; i++)
             {
-                if (backgrounds.options[i].text.Contains(m_cur_bg))
+                if (backgrounds.options[i].text == string.Format("{0}:{1}", i, m_cur_bg))
                 {
                     backgrounds.value = i;
+                    break;
                 }
             }
         }
