@@ -298,10 +298,10 @@ namespace MatchGame.MatchEditor
 
         public bool GetCameraData(PBCameraInfo p_infor)
         {
-            p_infor.pos_max.x = (int) right_pos.x;
-            p_infor.pos_max.y = (int) left_pos.y;
-            p_infor.pos_min.x = (int) left_pos.x;
-            p_infor.pos_min.y = (int) right_pos.y;
+            p_infor.pos_max.x = (int) Mathf.Max(right_pos.x, left_pos.x);
+            p_infor.pos_max.y = (int) Mathf.Max(left_pos.y, right_pos.y);
+            p_infor.pos_min.x = (int) Mathf.Min(left_pos.x, right_pos.x);
+            p_infor.pos_min.y = (int) Mathf.Min(right_pos.y, left_pos.y);
             return true;
         }
 
