@@ -27,6 +27,7 @@ namespace MatchGame.MatchEditor
 
         public void AddNewCamera(int pX, int pY)
         {
+            UnSelect();
             currentCamera = new CameraInfo(pX, pY);
             currentCamera.OnSelect();
             _camera_Info.Add(currentCamera);
@@ -97,7 +98,7 @@ namespace MatchGame.MatchEditor
 
         public List<CameraInfo> GetAllCamera()
         {
-            if (_camera_Info != null || _camera_Info.Count > 0)
+            if (_camera_Info != null && _camera_Info.Count > 0)
             {
                 return _camera_Info;
             }
