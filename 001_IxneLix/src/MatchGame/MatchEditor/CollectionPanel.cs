@@ -96,8 +96,12 @@ namespace MatchGame.MatchEditor
 
         void OnSure()
         {
-            uint num = Convert.ToUInt32(text_input.text);
-            uint weight = Convert.ToUInt32(weight_input.text);
+            uint num;
+            uint weight;
+            if (!uint.TryParse(text_input.text, out num) || !uint.TryParse(weight_input.text, out weight))
+            {
+                return;
+            }
             Debug.Log("num:" + num);
             Debug.Log("weight:" + weight);
             SingletonBase<EditorLevelDataMgr>.GetInstance().AddCollection(GetCurrentSelect(), num, weight, true);
