@@ -5,7 +5,7 @@
  * current level's data, so later creates, deletes and chip edits change the level directly. The
  * m_selectgroup and _select_index properties send every read and write to the slot of the current
  * brush type. Chip edits act on the group last chosen through SelectWeightPoint or
- * SetSelectedIndex.
+ * SetSelectedIndex, until that group is deleted.
  */
 using System.Collections.Generic;
 
@@ -43,7 +43,7 @@ namespace MatchGame.MatchEditor
 
         /// <summary>
         /// The group that chip adds, removes and weight changes act on; only the two selection
-        /// methods set it, and brush changes don't.
+        /// methods set it, deleting it clears it, and brush changes don't.
         /// </summary>
         private PBBirthPattern current_selectgroup = null;
 
@@ -222,7 +222,16 @@ namespace MatchGame.MatchEditor
         {
             // Removes the element at the given index by reference; an index outside the list
             // throws before the event is raised.
-            m_selectgroup.Remove(m_selectgroup[index]);
+            PBBirthPattern removed = m_selectgroup[index];
+            m_selectgroup.Remove(removed);
+            if (current_selectgroup == removed)
+            {
+                current_selectgroup = null;
+            }
+            if (index < _select_index)
+            {
+                _select_index--;
+            }
             OnDeletePointWeight(index, _currentBrushType);
         }
 
@@ -280,7 +289,7 @@ namespace MatchGame.MatchEditor
             if (_currentBrushType == EChipType.CT_BirthPointLoop)
             {
                 // Each branch matches entries by chip id alone and ignores their weight.
-                for (int i = 0; i < current_selectgroup.chips.Count; i++)
+                for (int i = current_selectgroup.chips.Count - 1; i >= 0; i--)
                 {
                     if (current_selectgroup.chips[i].chip_id == chip_id)
                     {
@@ -290,7 +299,7 @@ namespace MatchGame.MatchEditor
             }
             else if (_currentBrushType == EChipType.CT_BirthPointWeight)
             {
-                for (int i = 0; i < current_selectgroup.chips.Count; i++)
+                for (int i = current_selectgroup.chips.Count - 1; i >= 0; i--)
                 {
                     if (current_selectgroup.chips[i].chip_id == chip_id)
                     {
@@ -300,7 +309,7 @@ namespace MatchGame.MatchEditor
             }
             else if(_currentBrushType == EChipType.CT_Henhouse)
             {
-                for (int i = 0; i < current_selectgroup.chips.Count; i++)
+                for (int i = current_selectgroup.chips.Count - 1; i >= 0; i--)
                 {
                     if (current_selectgroup.chips[i].chip_id == chip_id)
                     {

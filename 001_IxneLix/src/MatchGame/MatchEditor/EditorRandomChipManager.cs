@@ -116,7 +116,16 @@ namespace MatchGame.MatchEditor
 
         public void DeleteRandomChip(int index)
         {
-            m_selectgroup.Remove(m_selectgroup[index]);
+            PBBirthPattern removed = m_selectgroup[index];
+            m_selectgroup.Remove(removed);
+            if (current_selectgroup == removed)
+            {
+                current_selectgroup = null;
+            }
+            if (index < _select_index)
+            {
+                _select_index--;
+            }
             OnDeleteRandomChip(index, _currentBrushType);
         }
 
