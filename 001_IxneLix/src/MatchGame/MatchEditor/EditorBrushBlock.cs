@@ -109,5 +109,24 @@ namespace MatchGame.MatchEditor
             }
         }
 
+        public override void MouseUpdate(eEditorSimulateMouseButton evt, int x, int y, Vector2 mousePosition)
+        {
+            Pos tempPos = new Pos(x, y);
+            if (this.currentmousePos.Equal(tempPos))
+            {
+                return;
+            }
+
+            this.currentmousePos = tempPos;
+            if (evt == eEditorSimulateMouseButton.Left)
+            {
+                SingletonBase<EditorLevelDataMgr>.GetInstance().Place(x, y, this._chip, false, -1, true);
+            }
+            else if (evt == eEditorSimulateMouseButton.Right)
+            {
+                SingletonBase<EditorLevelDataMgr>.GetInstance().Remove(x, y, this._chip);
+            }
+        }
+
     }
 }
