@@ -175,12 +175,12 @@ namespace MatchGame.MatchEditor
                     _chances[bps[i].chip_id] = bps[i].weight;
                     // Each share is the chip's weight over the list's total: weights 100 and 300
                     // give 0.25 and 0.75.
-                    _chancePercents[bps[i].chip_id] = (float)bps[i].weight / (float)totalWeight;
+                    _chancePercents[bps[i].chip_id] = totalWeight > 0 ? (float)bps[i].weight / (float)totalWeight : 0.0f;
                 }
                 else
                 {
                     _chances.Add(bps[i].chip_id, bps[i].weight);
-                    _chancePercents.Add(bps[i].chip_id, (float)bps[i].weight / (float)totalWeight);
+                    _chancePercents.Add(bps[i].chip_id, totalWeight > 0 ? (float)bps[i].weight / (float)totalWeight : 0.0f);
                 }
             }
             _editorBirthPoint = bps;
