@@ -191,6 +191,8 @@ namespace MatchGame.MatchEditor
             if (_s_Material == null)
                 return;
 
+            _screenWidth = Screen.width;
+            _screenHeight = Screen.height;
             float scaleW = _screenWidth / viewRect.width;
             float scaleH = _screenHeight / viewRect.height;
             rect.x -= viewRect.x;
@@ -261,6 +263,8 @@ namespace MatchGame.MatchEditor
             if (_s_Material == null)
                 return;
 
+            _screenWidth = Screen.width;
+            _screenHeight = Screen.height;
             float scaleW = _screenWidth / viewRect.width;
             float scaleH = _screenHeight / viewRect.height;
 
@@ -333,6 +337,8 @@ namespace MatchGame.MatchEditor
             if (_s_TexMaterial == null)
                 return;
 
+            _screenWidth = Screen.width;
+            _screenHeight = Screen.height;
             float scaleW = _screenWidth / viewRect.width;
             float scaleH = _screenHeight / viewRect.height;
 
@@ -432,6 +438,8 @@ namespace MatchGame.MatchEditor
             if (_s_Material == null)
                 return;
 
+            _screenWidth = Screen.width;
+            _screenHeight = Screen.height;
             float scaleW = _screenWidth / viewRect.width;
             float scaleH = _screenHeight / viewRect.height;
 
