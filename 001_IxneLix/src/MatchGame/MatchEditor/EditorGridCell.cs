@@ -166,7 +166,7 @@ namespace MatchGame.MatchEditor
         //移除传送门：入传送门/出传送门
         public void RemovePortal(EPortalType type)
         {
-            if (portal_obj[type] == null)
+            if (!portal_obj.ContainsKey(type) || portal_obj[type] == null)
                 return;
 
             //传送门存在，移除
