@@ -15,6 +15,22 @@ namespace UnityEngine
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
         public float scaleFactor { get; set; } = 1f;
+
+        // The topmost canvas above this one (this one when no canvas lies above it).
+        public Canvas rootCanvas
+        {
+            get
+            {
+                Canvas root = this;
+                for (Transform t = transform.parent; t != null; t = t.parent)
+                {
+                    Canvas c = t.GetComponent<Canvas>();
+                    if (c != null)
+                        root = c;
+                }
+                return root;
+            }
+        }
     }
 }
 

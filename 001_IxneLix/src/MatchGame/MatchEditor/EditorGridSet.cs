@@ -82,8 +82,12 @@ namespace MatchGame.MatchEditor
 
 		public Vector2 GetViewScale()
 		{
+			if (canva_root == null)
+			{
+				canva_root = GetComponentInParent<Canvas>().rootCanvas;
+			}
 			float x_scale = Screen.width / canva_root.GetComponent<CanvasScaler>().referenceResolution.x;
-			float y_scale = Screen.width / canva_root.GetComponent<CanvasScaler>().referenceResolution.y;
+			float y_scale = Screen.height / canva_root.GetComponent<CanvasScaler>().referenceResolution.y;
 			return new Vector2(x_scale,y_scale);
 		}
 
@@ -225,7 +229,7 @@ namespace MatchGame.MatchEditor
 		public void OnScroll(PointerEventData eventData)
 		{
 			_updateScale = true;
-			m_scale = m_scale + new Vector3(eventData.scrollDelta.y, eventData.scrollDelta.y, 1) * 0.1f;
+			m_scale = m_scale + new Vector3(eventData.scrollDelta.y, eventData.scrollDelta.y, 0) * 0.1f;
 			m_scale.x = Mathf.Clamp(m_scale.x, 0.4f, 1f);
 			m_scale.y = Mathf.Clamp(m_scale.y, 0.4f, 1f);
 
