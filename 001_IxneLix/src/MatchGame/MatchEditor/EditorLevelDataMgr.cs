@@ -1085,7 +1085,7 @@ namespace MatchGame.MatchEditor
                     return;
                 }
 
-                int len = Mathf.Abs((m_gnomesgroup.cells[m_gnomesgroup.cells.Count - 1].cell_pos.x - t_cell.cell_pos.x) - (m_gnomesgroup.cells[m_gnomesgroup.cells.Count - 1].cell_pos.y - t_cell.cell_pos.y));
+                int len = Mathf.Abs(m_gnomesgroup.cells[m_gnomesgroup.cells.Count - 1].cell_pos.x - t_cell.cell_pos.x) + Mathf.Abs(m_gnomesgroup.cells[m_gnomesgroup.cells.Count - 1].cell_pos.y - t_cell.cell_pos.y);
                 if (len <= 1)
                 {
                     t_check = Place(x, y, chip);
@@ -1111,6 +1111,7 @@ namespace MatchGame.MatchEditor
                         Remove(cell.cell_pos.x, cell.cell_pos.y, chip);
                     }
                     gnomesGroups.Remove(m_gnomesgroup);
+                    m_gnomesgroup = null;
                 }
 
             }
@@ -1262,11 +1263,11 @@ namespace MatchGame.MatchEditor
                 int len;
                 if (m_IsBeltAddFirst)
                 {
-                    len = Mathf.Abs((m_beltgroup.GetFirstPos().x - t_cell.cell_pos.x) - (m_beltgroup.GetFirstPos().y - t_cell.cell_pos.y));
+                    len = Mathf.Abs(m_beltgroup.GetFirstPos().x - t_cell.cell_pos.x) + Mathf.Abs(m_beltgroup.GetFirstPos().y - t_cell.cell_pos.y);
                 }
                 else
                 {
-                    len = Mathf.Abs((m_beltgroup.GetLastPos().x - t_cell.cell_pos.x) - (m_beltgroup.GetLastPos().y - t_cell.cell_pos.y));
+                    len = Mathf.Abs(m_beltgroup.GetLastPos().x - t_cell.cell_pos.x) + Mathf.Abs(m_beltgroup.GetLastPos().y - t_cell.cell_pos.y);
 
                 }
 
@@ -1529,7 +1530,7 @@ namespace MatchGame.MatchEditor
                     return false;
                 }
 
-                int len = Mathf.Abs((m_redpathgroup.cells[m_redpathgroup.cells.Count - 1].cell_pos.x - t_cell.cell_pos.x) - (m_redpathgroup.cells[m_redpathgroup.cells.Count - 1].cell_pos.y - t_cell.cell_pos.y));
+                int len = Mathf.Abs(m_redpathgroup.cells[m_redpathgroup.cells.Count - 1].cell_pos.x - t_cell.cell_pos.x) + Mathf.Abs(m_redpathgroup.cells[m_redpathgroup.cells.Count - 1].cell_pos.y - t_cell.cell_pos.y);
                 if (len <= 1)
                 {
                     t_check = Place(x, y, chip);
@@ -2136,6 +2137,8 @@ namespace MatchGame.MatchEditor
 
             try
             {
+                PBLevelSetting t_level = PBUtility.LoadPbFromXmlFile<PBLevelSetting>(filePath);
+
                 //存在旧关卡数据,清除
                 if (m_currentlevel != null)
                 {
@@ -2148,8 +2151,6 @@ namespace MatchGame.MatchEditor
 
                 m_currentlevel = new LevelData();
                 SingletonBase<EventCount>.GetInstance().Reset();
-
-                PBLevelSetting t_level = PBUtility.LoadPbFromXmlFile<PBLevelSetting>(filePath);
 
                 int lastIndex = filePath.LastIndexOf('/');
                 string path = filePath.Substring(0, lastIndex + 1);
@@ -2168,9 +2169,10 @@ namespace MatchGame.MatchEditor
                 ClientEventManager.instance.PushEvent(EventName.EditorCreateLevel, true);
                 ClientEventManager.instance.PushEvent(EventName.EditorCameraReset, true);
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                Debug.LogException(e);
+                SingletonBase<EditorUIMgr>.GetInstance().ShowTip("Load level failed!");
             }
 
         }
@@ -2897,6 +2899,7 @@ namespace MatchGame.MatchEditor
                     CurrentLevel.level_goal.collections.Remove(_collect);
                 }
                 OnRemoveCollect(_collect.chip_id, (int)_collect.number);
+                return _collect.number;
             }
             return 0;
         }
