@@ -154,7 +154,7 @@ namespace MatchGame.MatchEditor
             if (null == current_selectgroup)
                 return;
 
-            for (int i = 0; i < current_selectgroup.chips.Count; i++)
+            for (int i = current_selectgroup.chips.Count - 1; i >= 0; i--)
             {
                 if (current_selectgroup.chips[i].chip_id == chip_id)
                     current_selectgroup.chips.Remove(current_selectgroup.chips[i]);
