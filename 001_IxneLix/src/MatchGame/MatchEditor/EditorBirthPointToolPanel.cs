@@ -44,9 +44,9 @@ namespace MatchGame.MatchEditor
 
             if (m_chip_menu.Count > 0)
             {
-                var temp_select_menu = m_chip_menu[0];
+                var temp_select_menu = m_chip_menu[index];
                 DestroyImmediate(temp_select_menu.gameObject);
-                m_chip_menu.Remove(m_chip_menu[0]);
+                m_chip_menu.RemoveAt(index);
             }
 
             for (int i = 0; i < m_chip_menu.Count; i++)

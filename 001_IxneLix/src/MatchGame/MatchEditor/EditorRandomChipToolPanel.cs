@@ -40,8 +40,8 @@ namespace MatchGame.MatchEditor
             if (m_chip_menu.Count < 1) return;
             if (m_chip_menu.Count > 0)
             {
-                DestroyImmediate(m_chip_menu[0].gameObject);
-                m_chip_menu.Remove(m_chip_menu[0]);
+                DestroyImmediate(m_chip_menu[index].gameObject);
+                m_chip_menu.RemoveAt(index);
             }
 
             for (int i = 0; i < m_chip_menu.Count; i++)
@@ -130,7 +130,7 @@ namespace MatchGame.MatchEditor
                 text.fontSize = 25;
                 text.text = i.ToString();
             }
-            int index = SingletonBase<EditorRandomChipManager>.GetInstance()._select_index;
+            int index = Mathf.Min(SingletonBase<EditorRandomChipManager>.GetInstance()._select_index, m_chip_menu.Count - 1);
             _currentSelect = m_chip_menu[index].gameObject;
         }
 
