@@ -52,16 +52,26 @@ namespace MatchGame.MatchEditor
 
         private void OnBtnSureClick()
         {
-            SingletonBase<EditorLevelDataMgr>.GetInstance().CurrentLevel.seed_num = uint.Parse(ui_seedNum.text);
+            uint seedNum;
+            if (!uint.TryParse(ui_seedNum.text, out seedNum))
+            {
+                return;
+            }
 
             List<PBSeed> newseedlist = new List<PBSeed>();
             for (int i = 0; i < 30; i++)
             {
                 InputField inputField = transform.Find(string.Format("seedlist/SeedItem{0}/InputField", i)).GetComponent<InputField>();
                 PBSeed seed = new PBSeed();
-                seed.seed = uint.Parse(inputField.text);
+                uint seedValue;
+                if (!uint.TryParse(inputField.text, out seedValue))
+                {
+                    return;
+                }
+                seed.seed = seedValue;
                 newseedlist.Add(seed);
             }
+            SingletonBase<EditorLevelDataMgr>.GetInstance().CurrentLevel.seed_num = seedNum;
             SingletonBase<EditorLevelDataMgr>.GetInstance().CurrentLevel.level_seeds = newseedlist;
 
             PBLevelSetting newlevel = SingletonBase<EditorLevelDataMgr>.GetInstance().CurrentLevel.SaveToPB(null);
