@@ -57,15 +57,23 @@ namespace MatchGame.MatchEditor
 
         private void OnEnterClick()
         {
-            _number = System.Convert.ToInt32(_numberInput.text);
-            _weight = System.Convert.ToInt32(_weightInput.text);
+            if (!int.TryParse(_numberInput.text, out _number) || !int.TryParse(_weightInput.text, out _weight) || _weight < 0)
+            {
+                return;
+            }
             if(_gradeInput != null)
             {
-                _grade = System.Convert.ToInt32(_gradeInput.text);
+                if (!int.TryParse(_gradeInput.text, out _grade) || _grade < 0)
+                {
+                    return;
+                }
             }
             if(DropInput != null)
             {
-                _drop = System.Convert.ToInt32(DropInput.text);
+                if (!int.TryParse(DropInput.text, out _drop))
+                {
+                    return;
+                }
             }
             List<PBBirthPatternGroup> groups = SingletonBase<EditorLevelDataMgr>.GetInstance().CurrentLevel.pattern_group;
             foreach (var item in groups)
@@ -152,12 +160,20 @@ namespace MatchGame.MatchEditor
 
         private float GetChancePercent()
         {
-            uint currentWeight = Convert.ToUInt32(_weightInput.text);
+            uint currentWeight;
+            if (!uint.TryParse(_weightInput.text, out currentWeight))
+            {
+                currentWeight = 0;
+            }
             uint TotalWeight = currentWeight;
             List<PBChipInfo> chipInfos = SingletonBase<EditorLevelDataMgr>.GetInstance().CurrentLevel.level_bp.chips;
             foreach(var item in chipInfos)
             {
                 TotalWeight += item.weight;
+            }
+            if (TotalWeight == 0)
+            {
+                return 0f;
             }
             return currentWeight * 1.0f / TotalWeight * 1.0f;
         }
