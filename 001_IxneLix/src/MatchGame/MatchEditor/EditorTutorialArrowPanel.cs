@@ -72,37 +72,44 @@ namespace MatchGame.MatchEditor
         #region EditorTutorialArrowPanel UI data controller
         void InputScale(string value)
         {
-            m_data.scale = System.Convert.ToSingle(value);
+            float v;
+            if (float.TryParse(value, out v)) m_data.scale = v;
         }
 
         void InputDelay(string value)
         {
-            m_data.delay = System.Convert.ToInt32(value);
+            int v;
+            if (int.TryParse(value, out v)) m_data.delay = v;
         }
 
         void InputAngle(string value)
         {
-            m_data.angle = System.Convert.ToInt32(value);
+            int v;
+            if (int.TryParse(value, out v)) m_data.angle = v;
         }
 
         void InputOffsetX(string value)
         {
-            m_data.offset_x = System.Convert.ToInt32(value);
+            int v;
+            if (int.TryParse(value, out v)) m_data.offset_x = v;
         }
 
         void InputOffsetY(string value)
         {
-            m_data.offset_y = System.Convert.ToInt32(value);
+            int v;
+            if (int.TryParse(value, out v)) m_data.offset_y = v;
         }
 
         void InputCellX(string value)
         {
-            m_data.cell_x = System.Convert.ToInt32(value);
+            int v;
+            if (int.TryParse(value, out v)) m_data.cell_x = v;
         }
 
         void InputCellY(string value)
         {
-            m_data.cell_y = System.Convert.ToInt32(value);
+            int v;
+            if (int.TryParse(value, out v)) m_data.cell_y = v;
         }
 
         void InputPath(string value)
