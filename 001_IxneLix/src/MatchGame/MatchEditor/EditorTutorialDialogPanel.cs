@@ -71,7 +71,7 @@ namespace MatchGame.MatchEditor
 
         private void OnDurationInput(string value)
         {
-            dialog_data.duration = Convert.ToInt32(value);
+            if (int.TryParse(value, out int v)) dialog_data.duration = v;
         }
         private void OnTextureInput(string value)
         {
@@ -85,40 +85,40 @@ namespace MatchGame.MatchEditor
         {
             if (0 == pos)
             {
-                dialog_data.x = Convert.ToInt32(value);
+                if (int.TryParse(value, out int v)) dialog_data.x = v;
             }
             else if (1 == pos)
             {
-                dialog_data.y = Convert.ToInt32(value);
+                if (int.TryParse(value, out int v)) dialog_data.y = v;
             }
         }
         private void OnScaleInput(string value, int pos)
         {
             if (0 == pos)
             {
-                dialog_data.scale_x = Convert.ToSingle(value);
+                if (float.TryParse(value, out float v)) dialog_data.scale_x = v;
             }
             else if (1 == pos)
             {
-                dialog_data.scale_y = Convert.ToSingle(value);
+                if (float.TryParse(value, out float v)) dialog_data.scale_y = v;
             }
         }
         private void OnTextWidthInput(string value)
         {
-            dialog_data.text_width = Convert.ToInt32(value);
+            if (int.TryParse(value, out int v)) dialog_data.text_width = v;
         }
         private void OnAvatarValueInput(string value, int type)
         {
             switch (type)
             {
                 case 0:
-                    dialog_data.avatar_scale = Convert.ToSingle(value);
+                    if (float.TryParse(value, out float s)) dialog_data.avatar_scale = s;
                     break;
                 case 1:
-                    dialog_data.avatar_x = Convert.ToInt32(value);
+                    if (int.TryParse(value, out int ax)) dialog_data.avatar_x = ax;
                     break;
                 case 2:
-                    dialog_data.avatar_y = Convert.ToInt32(value);
+                    if (int.TryParse(value, out int ay)) dialog_data.avatar_y = ay;
                     break;
             }
         }
