@@ -102,6 +102,9 @@ namespace MatchGame.MatchEditor
                 return;
             }
 
+            m_Tutorial_Info.m_folder.text = data.folder;
+            m_Tutorial_Info.m_repeat.isOn = data.repeat;
+
             if (null != data.steps && data.steps.Count > 0)
             {
                 for (int i = 0; i < data.steps.Count; ++i)
