@@ -109,15 +109,21 @@ namespace MatchGame.MatchEditor
         }
         private void OnInputPosEnd(string value, int pos)
         {
+            int parsed;
+            if (!int.TryParse(value, out parsed))
+            {
+                RefDisplay();
+                return;
+            }
             if (0 == pos)
             {
                 cell_x.text = value;
-                data.cell_x = Convert.ToInt32(value);
+                data.cell_x = parsed;
             }
             else if (1 == pos)
             {
                 cell_y.text = value;
-                data.cell_y = Convert.ToInt32(value);
+                data.cell_y = parsed;
             }
         }
         #endregion
