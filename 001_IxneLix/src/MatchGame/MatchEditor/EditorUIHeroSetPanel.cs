@@ -141,6 +141,10 @@ namespace MatchGame.MatchEditor
             DestroyImmediate(m_cacelData.parentOBJ);
             _heroBtns.Remove(_heroBtns[m_heroData.Count - 1]);
             m_heroData.Remove(m_canceHero);
+            if (m_selectIndex >= m_heroData.Count)
+            {
+                m_selectIndex = Math.Max(0, m_heroData.Count - 1);
+            }
         }
 
         void LevelSelectChange(Toggle p_toggle)
@@ -254,14 +258,27 @@ namespace MatchGame.MatchEditor
 
         void OnInputEnd(bool ischip)
         {
+            int number;
+            if (m_heroData.Count < 1 || m_selectIndex >= m_heroData.Count)
+            {
+                return;
+            }
             if (ischip == true)
             {
-                m_heroData[m_selectIndex].skill.init_item.number = Convert.ToInt32(_chip_num.text);
+                if (!int.TryParse(_chip_num.text, out number))
+                {
+                    return;
+                }
+                m_heroData[m_selectIndex].skill.init_item.number = number;
                 _headInfos[m_selectIndex].chip_num.text = _chip_num.text;
             }
             else
             {
-                m_heroData[m_selectIndex].skill.create_item.number = Convert.ToInt32(_skill_num.text);
+                if (!int.TryParse(_skill_num.text, out number))
+                {
+                    return;
+                }
+                m_heroData[m_selectIndex].skill.create_item.number = number;
                 _headInfos[m_selectIndex].skill_num.text = _skill_num.text;
             }
         }
