@@ -70,6 +70,7 @@ namespace MatchGame.MatchEditor
             if (t_Dic.ContainsKey(ui_name) && t_Dic[ui_name] != null)
             {
                 (t_Dic[ui_name]).gameObject.SetActive(true);
+                p_UI_Base = t_Dic[ui_name];
             }
             else
             {
