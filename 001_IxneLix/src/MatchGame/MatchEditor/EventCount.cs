@@ -49,6 +49,8 @@ namespace MatchGame.MatchEditor
             }
 
             MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent((int)GameClientEvent.UIEvent.EditorLoadedLevelEnd, OnloadedEnd, true);
+            EditorLevelDataMgr.GetInstance().OnBrithPointPlace -= BrithPointChange;
+            EditorLevelDataMgr.GetInstance().BrithPointRemove -= BrithPointRemove;
         }
 
         public void Reset()
@@ -94,7 +96,7 @@ namespace MatchGame.MatchEditor
                 }
                 else
                 {
-                    if (m_chips_count[p_chip_id] < 0)
+                    if (m_chips_count[p_chip_id] <= 0)
                         m_chips_count[p_chip_id] = 0;
                     else
                         m_chips_count[p_chip_id]--;
