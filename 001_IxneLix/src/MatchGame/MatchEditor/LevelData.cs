@@ -333,6 +333,8 @@ namespace MatchGame.MatchEditor
                 cell_item.birth_point = cell.birth_point;
                 cell_item.collection_point = cell.collection_point;
                 cell_item.teleporter = cell.teleporter;
+                cell_item.right_wall = cell.right_wall;
+                cell_item.bottom_wall = cell.bottom_wall;
                 cell_item.drop_point = cell.drop_point;
                 cell_item.BeltTranslatePos = cell.BeltTranslatePos;
                 pbconfig.chess_board.cells.Add(cell_item);
@@ -568,6 +570,8 @@ namespace MatchGame.MatchEditor
             {
                 level_cells[i].Clear();
             }
+
+            level_cells.Clear();
         }
     }
 
