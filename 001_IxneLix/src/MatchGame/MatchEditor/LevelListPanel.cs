@@ -276,10 +276,11 @@ namespace MatchGame.MatchEditor
                     {
                         PBLevelDescription des = MonoBehaviourSingle<LevelManager>.GetInstance().GetLevelDescription(_SelectFolderKey, levelIds[i]);
                         string[] ns = Regex.Split(des.Title, "-", RegexOptions.IgnoreCase);
-                        if (ns.Length > 0)
+                        uint listId;
+                        if (ns.Length > 0 && uint.TryParse(ns[0], out listId))
                         {
                             PBLevelDetail li = new PBLevelDetail();
-                            li.list_id = uint.Parse(ns[0]);
+                            li.list_id = listId;
                             li.LevelId = string.Format("level{0}", t_index + li.list_id);
                             tmpList.levels.Add(li);
                         }
@@ -334,10 +335,11 @@ namespace MatchGame.MatchEditor
             {
                 PBLevelDescription des = MonoBehaviourSingle<LevelManager>.GetInstance().GetLevelDescription(_SelectFolderKey, p_levelId);
                 string[] ns = Regex.Split(des.Title, "-", RegexOptions.IgnoreCase);
-                if (ns.Length > 0)
+                int levelNum;
+                if (ns.Length > 0 && int.TryParse(ns[0], out levelNum))
                 {
                     PBLevelSetting setting = MonoBehaviourSingle<LevelManager>.GetInstance().GetCurrentLevelSetting(des, _SelectFolderKey);
-                    FileUtility.SaveToXmlFile(setting, path + "/" + string.Format("level{0}", p_star_index + int.Parse(ns[0])) + ".xml");
+                    FileUtility.SaveToXmlFile(setting, path + "/" + string.Format("level{0}", p_star_index + levelNum) + ".xml");
                 }
                 index++;
             }
