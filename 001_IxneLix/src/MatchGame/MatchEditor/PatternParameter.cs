@@ -59,6 +59,7 @@ namespace MatchGame.MatchEditor
         void OnDestroy()
         {
             SingletonBase<EditorBrithPointMgr>.GetInstance().OnRemoveChip -= OnRemoveChip;
+            SingletonBase<EditorBrithPointMgr>.GetInstance().OnWeightChaege -= ChanegeWeight;
         }
 
         public void Init()
