@@ -67,6 +67,7 @@ namespace MatchGame.MatchEditor
 
 
             weight_comp.font = text_font;
+            weight_comp.text = wight.ToString();
             weight_comp.fontSize = 20;
             weight_comp.alignment = TextAnchor.LowerCenter;
             weight_comp.transform.position = Vector3.zero;
