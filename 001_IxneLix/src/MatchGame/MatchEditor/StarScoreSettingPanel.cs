@@ -62,7 +62,10 @@ namespace MatchGame.MatchEditor
                 mat = 2;
             }
 
-            score = System.Convert.ToInt32(input.text);
+            if (!int.TryParse(input.text, out score))
+            {
+                return;
+            }
             SetScoreData(mat,score);
         }
 
@@ -76,6 +79,11 @@ namespace MatchGame.MatchEditor
                 return;
             }
 
+
+            if (score < 0)
+            {
+                return;
+            }
 
             EditorLevelDataMgr.GetInstance().CurrentLevel.level_goal.star_scores[index] = (uint)score;
         }
