@@ -100,6 +100,7 @@ namespace MatchGame.MatchEditor
                 Destroy(act.Value.gameObject);
             }
             _target_btn.Clear();
+            add_btn.gameObject.SetActive(true);
             List<PBCollection> collect =  SingletonBase<EditorLevelDataMgr>.GetInstance().CurrentLevel.level_goal.collections;
             if (collect != null)
             {
