@@ -84,6 +84,12 @@ namespace MatchGame.MatchEditor
         #region on value change
         private void OnKiteFlyInputEnd(string value, E_InputPos pos)
         {
+            int parsed;
+            if (!int.TryParse(value, out parsed))
+            {
+                RefDisplay();
+                return;
+            }
             switch (pos)
             {
                 case E_InputPos.e_start_x:
