@@ -204,8 +204,8 @@ namespace MatchGame.MatchEditor
         {
             step_index.text = value;
 
-            uint index = System.Convert.ToUInt32(value);
-            if (index >= 0)
+            uint index;
+            if (uint.TryParse(value, out index))
             {
                 data.index = index;
             }
@@ -217,7 +217,11 @@ namespace MatchGame.MatchEditor
         private void OnMoveInput(string value)
         {
             move.text = value;
-            data.move = System.Convert.ToUInt32(value);
+            uint move_value;
+            if (uint.TryParse(value, out move_value))
+            {
+                data.move = move_value;
+            }
         }
 
         private void OnFinishTypeChange(int index)
@@ -405,6 +409,10 @@ namespace MatchGame.MatchEditor
                 {
                     data.kiteflys.Add(item.data);
                 }
+            }
+            else
+            {
+                data.kiteflys = null;
             }
             if (m_Tutorial_cells != null && m_Tutorial_cells.Count > 0)
             {
