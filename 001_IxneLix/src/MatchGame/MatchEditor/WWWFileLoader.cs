@@ -52,19 +52,17 @@ namespace MatchGame.MatchEditor
         {
             var www = new WWW(path);
             yield return www;
+            OnLoadComplete onLoad;
+            _loaderDic.TryGetValue(path, out onLoad);
+            _loaderDic.Remove(path);
             if (!string.IsNullOrEmpty(www.error))
             {
                 Debug.LogError(path + "load Error: " + www.error);
             }
-            else
+            if (onLoad != null)
             {
-                OnLoadComplete onLoad;
-                if (_loaderDic.TryGetValue(path, out onLoad))
-                {
-                    onLoad(www);
-                }
+                onLoad(www);
             }
-            _loaderDic.Remove(path);
         }
     }
 }
