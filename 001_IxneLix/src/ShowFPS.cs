@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ShowFPS : MonoBehaviour
 {
-    public Color textColor;
+    public Color textColor = new Color(0f, 0f, 1f, 1f);
 
     float deltaTime = 0.0f;
 
@@ -20,7 +20,7 @@ public class ShowFPS : MonoBehaviour
         Rect rect = new Rect(0, 0, w, h * 2 / 100);
         style.alignment = TextAnchor.UpperLeft;
         style.fontSize = 30;
-        style.normal.textColor = new Color(0f, 0f, 1f, 1f);
+        style.normal.textColor = textColor;
         float msec = deltaTime * 1000.0f;
         float fps = 1.0f / deltaTime;
         string text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
