@@ -14,6 +14,11 @@ namespace SimpleCheat
 
         public void SetLevel(string[] args)
         {
+            if (args.Length == 0)
+            {
+                Debug.LogWarning("SetLevel: missing level name argument");
+                return;
+            }
             var name = args[0];
             var levelData = AppFacade.Instance.gameConfigManager.GetXmlByName<IxneLix.Common.Config.PBLevelSetting>(name);
             SingletonBase<GlobalProfileData>.GetInstance().SetLevelData(levelData);
