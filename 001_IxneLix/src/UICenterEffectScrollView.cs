@@ -223,9 +223,9 @@ public class UICenterEffectScrollView : MonoBehaviour, IEndDragHandler, IDragHan
             //偏移
             var deltaPos = Mathf.Abs(_content.localPosition.x + _rectList[i].localPosition.x - _centerPos);
             //间距
-            var leftIndex = i - 1 >= 0 ? i - 1 : i + 1;
+            var leftIndex = i - 1 >= 0 ? i - 1 : Mathf.Min(i + 1, _rectList.Count - 1);
             var intervalDistance = Mathf.Abs(_rectList[leftIndex].localPosition.x - _rectList[i].localPosition.x);
-            var targetRate = deltaPos / intervalDistance;
+            var targetRate = intervalDistance > 0 ? deltaPos / intervalDistance : 0;
             _effectItems[i].OnChange(targetRate > 1 ? 1 * ScaleRate : targetRate * ScaleRate);
         }
     }
