@@ -37,6 +37,18 @@ public class UICenterEffectItem : MonoBehaviour, IEffectItemInterface
         }
     }
 
+    private void OnDestroy()
+    {
+        if (_imageMaterial != null)
+        {
+            Destroy(_imageMaterial);
+        }
+        if (_textMaterial != null)
+        {
+            Destroy(_textMaterial);
+        }
+    }
+
     public void OnChange(float value)
     {
         if (value != _preValue && _imageMaterial != null)
