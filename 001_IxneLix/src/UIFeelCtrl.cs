@@ -48,7 +48,7 @@ public class UIFeelCtrl : MonoBehaviour
         int exp = PlayerData.GetInstance().GetFavorability(mapID);
         m_CurExp = exp;
         m_Upgraded = exp == 0;
-        if (exp == 0 && m_Lv != 0)
+        if (exp == 0 && m_Lv == 0)
             return;
 
 
