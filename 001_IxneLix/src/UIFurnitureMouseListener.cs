@@ -24,7 +24,7 @@ public class UIFurnitureMouseListener : MonoBehaviour {
         {
             if (!IsCameraMoving)
             {
-                if (!UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
+                if (!UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1))
                 {
                     if (!UIManager.Instance.IsUIOpen(EUIIDs.UIHomeDesign))
                     {

@@ -206,7 +206,7 @@ namespace IxneLix.UI{
         // 作为该问题的临时解决方法
         public static Vector3 GetTouchPosition(Component com, float value)
         {
-            Vector3 pos = Input.GetTouch(0).position;
+            Vector3 pos = Input.touchCount > 0 ? (Vector3)Input.GetTouch(0).position : Input.mousePosition;
             pos.x -= Screen.width / 2;
             pos.y -= Screen.height / 2;
             if (pos.y + value > Screen.height / 2)
@@ -563,7 +563,7 @@ namespace IxneLix.UI{
 
         public static bool ClickNextUI(Button button, object[] uiNames)
         {
-            Vector2 pos = Input.GetTouch(0).position;
+            Vector2 pos = Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
             PointerEventData eventData = new PointerEventData(EventSystem.current);
             eventData.position = new Vector2(pos.x, pos.y);
             List<RaycastResult> results = new List<RaycastResult>();
