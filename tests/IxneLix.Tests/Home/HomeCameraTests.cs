@@ -29,5 +29,25 @@ namespace IxneLix.Tests.Home
             ClientGame.Frames(30);
             Assert.Equal(0f, camera.eulerAngles.y, 3);
         }
+
+        // A task focus moves the camera 3 units along its range; the next swipe goes on from there.
+        [Fact]
+        public void SwipeAfterTaskFocusStartsWhereTheFocusLeftTheCamera()
+        {
+            HomeGame.Enter();
+            Transform camera = Camera.main.transform;
+            float startX = camera.position.x;
+            IxneLix.Common.Task.TaskManager.OnTaskFocus(camera.position + camera.right * 3f);
+            ClientGame.Frames(60);
+            Assert.Equal(3f, camera.position.x - startX, 3);
+
+            PlayerLoop.Touch(0, TouchPhase.Began, 800, 1700);
+            ClientGame.Frames(1);
+            PlayerLoop.Touch(0, TouchPhase.Moved, 740, 1700);
+            ClientGame.Frames(2);
+            PlayerLoop.Touch(0, TouchPhase.Ended, 740, 1700);
+            ClientGame.Frames(1);
+            Assert.InRange(camera.position.x - startX, 3.1f, 4f);
+        }
     }
 }
