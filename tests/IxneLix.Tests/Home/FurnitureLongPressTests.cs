@@ -45,5 +45,32 @@ namespace IxneLix.Tests.Home
             record.Save();
             HomeGame.Restart(saved);
         }
+
+        // The main panel leaves its normal state while a finger holds the placed bench and the finger is lifted
+        // there: the press ends with it and no choice opens.
+        [Fact]
+        public void PressReleasedOutsideTheNormalStateOpensNoChoice()
+        {
+            HomeGame.Enter();
+            string saved = File.ReadAllText(HomeGame.ProfileFile);
+            HomeGame.FinishTheGarden();
+            PlayerDataResLoader record = DynamicResMgr.GetInstance().PlayerDataResLoader;
+            record.Init();
+            HomeGame.Enter();
+
+            Vector3 bench = Camera.main.WorldToScreenPoint(GameObject.Find("Furniture_202").transform.position);
+            PlayerLoop.Touch(0, TouchPhase.Began, bench.x, bench.y);
+            ClientGame.Frames(3);
+            UIMainCtrl.SetMainCtrlState(1);
+            PlayerLoop.Touch(0, TouchPhase.Ended, bench.x, bench.y);
+            ClientGame.Frames(1);
+            UIMainCtrl.SetMainCtrlState(0);
+            ClientGame.Frames(30);
+            Assert.False(UIManager.Instance.IsUIOpen("UIDecorationPanel"));
+
+            record.RemoveTaskRecord(104000002);
+            record.Save();
+            HomeGame.Restart(saved);
+        }
     }
 }
