@@ -51,5 +51,27 @@ namespace IxneLix.Tests.Home
             AurorNodeMgr.GetInstance().Clear();
             HomeGame.Restart(saved);
         }
+
+        // With its caster (Iris, actor 2) not in the home, the card still finishes its task: the group closes and
+        // the next group runs.
+        [Fact]
+        public void CardFinishesTheTaskWithoutItsCaster()
+        {
+            HomeGame.Enter();
+            string saved = File.ReadAllText(HomeGame.ProfileFile);
+            CharacterMgr.GetInstance().Remove(2);
+            PlayerData.GetInstance().SetMp(3, PlayerData.Cheat);
+            HomeGame.Click("UIMain/Tasks");
+            ClientGame.Frames(20);
+            HomeGame.Click(Card + "btn_green/btn_task");
+            ClientGame.Frames(90);
+
+            Assert.Equal(ETaskState.TS_Close, MilestoneManager.GetInstance().GetCurMileStone().GetTaskGroupInfo(103000001).task_state);
+            Assert.NotNull(AppFacade.Instance.TaskManager.FindRunningTaskGroup(103000002));
+            Assert.False(TaskManager.IsMagicCastRuning());
+
+            AurorNodeMgr.GetInstance().Clear();
+            HomeGame.Restart(saved);
+        }
     }
 }
