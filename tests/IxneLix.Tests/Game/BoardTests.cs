@@ -123,6 +123,26 @@ namespace IxneLix.Tests.Game
             Swap(1, 1, 1, 1);
             Assert.Equal(17u, LevelController.Inst.Level.LevelGoal.GetNeedNum(Red));
         }
+
+        // Goals: one row rocket and two bonuses of any kind. The second rocket tapped counts for the bonus goal.
+        [Fact]
+        public void RocketPastItsOwnGoalCountsForTheBonusGoal()
+        {
+            var level = MakeLevel(new[]
+            {
+                "cdec",
+                "aHab",
+                "cdea",
+                "bHcd",
+            }, 10, HRocket, 1, new[] { Purple, Orange });
+            level.level_goal.collections.Add(new PBCollection { chip_id = Match3Config.GoalBonusChipId, number = 2 });
+            Start(level);
+            RunUntilWait();
+            Swap(1, 2, 1, 2);
+            Swap(1, 0, 1, 0);
+            Assert.Equal(0u, LevelController.Inst.Level.LevelGoal.GetNeedNum(HRocket));
+            Assert.Equal(1u, LevelController.Inst.Level.LevelGoal.GetNeedNum(Match3Config.GoalBonusChipId));
+        }
     }
 
     [Collection("Engine")]
