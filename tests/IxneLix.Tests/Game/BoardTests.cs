@@ -209,5 +209,21 @@ namespace IxneLix.Tests.Game
             Assert.True(Board.CheckHasSwapMatch());
             Assert.Equal(10u, LevelController.Inst.Level.LevelGoal.LeftSteps);
         }
+
+        // A level with a single spare seed plays on that seed.
+        [Fact]
+        public void SingleSpareSeedIsUsed()
+        {
+            var level = MakeLevel(new[]
+            {
+                "abcd",
+                "cdab",
+                "abca",
+            }, 10, Red, 3, new[] { Purple, Orange });
+            level.seed_info = new PBSeedInfo { seed_num = 1 };
+            level.seed_info.alternative_seed.Add(new PBSeed { seed = 4242 });
+            Start(level);
+            Assert.Equal(4242u, LevelController.Inst.Random.Seed);
+        }
     }
 }
