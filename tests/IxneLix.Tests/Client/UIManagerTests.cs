@@ -42,6 +42,23 @@ namespace IxneLix.Tests.Client
             Assert.False(ui.IsUIOpen(TipId));
         }
 
+        // A screen mask shown again while the first one fades out stays up for its own fade, not the first one's.
+        [Fact]
+        public void ScreenMaskShownAgainKeepsItsOwnFade()
+        {
+            ClientGame.Start();
+            int shown = 0;
+            ScreenMaskUI.Show(Color.black, 0.1f, 0.5f, () => shown++);
+            ClientGame.Frames(6);
+            Assert.Equal(1, shown);
+            ScreenMaskUI.Show(Color.black, 0.1f, 1.5f, () => shown++);
+            ClientGame.Frames(30);
+            Assert.Equal(2, shown);
+            Assert.True(UIManager.Instance.IsUIOpen("ScreenMaskUI"));
+            ClientGame.Frames(30);
+            Assert.False(UIManager.Instance.IsUIOpen("ScreenMaskUI"));
+        }
+
         // An id missing from ui_info cannot be opened; an unknown name is logged and opens nothing.
         [Fact]
         public void UnknownPanelIdIsRefused()
