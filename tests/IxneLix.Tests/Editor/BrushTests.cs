@@ -96,6 +96,17 @@ namespace IxneLix.Tests.Editor
             Assert.Equal(1, SingletonBase<EditorLevelDataMgr>.GetInstance().GetGnomesGroupCount());
         }
 
+        // Gnomes: a drag that jumps two cells diagonally breaks the path, so the gnome pieces are taken away.
+        [Fact]
+        public void GnomesDragJumpingDiagonallyIsTakenAway()
+        {
+            EditorSession.Start();
+            EditorSession.Click("Gnomes");
+            Drag(At(0, 0), At(2, 2));
+
+            Assert.False(Has(2, 2, EChipType.CT_Gnomes));
+        }
+
         // Path group (fox path): a drag over four cells lays the path in order, with the fox (chip 73) at its head
         // and the end piece (chip 76) at its end; a path shorter than four cells is taken away again.
         [Fact]
