@@ -137,6 +137,24 @@ namespace IxneLix.Tests.Editor
             Assert.True(SingletonBase<EditorLevelDataMgr>.GetInstance().CheckAppleCollect() > 0);
         }
 
+        // Case 2x2: with two cases painted, erasing one (right press) leaves the other's apples as the editor's count.
+        [Fact]
+        public void CaseErasedLeavesTheOthersApples()
+        {
+            EditorSession.Start();
+            EditorSession.Click("Case2x2");
+            EditorSession.Press(At(0, 0));
+            int one = SingletonBase<EditorLevelDataMgr>.GetInstance().m_Collect_Apples;
+            EditorSession.Press(At(3, 0));
+            PlayerLoop.Mouse(1, true, At(3, 0).x, At(3, 0).y);
+            EditorSession.Frames(1);
+            PlayerLoop.Mouse(1, false, At(3, 0).x, At(3, 0).y);
+            EditorSession.Frames(2);
+
+            Assert.False(Has(3, 0, EChipType.CT_Case2x2));
+            Assert.Equal(one, SingletonBase<EditorLevelDataMgr>.GetInstance().m_Collect_Apples);
+        }
+
         // Letters: pick the 2 x 3 letter in the multi-grid strip, then a press places it over six cells and makes it
         // a goal.
         [Fact]
