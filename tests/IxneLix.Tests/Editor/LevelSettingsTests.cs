@@ -44,6 +44,23 @@ namespace IxneLix.Tests.Editor
             Assert.Equal(0u, level.level_goal.limit_steps);
         }
 
+        // A level file that does not parse leaves the open level in place.
+        [Fact]
+        public void BrokenLevelFileLeavesTheOpenLevel()
+        {
+            EditorSession.Start();
+            LevelData level = SingletonBase<EditorLevelDataMgr>.GetInstance().CurrentLevel;
+            int cells = level.level_chessboard.level_cells.Count;
+            string broken = Path.Combine(EditorSession.LevelFolder, "broken.xml");
+            File.WriteAllText(broken, "<PBLevelSetting level_id=");
+
+            SingletonBase<EditorLevelDataMgr>.GetInstance().LoadFileFromLocal(broken);
+            EditorSession.Frames(2);
+
+            Assert.Same(level, SingletonBase<EditorLevelDataMgr>.GetInstance().CurrentLevel);
+            Assert.Equal(cells, level.level_chessboard.level_cells.Count);
+        }
+
         // The seed panel (opened by the feature panel's seed button) saves its 30 seeds and the number used into
         // the level and writes the level to LocalPath/<folder key>/<level id>.xml.
         [Fact]
