@@ -164,5 +164,24 @@ namespace IxneLix.Tests.Editor
             EditorSession.Frames(2);
             Assert.False(toggle.isOn);
         }
+
+        // Walls of an opened level stay in the file it is saved to.
+        [Fact]
+        public void WallsOfAnOpenedLevelAreSavedBack()
+        {
+            EditorSession.Start();
+            string file = Path.Combine(EditorSession.LevelFolder, "walls.xml");
+            string xml = File.ReadAllText(Application.streamingAssetsPath + "/default_landscape.xml");
+            int at = xml.IndexOf("right_wall=\"false\"");
+            File.WriteAllText(file, xml.Substring(0, at) + "right_wall=\"true\"" + xml.Substring(at + "right_wall=\"false\"".Length));
+            SingletonBase<EditorLevelDataMgr>.GetInstance().LoadFileFromLocal(file);
+            EditorSession.Frames(2);
+
+            EditorSession.Click("save");
+
+            string saved = MonoBehaviourSingle<LevelManager>.instance.GetCurrentLevelPath();
+            Assert.Contains(PBUtility.LoadPbFromXmlFile<PBLevelSetting>(saved).chess_board.cells, c => c.right_wall);
+        }
+
     }
 }
