@@ -183,5 +183,24 @@ namespace IxneLix.Tests.Editor
             Assert.Contains(PBUtility.LoadPbFromXmlFile<PBLevelSetting>(saved).chess_board.cells, c => c.right_wall);
         }
 
+        // A level with three targets hides the target panel's add button; a level with none, loaded next, shows it.
+        [Fact]
+        public void AddTargetButtonShowsAgainForALevelWithNoTargets()
+        {
+            const string Add = "Canvas_Editor/Canvas0/EditorMainPanel/TargetPanel/Scroll_View/Viewport/root/add_btn";
+            EditorSession.Start();
+            string file = Path.Combine(EditorSession.LevelFolder, "targets.xml");
+            string xml = File.ReadAllText(Application.streamingAssetsPath + "/default_landscape.xml");
+            File.WriteAllText(file, xml.Replace("</level_goal>", "<collections chip_id=\"1\" number=\"4\" />"
+                + "<collections chip_id=\"2\" number=\"4\" /><collections chip_id=\"3\" number=\"4\" /></level_goal>"));
+            SingletonBase<EditorLevelDataMgr>.GetInstance().LoadFileFromLocal(file);
+            EditorSession.Frames(2);
+            Assert.Null(GameObject.Find(Add));
+
+            SingletonBase<EditorLevelDataMgr>.GetInstance().LoadFileFromLocal(EditorSession.LevelFolder + "/test_1.xml");
+            EditorSession.Frames(2);
+
+            Assert.NotNull(GameObject.Find(Add));
+        }
     }
 }
