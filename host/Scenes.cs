@@ -1,5 +1,5 @@
 // The scene builders: one per scene that a job opens, each creating only the root objects the code finds by name
-// plus the scene's start component. The issues whose jobs open a scene add its builder here.
+// plus the scene's start component.
 using System.Collections.Generic;
 using UnityEngine;
 
