@@ -32,7 +32,7 @@ namespace IxneLix.Tests.Level
             {
                 ClientEventHelper.UnRegisterEvent(GameEventID.E_Game_LevelUseBooster, onUse);
             }
-            Assert.Equal(new List<int> { (int)BoostersType.Booster_3, (int)BoostersType.Booster_5, (int)BoostersType.Booster_4 }, used);
+            Assert.Equal(new List<int> { BoostersType.Booster_3, BoostersType.Booster_5, BoostersType.Booster_4 }, used);
             Assert.Equal(GameStateMachine.eStateType.Wait, LevelGame.State);
         }
     }
