@@ -96,6 +96,17 @@ namespace IxneLix.Tests.Editor
             Assert.Equal(1, SingletonBase<EditorLevelDataMgr>.GetInstance().GetGnomesGroupCount());
         }
 
+        // Gnomes: a drag that jumps two cells diagonally breaks the path, so the gnome pieces are taken away.
+        [Fact]
+        public void GnomesDragJumpingDiagonallyIsTakenAway()
+        {
+            EditorSession.Start();
+            EditorSession.Click("Gnomes");
+            Drag(At(0, 0), At(2, 2));
+
+            Assert.False(Has(2, 2, EChipType.CT_Gnomes));
+        }
+
         // Path group (fox path): a drag over four cells lays the path in order, with the fox (chip 73) at its head
         // and the end piece (chip 76) at its end; a path shorter than four cells is taken away again.
         [Fact]
@@ -124,6 +135,24 @@ namespace IxneLix.Tests.Editor
             Assert.True(Has(0, 0, EChipType.CT_Case2x2));
             Assert.Same(EditorSession.CellAt(0, 0), EditorSession.CellAt(1, 1).mastercell);
             Assert.True(SingletonBase<EditorLevelDataMgr>.GetInstance().CheckAppleCollect() > 0);
+        }
+
+        // Case 2x2: with two cases painted, erasing one (right press) leaves the other's apples as the editor's count.
+        [Fact]
+        public void CaseErasedLeavesTheOthersApples()
+        {
+            EditorSession.Start();
+            EditorSession.Click("Case2x2");
+            EditorSession.Press(At(0, 0));
+            int one = SingletonBase<EditorLevelDataMgr>.GetInstance().m_Collect_Apples;
+            EditorSession.Press(At(3, 0));
+            PlayerLoop.Mouse(1, true, At(3, 0).x, At(3, 0).y);
+            EditorSession.Frames(1);
+            PlayerLoop.Mouse(1, false, At(3, 0).x, At(3, 0).y);
+            EditorSession.Frames(2);
+
+            Assert.False(Has(3, 0, EChipType.CT_Case2x2));
+            Assert.Equal(one, SingletonBase<EditorLevelDataMgr>.GetInstance().m_Collect_Apples);
         }
 
         // Letters: pick the 2 x 3 letter in the multi-grid strip, then a press places it over six cells and makes it

@@ -44,6 +44,23 @@ namespace IxneLix.Tests.Editor
             Assert.Equal(0u, level.level_goal.limit_steps);
         }
 
+        // A level file that does not parse leaves the open level in place.
+        [Fact]
+        public void BrokenLevelFileLeavesTheOpenLevel()
+        {
+            EditorSession.Start();
+            LevelData level = SingletonBase<EditorLevelDataMgr>.GetInstance().CurrentLevel;
+            int cells = level.level_chessboard.level_cells.Count;
+            string broken = Path.Combine(EditorSession.LevelFolder, "broken.xml");
+            File.WriteAllText(broken, "<PBLevelSetting level_id=");
+
+            SingletonBase<EditorLevelDataMgr>.GetInstance().LoadFileFromLocal(broken);
+            EditorSession.Frames(2);
+
+            Assert.Same(level, SingletonBase<EditorLevelDataMgr>.GetInstance().CurrentLevel);
+            Assert.Equal(cells, level.level_chessboard.level_cells.Count);
+        }
+
         // The seed panel (opened by the feature panel's seed button) saves its 30 seeds and the number used into
         // the level and writes the level to LocalPath/<folder key>/<level id>.xml.
         [Fact]
@@ -146,6 +163,44 @@ namespace IxneLix.Tests.Editor
             SingletonBase<EditorLevelDataMgr>.GetInstance().LoadFileFromLocal(saved);
             EditorSession.Frames(2);
             Assert.False(toggle.isOn);
+        }
+
+        // Walls of an opened level stay in the file it is saved to.
+        [Fact]
+        public void WallsOfAnOpenedLevelAreSavedBack()
+        {
+            EditorSession.Start();
+            string file = Path.Combine(EditorSession.LevelFolder, "walls.xml");
+            string xml = File.ReadAllText(Application.streamingAssetsPath + "/default_landscape.xml");
+            int at = xml.IndexOf("right_wall=\"false\"");
+            File.WriteAllText(file, xml.Substring(0, at) + "right_wall=\"true\"" + xml.Substring(at + "right_wall=\"false\"".Length));
+            SingletonBase<EditorLevelDataMgr>.GetInstance().LoadFileFromLocal(file);
+            EditorSession.Frames(2);
+
+            EditorSession.Click("save");
+
+            string saved = MonoBehaviourSingle<LevelManager>.instance.GetCurrentLevelPath();
+            Assert.Contains(PBUtility.LoadPbFromXmlFile<PBLevelSetting>(saved).chess_board.cells, c => c.right_wall);
+        }
+
+        // A level with three targets hides the target panel's add button; a level with none, loaded next, shows it.
+        [Fact]
+        public void AddTargetButtonShowsAgainForALevelWithNoTargets()
+        {
+            const string Add = "Canvas_Editor/Canvas0/EditorMainPanel/TargetPanel/Scroll_View/Viewport/root/add_btn";
+            EditorSession.Start();
+            string file = Path.Combine(EditorSession.LevelFolder, "targets.xml");
+            string xml = File.ReadAllText(Application.streamingAssetsPath + "/default_landscape.xml");
+            File.WriteAllText(file, xml.Replace("</level_goal>", "<collections chip_id=\"1\" number=\"4\" />"
+                + "<collections chip_id=\"2\" number=\"4\" /><collections chip_id=\"3\" number=\"4\" /></level_goal>"));
+            SingletonBase<EditorLevelDataMgr>.GetInstance().LoadFileFromLocal(file);
+            EditorSession.Frames(2);
+            Assert.Null(GameObject.Find(Add));
+
+            SingletonBase<EditorLevelDataMgr>.GetInstance().LoadFileFromLocal(EditorSession.LevelFolder + "/test_1.xml");
+            EditorSession.Frames(2);
+
+            Assert.NotNull(GameObject.Find(Add));
         }
     }
 }

@@ -123,6 +123,26 @@ namespace IxneLix.Tests.Game
             Swap(1, 1, 1, 1);
             Assert.Equal(17u, LevelController.Inst.Level.LevelGoal.GetNeedNum(Red));
         }
+
+        // Goals: one row rocket and two bonuses of any kind. The second rocket tapped counts for the bonus goal.
+        [Fact]
+        public void RocketPastItsOwnGoalCountsForTheBonusGoal()
+        {
+            var level = MakeLevel(new[]
+            {
+                "cdec",
+                "aHab",
+                "cdea",
+                "bHcd",
+            }, 10, HRocket, 1, new[] { Purple, Orange });
+            level.level_goal.collections.Add(new PBCollection { chip_id = Match3Config.GoalBonusChipId, number = 2 });
+            Start(level);
+            RunUntilWait();
+            Swap(1, 2, 1, 2);
+            Swap(1, 0, 1, 0);
+            Assert.Equal(0u, LevelController.Inst.Level.LevelGoal.GetNeedNum(HRocket));
+            Assert.Equal(1u, LevelController.Inst.Level.LevelGoal.GetNeedNum(Match3Config.GoalBonusChipId));
+        }
     }
 
     [Collection("Engine")]
@@ -188,6 +208,22 @@ namespace IxneLix.Tests.Game
             RunUntilWait();
             Assert.True(Board.CheckHasSwapMatch());
             Assert.Equal(10u, LevelController.Inst.Level.LevelGoal.LeftSteps);
+        }
+
+        // A level with a single spare seed plays on that seed.
+        [Fact]
+        public void SingleSpareSeedIsUsed()
+        {
+            var level = MakeLevel(new[]
+            {
+                "abcd",
+                "cdab",
+                "abca",
+            }, 10, Red, 3, new[] { Purple, Orange });
+            level.seed_info = new PBSeedInfo { seed_num = 1 };
+            level.seed_info.alternative_seed.Add(new PBSeed { seed = 4242 });
+            Start(level);
+            Assert.Equal(4242u, LevelController.Inst.Random.Seed);
         }
     }
 }

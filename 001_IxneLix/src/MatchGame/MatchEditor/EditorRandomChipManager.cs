@@ -116,7 +116,16 @@ namespace MatchGame.MatchEditor
 
         public void DeleteRandomChip(int index)
         {
-            m_selectgroup.Remove(m_selectgroup[index]);
+            PBBirthPattern removed = m_selectgroup[index];
+            m_selectgroup.Remove(removed);
+            if (current_selectgroup == removed)
+            {
+                current_selectgroup = null;
+            }
+            if (index < _select_index)
+            {
+                _select_index--;
+            }
             OnDeleteRandomChip(index, _currentBrushType);
         }
 
@@ -145,7 +154,7 @@ namespace MatchGame.MatchEditor
             if (null == current_selectgroup)
                 return;
 
-            for (int i = 0; i < current_selectgroup.chips.Count; i++)
+            for (int i = current_selectgroup.chips.Count - 1; i >= 0; i--)
             {
                 if (current_selectgroup.chips[i].chip_id == chip_id)
                     current_selectgroup.chips.Remove(current_selectgroup.chips[i]);

@@ -123,12 +123,11 @@ namespace IxneLix.Common.Game.Display
                         }
                         else
                         {
-                            Touch touch = Input.touches[0];
-                            Ray ray = Camera.ScreenPointToRay(touch.position);
+                            Ray ray = Camera.ScreenPointToRay(pos);
                             RaycastHit hitInfo;
                             if (Physics.Raycast(ray, out hitInfo))
                             {
-                                if (hitInfo.collider != null)
+                                if (hitInfo.collider != null && hitInfo.collider.transform.parent != null)
                                 {
                                     DisplayCell cellCompoent = hitInfo.collider.transform.parent.GetComponent<DisplayCell>();
                                     if (cellCompoent != null)
@@ -164,7 +163,7 @@ namespace IxneLix.Common.Game.Display
                         _fingerId = touch.fingerId;
                         _lastTouchPos = touch.position;
                         
-                        DisplayCell cellCompoent = hitInfo.collider.transform.parent.GetComponent<DisplayCell>();
+                        DisplayCell cellCompoent = hitInfo.collider.transform.parent != null ? hitInfo.collider.transform.parent.GetComponent<DisplayCell>() : null;
                         if (cellCompoent != null)
                         {
                             GameSingletonBase<LevelController>.Inst.Level.ChessBoard.SetSelectedPos(cellCompoent.Pos);
