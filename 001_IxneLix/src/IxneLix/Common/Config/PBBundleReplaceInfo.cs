@@ -27,7 +27,7 @@ namespace IxneLix.Common.Config
         }
         private string _right_hash;
 
-        [ProtoMember(2)]
+        [ProtoMember(4)]
         [XmlAttributeAttribute("right_hash")]
         public string right_hash
         {
