@@ -401,6 +401,10 @@ namespace IxneLix.UI
                 MonoBehaviourSingle<ParticleManager>.GetInstance().AddCache(_CircleEffect);
                 _CircleEffect = null;
             }
+            if (!IsInCircle())
+            {
+                _ActionIconTransform.anchoredPosition = Vector3.zero;
+            }
             this.SetGestureActive(true);
         }
 
