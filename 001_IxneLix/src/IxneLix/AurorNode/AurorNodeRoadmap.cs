@@ -260,10 +260,11 @@ namespace IxneLix.AurorNode
                 foreach (var pair in _aurorNodes)
                     pair.Value.OnResume();
 
-                for (int i = 0; i < _pauseNodePorts.Count; i++)
-                    OnNodeDone(_pauseNodePorts[i]);
-
+                var ports = new List<NodePort>(_pauseNodePorts);
                 _pauseNodePorts.Clear();
+
+                for (int i = 0; i < ports.Count; i++)
+                    OnNodeDone(ports[i]);
             }
         }
 
