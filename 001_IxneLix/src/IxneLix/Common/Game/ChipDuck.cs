@@ -65,11 +65,11 @@ namespace IxneLix.Common.Game
             return base.Setup();
         }
 
-        protected override void OnDamage(ICellDestroyParam param, ICell fromCell = null)
+        protected override int OnDamage(ICellDestroyParam param, ICell fromCell = null)
         {
             if (_IsReached)
             {
-                base.OnDamage(param, fromCell);
+                return base.OnDamage(param, fromCell);
             }
             else if (!IsEndThisCamera())
             {
@@ -79,6 +79,8 @@ namespace IxneLix.Common.Game
                     OnDuckDamage();
                 }
             }
+
+            return 0;
         }
 
         private bool IsEndThisCamera()

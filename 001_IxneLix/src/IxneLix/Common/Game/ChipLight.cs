@@ -117,11 +117,11 @@ namespace IxneLix.Common.Game
             }
         }
 
-        protected override void OnDamage(ICellDestroyParam param, ICell fromCell = null)
+        protected override int OnDamage(ICellDestroyParam param, ICell fromCell = null)
         {
             if (AllLighten)
             {
-                base.OnDamage(param, fromCell);
+                return base.OnDamage(param, fromCell);
             }
             else if (!IsLighten)
             {
@@ -138,6 +138,8 @@ namespace IxneLix.Common.Game
                     DestroyAll();
                 }
             }
+
+            return 0;
         }
 
         public int Compare(ChipLight x, ChipLight y)
