@@ -280,7 +280,7 @@ namespace MatchGame.MatchEditor
             }
             else if (item.brithpoint_indx > index)
             {
-                item.SetLevel(item.brithpoint_indx - 1, false);
+                item.SetIndex(item.brithpoint_indx - 1);
             }
         }
 
