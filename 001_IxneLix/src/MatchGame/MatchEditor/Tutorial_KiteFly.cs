@@ -76,7 +76,7 @@ namespace MatchGame.MatchEditor
         #region onclick
         private void OnRemoveClick()
         {
-            object[] objs = new object[] { m_index };
+            object[] objs = new object[] { m_index, data };
             MonoBehaviourSingle<ClientEventManager>.GetInstance().PushEvent((int)EClientEvent.eCE_Editor_Tutorial_RemoveKiteFlyElement, true, 0.0f, objs);
         }
         #endregion

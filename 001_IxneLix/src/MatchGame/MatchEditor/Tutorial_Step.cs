@@ -353,19 +353,20 @@ namespace MatchGame.MatchEditor
         public void OnDeleteKiteFly(ClientEvent eve)
         {
             int current_index = eve.GetParameter<int>(0);
+            PBTutorialKiteFly kite = eve.GetParameter<PBTutorialKiteFly>(1);
 
-            if (m_Tutorial_kiteflys != null && m_Tutorial_kiteflys.Count > current_index)
+            if (m_Tutorial_kiteflys != null && m_Tutorial_kiteflys.Count > current_index && m_Tutorial_kiteflys[current_index].data == kite)
             {
                 m_Tutorial_kiteflys[current_index].Clear();
                 m_Tutorial_kiteflys.RemoveAt(current_index);
-            }
 
-            //刷新
-            foreach (var item in m_Tutorial_kiteflys)
-            {
-                if (item.m_index > current_index)
+                //刷新
+                foreach (var item in m_Tutorial_kiteflys)
                 {
-                    item.SetIndex(item.m_index - 1);
+                    if (item.m_index > current_index)
+                    {
+                        item.SetIndex(item.m_index - 1);
+                    }
                 }
             }
         }
