@@ -507,7 +507,7 @@ namespace IxneLix.Common.Game
 							{
 								for (var k = 0; k < chips.Count; k++)
 								{
-									_chipMaxDropLimit.Add(chips[k].chip_id, birthPattern.max_drop);
+									_chipMaxDropLimit[chips[k].chip_id] = birthPattern.max_drop;
 								}
 							}
 							// 存在数量记录
@@ -515,7 +515,7 @@ namespace IxneLix.Common.Game
 							{
 								for (var k = 0; k < chips.Count; k++)
 								{
-									_chipExistLimit.Add(chips[k].chip_id, birthPattern.link);
+									_chipExistLimit[chips[k].chip_id] = birthPattern.link;
 								}
 							}
 						}
