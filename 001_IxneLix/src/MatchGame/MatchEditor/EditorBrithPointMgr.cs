@@ -5,7 +5,8 @@
  * current level's data, so later creates, deletes and chip edits change the level directly. The
  * m_selectgroup and _select_index properties send every read and write to the slot of the current
  * brush type. Chip edits act on the group last chosen through SelectWeightPoint or
- * SetSelectedIndex, until that group is deleted.
+ * SetSelectedIndex, until that group is deleted; a brush change points them at the selected group
+ * of the brush's kind.
  */
 using System.Collections.Generic;
 
@@ -43,7 +44,7 @@ namespace MatchGame.MatchEditor
 
         /// <summary>
         /// The group that chip adds, removes and weight changes act on; only the two selection
-        /// methods set it, deleting it clears it, and brush changes don't.
+        /// methods and brush changes (the kind's selected group) set it, and deleting it clears it.
         /// </summary>
         private PBBirthPattern current_selectgroup = null;
 
@@ -204,6 +205,7 @@ namespace MatchGame.MatchEditor
                 // The henhouse list comes from a method on the level rather than from a field.
                 m_selectgroup = SingletonBase<EditorLevelDataMgr>.GetInstance().CurrentLevel.GetHenhouseBirthPatternList();
             }
+            current_selectgroup = m_selectgroup != null && _select_index < m_selectgroup.Count ? m_selectgroup[_select_index] : null;
         }
 
         public void CreatWeightPoint()
