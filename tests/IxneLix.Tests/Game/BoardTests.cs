@@ -191,6 +191,33 @@ namespace IxneLix.Tests.Game
             Assert.Same(first, Chip(1, 0));
             Assert.Same(last, Chip(0, 0));
         }
+
+        // The block is listed in two patterns of the level's block group, with max drops 3 and then 1: the level
+        // sets up, and the refill after the first match, which the block's weight would fill with blocks, drops one.
+        [Fact]
+        public void BlockInTwoBlockPatternsDropsUpToTheLaterMaxDrop()
+        {
+            var level = MakeLevel(new[]
+            {
+                "bcde",
+                "cdeb",
+                "aaba",
+                "debc",
+            }, 10, Red, 10, new[] { Purple, Orange });
+            var group = new PBBirthPatternGroup { birth_type = EChipType.CT_Block };
+            foreach (var maxDrop in new[] { 3, 1 })
+            {
+                var pattern = new PBBirthPattern { pattern_type = EChipType.CT_Block, max_drop = maxDrop };
+                pattern.chips.Add(new PBChipInfo { chip_id = BlockId, weight = 100 });
+                group.birth_pattern.Add(pattern);
+            }
+            level.pattern_group.Add(group);
+            Start(level);
+            RunUntilWait();
+            Swap(2, 1, 3, 1);
+            Assert.Equal(9u, LevelController.Inst.Level.LevelGoal.LeftSteps);
+            Assert.Equal(1, Board.GetChipCount(BlockId));
+        }
     }
 
     [Collection("Engine")]
