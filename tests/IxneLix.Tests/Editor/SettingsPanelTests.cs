@@ -95,6 +95,22 @@ namespace IxneLix.Tests.Editor
             Assert.Equal(40u, Level.level_weight_bp[0].chips[1].weight);
         }
 
+        // Birth-point groups: with a weighted group made (and so selected) in the open group panel, the loop birth
+        // point picked in the palette is the brush; a chip then clicked in the panel goes into no weighted group.
+        [Fact]
+        public void ChipAfterBrushChangeGoesIntoNoWeightGroup()
+        {
+            EditorSession.Start();
+            RightClick(Palette + "BirthPointWeight");
+            Transform panel = EditorSession.Find("brithpoint_weightPanel").transform;
+            EditorSession.Click(panel.Find("loop/pattern/Viewport/Content/Button").gameObject);
+
+            EditorSession.Click(Palette + "BirthPointLoop");
+            EditorSession.Click(panel.Find("loop/chips/Color_Red").gameObject);
+
+            Assert.Empty(Level.level_weight_bp[0].chips);
+        }
+
         // Random-chip groups: a right click on the init-random chip opens its group panel; a new group with the
         // green and yellow chips is the level's random pattern.
         [Fact]
