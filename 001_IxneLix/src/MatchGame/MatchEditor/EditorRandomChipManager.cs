@@ -103,6 +103,7 @@ namespace MatchGame.MatchEditor
                 _currentBrushType = newbrush.BrushType;
                 m_selectgroup = SingletonBase<EditorLevelDataMgr>.GetInstance().GetChipTypyList(_currentBrushType); 
             }
+            current_selectgroup = m_selectgroup != null && _select_index < m_selectgroup.Count ? m_selectgroup[_select_index] : null;
         }
 
         public void CreatRandomChip()
