@@ -62,6 +62,7 @@ namespace MatchGame.MatchEditor
         private void OnDestroy()
         {
             s_Inited = false;
+            SingletonBase<EditorLevelDataMgr>.GetInstance().Clear();
             MonoBehaviourSingle<IxneLix.Common.SpineManager>.GetInstance().ClearAll();
             MonoBehaviourSingle<IxneLix.Common.Resource.SpineResMgr>.GetInstance().ClearAllUseless();
         }
