@@ -97,8 +97,9 @@ namespace IxneLix.Tests.Editor
 
         // Birth-point groups: with a weighted group made (and so selected) in the open group panel, the loop birth
         // point picked in the palette is the brush; a chip then clicked in the panel goes into no weighted group.
+        // With the weighted birth point the brush again, the next chip goes into its selected group.
         [Fact]
-        public void ChipAfterBrushChangeGoesIntoNoWeightGroup()
+        public void ChipAfterBrushChangeGoesIntoTheBrushsGroup()
         {
             EditorSession.Start();
             RightClick(Palette + "BirthPointWeight");
@@ -107,8 +108,26 @@ namespace IxneLix.Tests.Editor
 
             EditorSession.Click(Palette + "BirthPointLoop");
             EditorSession.Click(panel.Find("loop/chips/Color_Red").gameObject);
-
             Assert.Empty(Level.level_weight_bp[0].chips);
+
+            EditorSession.Click(Palette + "BirthPointWeight");
+            EditorSession.Click(panel.Find("loop/chips/Color_Green").gameObject);
+            Assert.Equal(2u, Level.level_weight_bp[0].chips[0].chip_id);
+        }
+
+        // Random-chip groups: the same with an init-random group and the init-group chip as the brush.
+        [Fact]
+        public void RandomChipAfterBrushChangeGoesIntoNoRandomGroup()
+        {
+            EditorSession.Start();
+            RightClick(Palette + "InitRandom");
+            Transform panel = EditorSession.Find("random_chipPanel").transform;
+            EditorSession.Click(panel.Find("loop/pattern/Viewport/Content/Button").gameObject);
+
+            EditorSession.Click(Palette + "InitGroup");
+            EditorSession.Click(panel.Find("loop/chips/Color_Red").gameObject);
+
+            Assert.Empty(SingletonBase<EditorLevelDataMgr>.GetInstance().GetChipTypyList(EChipType.CT_InitRandom)[0].chips);
         }
 
         // Random-chip groups: a right click on the init-random chip opens its group panel; a new group with the
