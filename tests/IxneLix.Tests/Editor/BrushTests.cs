@@ -206,6 +206,41 @@ namespace IxneLix.Tests.Editor
             Assert.Equal(0u, layer.birth_pattern_id);
         }
 
+        // Random chip: with a chip of group 1 on (1,0) and one of group 0 on (0,0) (the group picked in the random-chip
+        // strip), deleting group 0 in the group panel takes its chip away and moves the other down to index 0, its
+        // label too; deleting group 0 again takes that one away.
+        [Fact]
+        public void RandomChipGroupDeletedMovesTheLaterChipDown()
+        {
+            EditorSession.Start();
+            PointerEventData right = new PointerEventData(EventSystem.current);
+            right.button = PointerEventData.InputButton.Right;
+            ExecuteEvents.ExecuteHierarchy(EditorSession.Find("InitRandom"), right, ExecuteEvents.pointerDownHandler);
+            EditorSession.Frames(2);
+            Transform panel = EditorSession.Find("random_chipPanel").transform;
+            EditorSession.Click(panel.Find("loop/pattern/Viewport/Content/Button").gameObject);
+            EditorSession.Click(panel.Find("loop/pattern/Viewport/Content/Button").gameObject);
+            EditorSession.Click(panel.Find("loop/close_btn").gameObject);
+            EditorSession.Press(At(1, 0));
+            EditorSession.Click("CT_InitRandom0");
+            EditorSession.Press(At(0, 0));
+
+            ExecuteEvents.ExecuteHierarchy(EditorSession.Find("InitRandom"), right, ExecuteEvents.pointerDownHandler);
+            EditorSession.Frames(2);
+            Transform rows = EditorSession.Find("random_chipPanel").transform.Find("loop/pattern/Viewport/Content");
+            EditorSession.Click(rows.GetChild(1).Find("delete_btn").gameObject);
+            EditorSession.Frames(1);
+
+            ContentGridPanel board = Object.FindObjectOfType<ContentGridPanel>();
+            Assert.False(board.ECells[new Pos(0, 0)].grid_chips.ContainsKey(108));
+            EditorGridChip later = board.ECells[new Pos(1, 0)].grid_chips[108];
+            Assert.Equal(0, later.brithpoint_indx);
+            Assert.Equal("0", later.transform.Find("numText").GetComponent<TextMesh>().text);
+
+            EditorSession.Click(rows.GetChild(1).Find("delete_btn").gameObject);
+            Assert.False(board.ECells[new Pos(1, 0)].grid_chips.ContainsKey(108));
+        }
+
         // Copy and paste: C + press copies a painted cell, V + press pastes its chips on another.
         [Fact]
         public void CopyAndPasteWithKeys()
