@@ -251,5 +251,29 @@ namespace IxneLix.Tests.Editor
             Assert.Equal(1, saved.cells[0].cell_x);
             Assert.Equal(0, saved.cells[0].cell_y);
         }
+
+        // Tutorial kites: two steps with a kite each; the first step's kite removed, the second keeps its own.
+        [Fact]
+        public void KiteRemovedFromOneStepLeavesTheOthers()
+        {
+            EditorSession.Start();
+            EditorSession.Click(Main + "OperationPanel/RightPanel/TutorialSet");
+            Transform panel = EditorSession.Find("Editor_Tutorial_panel").transform;
+            Transform steps = panel.Find("bg/steps_set/step_root/Viewport/Content");
+            EditorSession.Click(panel.Find("bg/steps_set/add_btn").gameObject);
+            EditorSession.Click(panel.Find("bg/steps_set/add_btn").gameObject);
+            for (int i = 0; i < 2; i++)
+            {
+                Transform kites = steps.GetChild(i).Find("step_info/kiteflys/kitefly_root");
+                EditorSession.Click(kites.Find("add_kitefly_btn").gameObject);
+                Type(kites.GetChild(0).Find("start_x/pos").GetComponent<InputField>(), (i + 1).ToString());
+            }
+
+            EditorSession.Click(steps.GetChild(0).Find("step_info/kiteflys/kitefly_root").GetChild(0).Find("del_btn").gameObject);
+            EditorSession.Click(panel.Find("bg/close_btn").gameObject);
+
+            Assert.Null(Level.tutorial.steps[0].kiteflys);
+            Assert.Equal(2, Level.tutorial.steps[1].kiteflys[0].start_x);
+        }
     }
 }
