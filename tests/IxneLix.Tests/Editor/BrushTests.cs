@@ -17,6 +17,16 @@ namespace IxneLix.Tests.Editor
             return EditorSession.Cell00 + new Vector2(80f * x, 80f * y);
         }
 
+        // A right click on the init-random chip picks the brush and opens its group panel.
+        static Transform OpenRandomPanel()
+        {
+            PointerEventData right = new PointerEventData(EventSystem.current);
+            right.button = PointerEventData.InputButton.Right;
+            ExecuteEvents.ExecuteHierarchy(EditorSession.Find("InitRandom"), right, ExecuteEvents.pointerDownHandler);
+            EditorSession.Frames(2);
+            return EditorSession.Find("random_chipPanel").transform;
+        }
+
         static void Drag(params Vector2[] path)
         {
             PlayerLoop.Mouse(0, true, path[0].x, path[0].y);
@@ -191,11 +201,7 @@ namespace IxneLix.Tests.Editor
         public void RandomChipMarksACellWithTheGroup()
         {
             EditorSession.Start();
-            PointerEventData right = new PointerEventData(EventSystem.current);
-            right.button = PointerEventData.InputButton.Right;
-            ExecuteEvents.ExecuteHierarchy(EditorSession.Find("InitRandom"), right, ExecuteEvents.pointerDownHandler);
-            EditorSession.Frames(2);
-            Transform panel = EditorSession.Find("random_chipPanel").transform;
+            Transform panel = OpenRandomPanel();
             EditorSession.Click(panel.Find("loop/pattern/Viewport/Content/Button").gameObject);
             EditorSession.Click(panel.Find("loop/chips/Color_Green").gameObject);
             EditorSession.Click(panel.Find("loop/close_btn").gameObject);
@@ -213,11 +219,7 @@ namespace IxneLix.Tests.Editor
         public void RandomChipGroupDeletedMovesTheLaterChipDown()
         {
             EditorSession.Start();
-            PointerEventData right = new PointerEventData(EventSystem.current);
-            right.button = PointerEventData.InputButton.Right;
-            ExecuteEvents.ExecuteHierarchy(EditorSession.Find("InitRandom"), right, ExecuteEvents.pointerDownHandler);
-            EditorSession.Frames(2);
-            Transform panel = EditorSession.Find("random_chipPanel").transform;
+            Transform panel = OpenRandomPanel();
             EditorSession.Click(panel.Find("loop/pattern/Viewport/Content/Button").gameObject);
             EditorSession.Click(panel.Find("loop/pattern/Viewport/Content/Button").gameObject);
             EditorSession.Click(panel.Find("loop/close_btn").gameObject);
@@ -225,9 +227,7 @@ namespace IxneLix.Tests.Editor
             EditorSession.Click("CT_InitRandom0");
             EditorSession.Press(At(0, 0));
 
-            ExecuteEvents.ExecuteHierarchy(EditorSession.Find("InitRandom"), right, ExecuteEvents.pointerDownHandler);
-            EditorSession.Frames(2);
-            Transform rows = EditorSession.Find("random_chipPanel").transform.Find("loop/pattern/Viewport/Content");
+            Transform rows = OpenRandomPanel().Find("loop/pattern/Viewport/Content");
             EditorSession.Click(rows.GetChild(1).Find("delete_btn").gameObject);
             EditorSession.Frames(1);
 
