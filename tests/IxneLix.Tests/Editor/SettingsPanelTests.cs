@@ -95,6 +95,41 @@ namespace IxneLix.Tests.Editor
             Assert.Equal(40u, Level.level_weight_bp[0].chips[1].weight);
         }
 
+        // Birth-point groups: with a weighted group made (and so selected) in the open group panel, the loop birth
+        // point picked in the palette is the brush; a chip then clicked in the panel goes into no weighted group.
+        // With the weighted birth point the brush again, the next chip goes into its selected group.
+        [Fact]
+        public void ChipAfterBrushChangeGoesIntoTheBrushsGroup()
+        {
+            EditorSession.Start();
+            RightClick(Palette + "BirthPointWeight");
+            Transform panel = EditorSession.Find("brithpoint_weightPanel").transform;
+            EditorSession.Click(panel.Find("loop/pattern/Viewport/Content/Button").gameObject);
+
+            EditorSession.Click(Palette + "BirthPointLoop");
+            EditorSession.Click(panel.Find("loop/chips/Color_Red").gameObject);
+            Assert.Empty(Level.level_weight_bp[0].chips);
+
+            EditorSession.Click(Palette + "BirthPointWeight");
+            EditorSession.Click(panel.Find("loop/chips/Color_Green").gameObject);
+            Assert.Equal(2u, Level.level_weight_bp[0].chips[0].chip_id);
+        }
+
+        // Random-chip groups: the same with an init-random group and the init-group chip as the brush.
+        [Fact]
+        public void RandomChipAfterBrushChangeGoesIntoNoRandomGroup()
+        {
+            EditorSession.Start();
+            RightClick(Palette + "InitRandom");
+            Transform panel = EditorSession.Find("random_chipPanel").transform;
+            EditorSession.Click(panel.Find("loop/pattern/Viewport/Content/Button").gameObject);
+
+            EditorSession.Click(Palette + "InitGroup");
+            EditorSession.Click(panel.Find("loop/chips/Color_Red").gameObject);
+
+            Assert.Empty(SingletonBase<EditorLevelDataMgr>.GetInstance().GetChipTypyList(EChipType.CT_InitRandom)[0].chips);
+        }
+
         // Random-chip groups: a right click on the init-random chip opens its group panel; a new group with the
         // green and yellow chips is the level's random pattern.
         [Fact]
@@ -215,6 +250,30 @@ namespace IxneLix.Tests.Editor
             Assert.Equal(3u, saved.move);
             Assert.Equal(1, saved.cells[0].cell_x);
             Assert.Equal(0, saved.cells[0].cell_y);
+        }
+
+        // Tutorial kites: two steps with a kite each; the first step's kite removed, the second keeps its own.
+        [Fact]
+        public void KiteRemovedFromOneStepLeavesTheOthers()
+        {
+            EditorSession.Start();
+            EditorSession.Click(Main + "OperationPanel/RightPanel/TutorialSet");
+            Transform panel = EditorSession.Find("Editor_Tutorial_panel").transform;
+            Transform steps = panel.Find("bg/steps_set/step_root/Viewport/Content");
+            EditorSession.Click(panel.Find("bg/steps_set/add_btn").gameObject);
+            EditorSession.Click(panel.Find("bg/steps_set/add_btn").gameObject);
+            for (int i = 0; i < 2; i++)
+            {
+                Transform kites = steps.GetChild(i).Find("step_info/kiteflys/kitefly_root");
+                EditorSession.Click(kites.Find("add_kitefly_btn").gameObject);
+                Type(kites.GetChild(0).Find("start_x/pos").GetComponent<InputField>(), (i + 1).ToString());
+            }
+
+            EditorSession.Click(steps.GetChild(0).Find("step_info/kiteflys/kitefly_root").GetChild(0).Find("del_btn").gameObject);
+            EditorSession.Click(panel.Find("bg/close_btn").gameObject);
+
+            Assert.Null(Level.tutorial.steps[0].kiteflys);
+            Assert.Equal(2, Level.tutorial.steps[1].kiteflys[0].start_x);
         }
     }
 }
